@@ -1,0 +1,12 @@
+using Game;
+using strange.extensions.signal.impl;
+
+/// <summary>
+/// Carries the scene that is ending.
+/// </summary>
+public class EndSceneSignal : Signal<TallenorSceneID>
+{
+    public EndSceneSignal() : base()
+    {
+    }
+}

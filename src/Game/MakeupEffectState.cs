@@ -1,0 +1,11 @@
+namespace Game
+{
+    /// <summary>
+    /// Far is zero, so the default state is Far.
+    /// </summary>
+    public enum MakeupEffectState
+    {
+        Far,
+        Near,
+    }
+}

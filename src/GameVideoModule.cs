@@ -1,0 +1,29 @@
+using UnityEngine;
+using ZenmeNia;
+
+public class GameVideoModule: TallenorModuleBase
+{
+	private Game.GameRecordManage m_RecordManager;
+	public GameVideoModule ()
+	{
+
+	}
+
+	protected override void InitObjects()
+	{
+		base.InitObjects();
+		// Creates the record manager under this module's transform and binds it so injected
+		// members such as GameDanceVideoPopup.recordVideoManage can resolve it.
+		m_RecordManager = ZenmeNia.TallenorLoad.InstantiateOrCreate<Game.GameRecordManage>("ModulObject/recordViedoModule",transform,ZenmeNia.TallenorLoad.TransStayOption.Non);
+		BindValue<Game.GameRecordManage>(m_RecordManager);
+	}
+
+	protected override void CleanObjects()
+	{
+		// Unbinds before destroying so nothing resolves a destroyed manager.
+		Unbind<Game.GameRecordManage>();
+		Destroy(m_RecordManager.gameObject);
+		m_RecordManager = null;
+		base.CleanObjects();
+	}
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+using ZenmeNia;
+using TabTale;
+
+public class SpecialOfferControl : TallenorGenericPopupBase
+{
+	[Inject]
+	public StoreClickSignal storeClickSignal {
+		get;
+		set;
+	}
+
+	protected override void CloseBtnClick ()
+	{
+		// Reports the close before the base closes the popup.
+		storeClickSignal.Dispatch("Close");
+		base.CloseBtnClick ();
+	}
+}

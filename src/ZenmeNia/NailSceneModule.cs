@@ -1,0 +1,21 @@
+using strange.extensions.context.api;
+
+namespace ZenmeNia
+{
+	public class NailSceneModule : TallenorSceneModuleBase
+    {
+        protected override void InitSignals()
+        {
+            base.InitSignals();
+            // Binds the signal for this scene's context; CleanSignals unbinds it to keep the
+            // bindings matched.
+            Bind<NailHideStateGuideSingal>();
+        }
+
+        protected override void CleanSignals()
+        {
+            base.CleanSignals();
+            Unbind<NailHideStateGuideSingal>();
+        }
+    }
+}
