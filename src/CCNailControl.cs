@@ -18,9 +18,9 @@ public class CCNailControl : MonoBehaviour
 	private NailRoleEntity m_RoleControl;                  //该NailControl的角色类
 	public NailHandState m_HandState; // 指甲状态
 
-	private Dictionary<int, ZenmeNia.TallenorPaintKit> m_PaintDict; //各指甲指甲油绘制工具字典
+	private Dictionary<int, ZenmeNia.CocoMakeupPaintKit> m_PaintDict; //各指甲指甲油绘制工具字典
 
-	private ZenmeNia.TallenorMakeupPattern m_Parttern;  //用来替换的贴图
+	private ZenmeNia.CocoMakeupPattern m_Parttern;  //用来替换的贴图
 
 	public List<string> nailHistory = new List<string>();
 
@@ -61,18 +61,18 @@ public class CCNailControl : MonoBehaviour
 
 		if (m_HandState == NailHandState.Closed)
 		{
-			foreach (KeyValuePair<int, ZenmeNia.TallenorPaintKit> pair in m_PaintDict)
+			foreach (KeyValuePair<int, ZenmeNia.CocoMakeupPaintKit> pair in m_PaintDict)
 			{
-				ZenmeNia.TallenorMakeupBrush CurrentBrush = pair.Value.CurrentBrush;
+				ZenmeNia.CocoMakeupBrush CurrentBrush = pair.Value.CurrentBrush;
 				CurrentBrush.Size = new Vector2(45, 45);
 				CurrentBrush.PointMaxSpacing = new Vector2(22, 22);
 			}
 		}
 		else if (m_HandState == NailHandState.Open)
 		{
-			foreach (KeyValuePair<int, ZenmeNia.TallenorPaintKit> pair in m_PaintDict)
+			foreach (KeyValuePair<int, ZenmeNia.CocoMakeupPaintKit> pair in m_PaintDict)
 			{
-				ZenmeNia.TallenorMakeupBrush CurrentBrush = pair.Value.CurrentBrush;
+				ZenmeNia.CocoMakeupBrush CurrentBrush = pair.Value.CurrentBrush;
 				CurrentBrush.Size = new Vector2(22, 22);
 				CurrentBrush.PointMaxSpacing = new Vector2(11, 11);
 			}
@@ -299,23 +299,23 @@ public class CCNailControl : MonoBehaviour
 		// Kits are keyed by finger index and paint into _MainTex of material slot 0. The Shape
 		// category must exist, or the dictionary indexer throws.
 		ClearPaintData();
-		m_PaintDict = new Dictionary<int, ZenmeNia.TallenorPaintKit>();
+		m_PaintDict = new Dictionary<int, ZenmeNia.CocoMakeupPaintKit>();
 		List<NailItemTag> itemList = m_NailTagDict[NailCategory.Shape];
 		foreach (NailItemTag item in itemList)
 		{
 			SkinnedMeshRenderer renderer = item.GetComponentInChildren<SkinnedMeshRenderer>();
 			Material baseMat = renderer.materials[0];
-			ZenmeNia.TallenorPaintKit paintKit = new ZenmeNia.TallenorPaintKit(baseMat, "_MainTex");
+			ZenmeNia.CocoMakeupPaintKit paintKit = new ZenmeNia.CocoMakeupPaintKit(baseMat, "_MainTex");
 			m_PaintDict.Add(item.index, paintKit);
-			paintKit.CurrentBrush = new TallenorMakeupBrush(Resources.Load<Texture2D>("brush/nail_brush"));
+			paintKit.CurrentBrush = new CocoMakeupBrush(Resources.Load<Texture2D>("brush/nail_brush"));
 			// This starting brush size lasts until SetHandState sets the size for the hand.
 			paintKit.CurrentBrush.Size = new Vector2(90, 90);
 			paintKit.CurrentBrush.PointMaxSpacing = new Vector2(30, 30);
-			paintKit.CurrentPaintMask = new ZenmeNia.TallenorMakeupMask(Texture2D.whiteTexture);
+			paintKit.CurrentPaintMask = new ZenmeNia.CocoMakeupMask(Texture2D.whiteTexture);
 		}
 	}
 	
-	public ZenmeNia.TallenorPaintKit GetPaintKit(int index)
+	public ZenmeNia.CocoMakeupPaintKit GetPaintKit(int index)
 	{
 		if (m_PaintDict.ContainsKey(index))
 		{
@@ -339,7 +339,7 @@ public class CCNailControl : MonoBehaviour
 		Texture2D tex = Resources.Load<Texture2D>(category.GetTexturePath(texture_index));
 		// The pattern stored here is applied by every later Paint call until this method is called
 		// again.
-		m_Parttern = new ZenmeNia.TallenorMakeupPattern(tex, ZenmeNia.TallenorMakeupPattern.FillMode.CanvasArea);
+		m_Parttern = new ZenmeNia.CocoMakeupPattern(tex, ZenmeNia.CocoMakeupPattern.FillMode.CanvasArea);
 		Resources.UnloadAsset(tex);
 	}
 
@@ -357,7 +357,7 @@ public class CCNailControl : MonoBehaviour
 			RaycastHit hit = mCollider.GetColliderHit(screenPos);
 			if (hit.collider == null) continue;
 
-			ZenmeNia.TallenorPaintKit paintKit = GetPaintKit(item.index);
+			ZenmeNia.CocoMakeupPaintKit paintKit = GetPaintKit(item.index);
 			paintKit.IsEraseMode = false;
 			paintKit.CurrentPattern = m_Parttern;
 			paintKit.Paint(hit.textureCoord);
@@ -391,7 +391,7 @@ public class CCNailControl : MonoBehaviour
 		if (item.IsPatterned)
 		{
 			item.IsPatterned = false;
-			ZenmeNia.TallenorPaintKit paintKit = GetPaintKit(item.index);
+			ZenmeNia.CocoMakeupPaintKit paintKit = GetPaintKit(item.index);
 			// Erasing resets slot 0 to polish texture 1.
 			Texture2D tex = Resources.Load<Texture2D>(NailCategory.Polish.GetTexturePath(1));
 			SkinnedMeshRenderer item_renderer = item.GetComponentInChildren<SkinnedMeshRenderer>();

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Game;
-using strange.extensions.signal.impl;
 using TabTale;
 using ZenmeNia;
 

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using ZenmeNia;
-using UI.Carouse;
 using System;
 using TabTale;
 using Game;

@@ -45,14 +45,14 @@ public class ContestSceneModul : CocoSceneModuleBase
     /// </summary>
     protected override void InitSubModules()
     {
-        CocoMainController.Instance.AddModule<GameVideoModul>();
+        CocoMainController.Instance.AddModule<GameVideoModule>();
         base.InitSubModules();
 
     }
 
     protected override void CleanSubModules()
     {
-        CocoMainController.Instance.RemoveModule<GameVideoModul>();
+        CocoMainController.Instance.RemoveModule<GameVideoModule>();
         base.CleanSubModules();
     }
     #endregion

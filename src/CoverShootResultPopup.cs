@@ -1,12 +1,10 @@
 using System;
 using UnityEngine;
 using System.Collections;
-using strange.extensions.signal.impl;
 using TabTale;
 using System.Collections.Generic;
 using ZenmeNia;
 using Game;
-using strange.extensions.command.impl;
 
 
 /// <summary>

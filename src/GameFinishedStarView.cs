@@ -68,23 +68,23 @@ public class GameFinishedStarView: GameView
 		// Counts completed scenes once the star bar is full, only outside map, contest and cover
 		// page and without that purchase.
 		if (!GlobalData.IsSceneLock(GlobalData.CurSceneID) &&
-		    GlobalData.CurSceneID != TallenorSceneID.Map &&
-		    GlobalData.CurSceneID != TallenorSceneID.Contest &&
-		    GlobalData.CurSceneID != TallenorSceneID.CoverPage &&
+		    GlobalData.CurSceneID != CocoSceneID.Map &&
+		    GlobalData.CurSceneID != CocoSceneID.Contest &&
+		    GlobalData.CurSceneID != CocoSceneID.CoverPage &&
 		    GlobalData.FirstTimeFlowFinished &&
 		    recordStateModel.currentStar >= recordStateModel.maxStar &&
-		    !GlobalData.IsPurchased(TallenorStoreID.UltimateDance)) {
+		    !GlobalData.IsPurchased(CocoStoreID.UltimateDance)) {
 			Debug.LogError("ss\t2");
 			int count = recordStateModel.GetInt("Scenes_completed_after_3stars_reached");
 			count += 1;
 			recordStateModel.SetData("Scenes_completed_after_3stars_reached", count);
-			TallenorFlurry.LogEvent("Scenes_completed_after_3stars_reached", "Count", count.ToString());
+			CocoFlurry.LogEvent("Scenes_completed_after_3stars_reached", "Count", count.ToString());
 		}
 		
 		// The old star count is kept so the bar can animate from it, while the model is updated at
 		// once.
 		curStarNum = recordStateModel.currentStar;
-		if (GlobalData.CurSceneID != TallenorSceneID.Contest)
+		if (GlobalData.CurSceneID != CocoSceneID.Contest)
 		{
 			// Contest scenes award no star; the count never exceeds maxStar.
 			recordStateModel.currentStar = Mathf.Clamp(recordStateModel.currentStar + 1, 0, recordStateModel.maxStar);
@@ -99,7 +99,7 @@ public class GameFinishedStarView: GameView
 		base.OnUnRegister();
 	}
 
-	void onEndSceneEvent(TallenorSceneID pSceneId)
+	void onEndSceneEvent(CocoSceneID pSceneId)
 	{
 		// Unsubscribe first so a repeated end signal cannot close the popup twice.
 		endSceneSignal.RemoveListener(onEndSceneEvent);
@@ -159,11 +159,11 @@ public class GameFinishedStarView: GameView
 		bool pFlyIcon = true;
 		switch (GlobalData.CurSceneID)
 		{
-			case TallenorSceneID.Hairsalon:
-			case TallenorSceneID.NailSalon:
-			case TallenorSceneID.Spa:
-			case TallenorSceneID.Makeup:
-			case TallenorSceneID.Dressup:
+			case CocoSceneID.Hairsalon:
+			case CocoSceneID.NailSalon:
+			case CocoSceneID.Spa:
+			case CocoSceneID.Makeup:
+			case CocoSceneID.Dressup:
 			{
 				pEndPosUI = profileIcons[0];
 				flyIconUI = flyIconUIs[0];
@@ -182,10 +182,10 @@ public class GameFinishedStarView: GameView
 				recordStateModel.styleProgress = pToValue % 1f;
 				recordStateModel.styleLevel += Mathf.FloorToInt(pToValue);
 				
-				TallenorFlurry.LogEvent("Skills_Progress", "Style", "Level_" + recordStateModel.styleLevel.ToString() + "_Skill_" + Mathf.RoundToInt(recordStateModel.styleProgress * 100));
+				CocoFlurry.LogEvent("Skills_Progress", "Style", "Level_" + recordStateModel.styleLevel.ToString() + "_Skill_" + Mathf.RoundToInt(recordStateModel.styleProgress * 100));
 				break;
 			}
-			case TallenorSceneID.Clinic:
+			case CocoSceneID.Clinic:
 			{
 				pEndPosUI = profileIcons[1];
 				flyIconUI = flyIconUIs[1];
@@ -199,11 +199,11 @@ public class GameFinishedStarView: GameView
 				recordStateModel.fitnessProgress = pToValue % 1f;
 				recordStateModel.fitnessLevel += Mathf.FloorToInt(pToValue);
 				
-				TallenorFlurry.LogEvent("Skills_Progress", "Skills", "Level_" + recordStateModel.fitnessLevel.ToString() + "_Skill_" + Mathf.RoundToInt(recordStateModel.fitnessProgress * 100));
+				CocoFlurry.LogEvent("Skills_Progress", "Skills", "Level_" + recordStateModel.fitnessLevel.ToString() + "_Skill_" + Mathf.RoundToInt(recordStateModel.fitnessProgress * 100));
 				break;
 			}
 			// Gym uses the same fitness skill and formula as Clinic.
-			case TallenorSceneID.Gym:
+			case CocoSceneID.Gym:
 			{
 				pEndPosUI = profileIcons[1];
 				flyIconUI = flyIconUIs[1];
@@ -218,10 +218,10 @@ public class GameFinishedStarView: GameView
 				recordStateModel.fitnessProgress = pToValue % 1f;
 				recordStateModel.fitnessLevel += Mathf.FloorToInt(pToValue);
 				
-				TallenorFlurry.LogEvent("Skills_Progress", "Skills", "Level_" + recordStateModel.fitnessLevel.ToString() + "_Skill_" + Mathf.RoundToInt(recordStateModel.fitnessProgress * 100));
+				CocoFlurry.LogEvent("Skills_Progress", "Skills", "Level_" + recordStateModel.fitnessLevel.ToString() + "_Skill_" + Mathf.RoundToInt(recordStateModel.fitnessProgress * 100));
 				break;
 			}
-			case TallenorSceneID.Contest:
+			case CocoSceneID.Contest:
 			{
 				pEndPosUI = profileIcons[2];
 				flyIconUI = flyIconUIs[2];
@@ -235,7 +235,7 @@ public class GameFinishedStarView: GameView
 				recordStateModel.danceProgress = pToValue % 1f;
 				recordStateModel.danceLevel += Mathf.FloorToInt(pToValue);
 
-				TallenorFlurry.LogEvent("Skills_Progress", "Dance", "Level_" + recordStateModel.danceLevel.ToString() + "_Skill_" + Mathf.RoundToInt(recordStateModel.danceProgress * 100));
+				CocoFlurry.LogEvent("Skills_Progress", "Dance", "Level_" + recordStateModel.danceLevel.ToString() + "_Skill_" + Mathf.RoundToInt(recordStateModel.danceProgress * 100));
 				// Contest skips the star flight and runs only the icon branch.
 				pFlyStar = false;
 				break;
@@ -351,7 +351,7 @@ public class GameFinishedStarView: GameView
 			pParticle.Play();
 			Animation pBarStarAnim = progressBarUI.GetComponentInChildren<Animation>();
 			pBarStarAnim.Play();
-			TallenorAudio.PlaySound(TallenorAudioID.Button_Click_04);
+			CocoAudio.PlaySound(CocoAudioID.Button_Click_04);
 			
 			// The bar fills to the already incremented count after the star arrives.
 			pBarContrl.setProgressPrecent(curStarNum, recordStateModel.maxStar);
@@ -372,7 +372,7 @@ public class GameFinishedStarView: GameView
 			}
 
 			yield return new WaitForSeconds(pFlyTime);
-			TallenorAudio.PlaySound(TallenorAudioID.Button_Click_03);
+			CocoAudio.PlaySound(CocoAudioID.Button_Click_03);
 			flyIconUI.SetActive(false);
 			profileParticles[0].Stop();
 			if (pEndPosUI != null)
@@ -459,7 +459,7 @@ public class GameFinishedStarView: GameView
 			}
 
 			yield return new WaitForSeconds(pFlyTime);
-			TallenorAudio.PlaySound(TallenorAudioID.Button_Click_04);
+			CocoAudio.PlaySound(CocoAudioID.Button_Click_04);
 			flyIconUI.SetActive(false);
 			profileParticles[0].Stop();
 			if (pEndPosUI != null)
@@ -521,7 +521,7 @@ public class GameFinishedStarView: GameView
 			return;
 		}
 		
-		TallenorAudio.PlaySound(TallenorAudioID.Button_Click_01);
+		CocoAudio.PlaySound(CocoAudioID.Button_Click_01);
 	}
 	void onIconFallUpdate(float pValue)
 	{
@@ -529,6 +529,6 @@ public class GameFinishedStarView: GameView
 			return;
 		}
 		
-		TallenorAudio.PlaySound(TallenorAudioID.Button_Click_01);
+		CocoAudio.PlaySound(CocoAudioID.Button_Click_01);
 	}
 }

@@ -140,7 +140,7 @@ public class GameGenerateStarView : GameView
             yield return new WaitForSeconds(time);
             // The sound plays on each coin after its wait, so the first coin's sound comes one
             // delay after it appears.
-            TallenorAudio.PlayOnTarget(star, TallenorAudioID.Button_Click_05, false);
+            CocoAudio.PlayOnTarget(star, CocoAudioID.Button_Click_05, false);
         }
     }
 

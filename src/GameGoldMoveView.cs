@@ -180,7 +180,7 @@ public class GameGoldMoveView : GameView, IPointerClickHandler, IDragHandler, IE
             Hashtable ht = new Hashtable();
             ht.Add("path", temp);
 
-            TallenorAudio.PlaySound(TallenorAudioID.Button_Click_06, false);
+            CocoAudio.PlaySound(CocoAudioID.Button_Click_06, false);
             LeanTween.moveLocal(gameObject, temp, 0.8f).setOnComplete(GoldDestorySelf);
             LeanTween.scale(gameObject, new Vector3(0.48f, 0.48f, 0), 0.8f);
         }
@@ -191,7 +191,7 @@ public class GameGoldMoveView : GameView, IPointerClickHandler, IDragHandler, IE
     void GoldDestorySelf()
     {
         goldFlyToScoreBarFinishSignal.Dispatch(value);
-        TallenorAudio.PlaySound(TallenorAudioID.Button_Click_07, false);//飞到进度条播放
+        CocoAudio.PlaySound(CocoAudioID.Button_Click_07, false);//飞到进度条播放
         Destroy(transform.parent.gameObject);
     }
 

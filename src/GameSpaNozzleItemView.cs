@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using ZenmeNia;
-using strange.extensions.mediation.impl;
 using TabTale;
 using UnityEngine;
 

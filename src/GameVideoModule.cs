@@ -1,7 +1,7 @@
 using UnityEngine;
 using ZenmeNia;
 
-public class GameVideoModule: TallenorModuleBase
+public class GameVideoModule: CocoModuleBase
 {
 	private Game.GameRecordManage m_RecordManager;
 	public GameVideoModule ()
@@ -14,7 +14,7 @@ public class GameVideoModule: TallenorModuleBase
 		base.InitObjects();
 		// Creates the record manager under this module's transform and binds it so injected
 		// members such as GameDanceVideoPopup.recordVideoManage can resolve it.
-		m_RecordManager = ZenmeNia.TallenorLoad.InstantiateOrCreate<Game.GameRecordManage>("ModulObject/recordViedoModule",transform,ZenmeNia.TallenorLoad.TransStayOption.Non);
+		m_RecordManager = ZenmeNia.CocoLoad.InstantiateOrCreate<Game.GameRecordManage>("ModulObject/recordViedoModule",transform,ZenmeNia.CocoLoad.TransStayOption.Non);
 		BindValue<Game.GameRecordManage>(m_RecordManager);
 	}
 

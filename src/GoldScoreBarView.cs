@@ -104,10 +104,10 @@ public class GoldScoreBarView : GameView
 
         if (!gameGlobalData.FirstTimeFlowFinished)
         {
-            ZenmeNia.TallenorFlurry.LogEvent("FirstTimeFlow_6_DU_Progress", "Progress", (value.ToString() + "%"));
+            ZenmeNia.CocoFlurry.LogEvent("FirstTimeFlow_6_DU_Progress", "Progress", (value.ToString() + "%"));
             if (value >= 100)
             {
-                ZenmeNia.TallenorFlurry.LogEvent("FirstTimeFlow_7_DU_Completed");
+                ZenmeNia.CocoFlurry.LogEvent("FirstTimeFlow_7_DU_Completed");
             }
         }
 
@@ -137,7 +137,7 @@ public class GoldScoreBarView : GameView
         if (Input.GetKeyDown(KeyCode.W))
         {
             // The W key opens the finish popup directly.
-            TallenorMainController.ShowPopup("FinishedStarPrefab", TabTale.IModalMaskType.NonMasked, TallenorAudioID.None);
+            CocoMainController.ShowPopup("FinishedStarPrefab", TabTale.IModalMaskType.NonMasked, CocoAudioID.None);
         }
         if (imgPro != null && imgPro.fillAmount < crt_pro)
         {
@@ -149,7 +149,7 @@ public class GoldScoreBarView : GameView
             // 1.
             if (imgPro.fillAmount >= 1.0f)
             {
-                TallenorMainController.ShowPopup("FinishedStarPrefab", TabTale.IModalMaskType.NonMasked, TallenorAudioID.None);
+                CocoMainController.ShowPopup("FinishedStarPrefab", TabTale.IModalMaskType.NonMasked, CocoAudioID.None);
             }
         }
     }

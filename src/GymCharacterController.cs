@@ -1,16 +1,15 @@
 using ZenmeNia;
 using Game;
 using TabTale;
-using strange.extensions.mediation.impl;
 using UnityEngine;
 
 public class GymCharacterController : GameView
 {
     [Inject]
-    public TallenorRoleControl roleControl { get; set; }
+    public CocoRoleControl roleControl { get; set; }
     [Inject]
     public GameGlobalData gameGlobalData { get; set; }
-    private TallenorRoleEntity role;
+    private CocoRoleEntity role;
 
     [HideInInspector]
     public CCCharacterAnimation gymAnimtion;
@@ -33,7 +32,7 @@ public class GymCharacterController : GameView
         role.gameObject.SetActive(true);
         // GetOrAddComponent keeps Init from stacking a second animation component when it runs
         // again on the same role.
-        gymAnimtion = TallenorLoad.GetOrAddComponent<CCCharacterAnimation>(role.gameObject);
+        gymAnimtion = CocoLoad.GetOrAddComponent<CCCharacterAnimation>(role.gameObject);
 
         gymAnimtion.SetAnimatorController("GymCharacterController");
     }

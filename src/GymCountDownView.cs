@@ -30,7 +30,7 @@ public class GymCountDownView : GameView
         GetComponent<Image>().sprite = countDownSprites[2];
         GetComponent<Image>().SetNativeSize();
         LeanTween.scale(this.GetComponent<RectTransform>(), Vector3.one * 2f, time);
-        TallenorAudio.PlaySound(TallenorAudioID.Button_Click_20, false);
+        CocoAudio.PlaySound(CocoAudioID.Button_Click_20, false);
        
         yield return new WaitForSeconds(time);
         LeanTween.scale(this.GetComponent<RectTransform>(), Vector3.one * 1f, time); 
@@ -40,7 +40,7 @@ public class GymCountDownView : GameView
         GetComponent<Image>().sprite = countDownSprites[1];
         GetComponent<Image>().SetNativeSize();
         LeanTween.scale(this.GetComponent<RectTransform>(), Vector3.one * 2f, time);
-        TallenorAudio.PlaySound(TallenorAudioID.Button_Click_20, false);
+        CocoAudio.PlaySound(CocoAudioID.Button_Click_20, false);
         
         yield return new WaitForSeconds(time);
         LeanTween.scale(this.GetComponent<RectTransform>(), Vector3.one * 1f, time);
@@ -50,7 +50,7 @@ public class GymCountDownView : GameView
         GetComponent<Image>().sprite = countDownSprites[0];
         GetComponent<Image>().SetNativeSize();
         LeanTween.scale(this.GetComponent<RectTransform>(), Vector3.one * 2f, time);
-        TallenorAudio.PlaySound(TallenorAudioID.Button_Click_20, false);
+        CocoAudio.PlaySound(CocoAudioID.Button_Click_20, false);
         
         yield return new WaitForSeconds(time);
         LeanTween.scale(this.GetComponent<RectTransform>(), Vector3.one * 1f, time);
@@ -60,7 +60,7 @@ public class GymCountDownView : GameView
         GetComponent<Image>().sprite = countDownSprites[3];
         GetComponent<Image>().SetNativeSize();
         LeanTween.scale(this.GetComponent<RectTransform>(), Vector3.one * 2f, time);
-        TallenorAudio.PlaySound(TallenorAudioID.Button_Click_20, false);
+        CocoAudio.PlaySound(CocoAudioID.Button_Click_20, false);
 
         yield return new WaitForSeconds(time);
         LeanTween.scale(this.GetComponent<RectTransform>(), Vector3.one * 1f, time);

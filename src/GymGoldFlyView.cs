@@ -43,7 +43,7 @@ public class GymGoldFlyView : GameView
         // The 0.4 s flight outlasts the 0.3 s wait in DestoryStar, so the coin is destroyed just
         // before it lands.
         LeanTween.move(copyGameObject, flyToTarget.transform.position, 0.4f);
-        TallenorAudio.PlaySound(TallenorAudioID.Button_Click_06, false);
+        CocoAudio.PlaySound(CocoAudioID.Button_Click_06, false);
         StartCoroutine(DestoryStar(copyGameObject,value));
     }
 
@@ -54,7 +54,7 @@ public class GymGoldFlyView : GameView
     private IEnumerator DestoryStar(GameObject star,int value)
     {
         yield return new WaitForSeconds(0.3f);
-        TallenorAudio.PlaySound(TallenorAudioID.Button_Click_07, false);
+        CocoAudio.PlaySound(CocoAudioID.Button_Click_07, false);
         goldFlyToScoreBarFinishSignal.Dispatch(value);
         Destroy(star.gameObject);
     }

@@ -1,6 +1,6 @@
 using ZenmeNia;
 
-public class GymHowToPlayPopupView : TallenorGenericPopupBase 
+public class GymHowToPlayPopupView : CocoGenericPopupBase 
 {
     protected override void OnButtonClickWithButtonName(string buttonName)
     {

@@ -1,6 +1,6 @@
 using ZenmeNia;
 
-public class GymSceneModule : TallenorSceneModuleBase 
+public class GymSceneModule : CocoSceneModuleBase 
 {
     protected override void InitDatas()
     {

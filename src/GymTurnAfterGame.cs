@@ -93,7 +93,7 @@ public class GymTurnAfterGame : GameView
 		}
 
 		yield return new WaitForSeconds(2.5f);
-        TallenorAudio.PlaySound("voice/gym_common_miss", false);
+        CocoAudio.PlaySound("voice/gym_common_miss", false);
         yield return new WaitForSeconds(1f);
 
         // Clearing the fail flag here stops the next round from replaying the fail animation at

@@ -7,7 +7,7 @@ using TabTale;
 /// Salon category tab: swaps sprites on selection and, for the auto hair colour category, routes
 /// taps through a rewarded-video lock.
 /// </summary>
-public class HairSalonCategoryButton : TallenorUINormalButton {
+public class HairSalonCategoryButton : CocoUINormalButton {
 
 	public Action<HairSalonCategoryButton> onCategoryClick = (t)=>{};
 	public HairsalonCategory category;
@@ -111,14 +111,14 @@ public class HairSalonCategoryButton : TallenorUINormalButton {
         {
             return;
         }
-        var globalRc = TallenorRoot.GetInstance<TallenorGlobalRecordModel>();
+        var globalRc = CocoRoot.GetInstance<CocoGlobalRecordModel>();
         if (needLock)
         {
-            var info = new TallenorLockableItemData();
+            var info = new CocoLockableItemData();
             info.itemId = category.ToString();
-            info.storeProductId = TallenorStoreID.AllItems;
+            info.storeProductId = CocoStoreID.AllItems;
             info.price = 0;
-            info.lockType = TallenorLockType.RV;
+            info.lockType = CocoLockType.RV;
             var keyName = info.itemId;
             // Gives keys such as "<scene name>_HairColorAuto", so the same category logs
             // separately per scene.

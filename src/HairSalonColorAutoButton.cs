@@ -7,7 +7,7 @@ using TabTale;
 /// Auto hair colour swatch in the salon scroll list; taps pass through a lock control before
 /// selecting the colour.
 /// </summary>
-public class HairSalonColorAutoButton : TallenorScrollDragButton
+public class HairSalonColorAutoButton : CocoScrollDragButton
 {
 	public 	int 			texture_index;
 	[SerializeField]
@@ -21,17 +21,17 @@ public class HairSalonColorAutoButton : TallenorScrollDragButton
 	public Action<HairSalonColorAutoButton> onHairColorClick = (t)=>{};
 
 	[Inject]
-    public TallenorDressStateModel dressStateModel { get; set; }
+    public CocoDressStateModel dressStateModel { get; set; }
     protected GameButtonStateControl m_ButtonState;
-    private TallenorLockableStateControl m_StateControl;
+    private CocoLockableStateControl m_StateControl;
     public HairPaintingData PaintData
     {
         get { return m_PaintData; }
     }
-    TallenorLockableItemData lockData;
+    CocoLockableItemData lockData;
     public static HairSalonColorAutoButton Create(Transform parent)
     {
-        HairSalonColorAutoButton button = TallenorLoad.Instantiate<HairSalonColorAutoButton>("hair_button_colorauto", parent, TallenorLoad.TransStayOption.Non);
+        HairSalonColorAutoButton button = CocoLoad.Instantiate<HairSalonColorAutoButton>("hair_button_colorauto", parent, CocoLoad.TransStayOption.Non);
         return button;
     }
 
@@ -40,7 +40,7 @@ public class HairSalonColorAutoButton : TallenorScrollDragButton
 		this.texture_index = texture_index;
 
 		// D3 pads to three digits, e.g. texture_index 7 loads "item/hair_color_007".
-		TallenorSprite.SetSprite(iconImage, string.Format("item/hair_color_{0:D3}", texture_index), false);
+		CocoSprite.SetSprite(iconImage, string.Format("item/hair_color_{0:D3}", texture_index), false);
         iconImage.SetNativeSize();
 		// Null when texture_index is outside 1..21, so PaintData can be null for callers.
 		m_PaintData = HairColorData.Instance.GetPaintData(texture_index);
@@ -78,7 +78,7 @@ public class HairSalonColorAutoButton : TallenorScrollDragButton
 	}
 
     [Inject]
-    public TallenorDressStateModel dressStateModela { get; set; }
+    public CocoDressStateModel dressStateModela { get; set; }
     public void InitStateControl(int index, string keyname)
     {
         m_ButtonState = GetComponentInChildren<GameButtonStateControl>();
@@ -86,12 +86,12 @@ public class HairSalonColorAutoButton : TallenorScrollDragButton
         {
             return;
         }
-        var info = new TallenorLockableItemData();
+        var info = new CocoLockableItemData();
         info.itemId = keyname;
-        info.storeProductId = TallenorStoreID.AllItems;
+        info.storeProductId = CocoStoreID.AllItems;
         info.price = 0;
         // With lock type Non, neither counter in onWork changes for these swatches.
-        info.lockType = TallenorLockType.Non;
+        info.lockType = CocoLockType.Non;
         info.flurryKey = keyname;
         m_ButtonState.DDNA_categoryName = "HairSalon_ColorAuto";
         m_ButtonState.InitState(info, dressStateModela);
@@ -104,12 +104,12 @@ public class HairSalonColorAutoButton : TallenorScrollDragButton
     public GameGlobalData globalData { get; set; }
     private void onWork()
     {
-        if (lockData.lockType == TallenorLockType.RV)
+        if (lockData.lockType == CocoLockType.RV)
         {
             globalData.m_styleRvUseCount++;
         }
         // Marks that an IAP-locked style was used; unlike the RV count it stays a flag.
-        if (lockData.lockType == TallenorLockType.IAP)
+        if (lockData.lockType == CocoLockType.IAP)
         {
             globalData.m_styleIAPUse = true;
         }

@@ -3,7 +3,6 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using Game;
-using Tabtale.TTPlugins;
 
 /// <summary>
 /// Scroll-list button for one brush colour. Purchased colours raise onHairColorClick. Locked ones

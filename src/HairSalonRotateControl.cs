@@ -2,7 +2,6 @@ using ZenmeNia;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Game;
-using DG.Tweening;
 
 /// <summary>
 /// Routes one-finger and two-finger drags to either turning the role or painting its hair.
@@ -96,7 +95,7 @@ public class HairSalonRotateControl : TabTale.GameView
                     m_RoleControl.Role.transform.Rotate(0f, -pDragGesture.DeltaMove.x * 0.5f, 0f);
                 }
                 break;
-            case ContinuousGesturePhase.Ended:
+            case ContinuousGesturePhase.Finished:
                 isUGUITouched = false;
                 break;
         }
@@ -153,7 +152,7 @@ public class HairSalonRotateControl : TabTale.GameView
                     break;
                 }
                 break;
-            case ContinuousGesturePhase.Ended:
+            case ContinuousGesturePhase.Finished:
                 // PaintEnd runs at the end of every drag, including rotations and drags made while
                 // painting is off.
                 m_PaintControl.PaintEnd();

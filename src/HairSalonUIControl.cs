@@ -3,12 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using CocoAudio;
-using CocoUtilities;
 using UnityEngine;
-using Hants;
-using DG.Tweening;
-using UX.Toast;
 using Game;
 
 

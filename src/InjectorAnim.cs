@@ -37,7 +37,7 @@ public class InjectorAnim : MonoBehaviour,IDragItemAnim {
         yield return new WaitForSeconds(.5f);
 
         //Play Sound
-        TallenorAudio.PlaySound("sound_effect/hospital_01_syringes",false);
+        CocoAudio.PlaySound("sound_effect/hospital_01_syringes",false);
 
         // The pusher moves and the liquid shrinks to zero height over the same 2 s, so they stay
         // in step; width is kept.

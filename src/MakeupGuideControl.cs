@@ -2,7 +2,6 @@ using ZenmeNia;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using strange.extensions.injector.api;
 
 /// <summary>
 /// Guides the player in three ways: it blinks an overlay on the face area for a category, it shows

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using ZenmeNia;
-using strange.extensions.injector.api;
 
 /// <summary>
 /// Adds tap and drag handling to the base makeup control, along with button selection state and

@@ -7,7 +7,7 @@ using ZenmeNia;
 public class MakeupPaintingTip : GameView
 {
     [Inject]
-    public TallenorRoleControl roleControl { get; set; }
+    public CocoRoleControl roleControl { get; set; }
 
 
     Transform headTrans;
@@ -17,7 +17,7 @@ public class MakeupPaintingTip : GameView
     /// </summary>
     void OnEnable()
     {
-        headTrans = roleControl.CurRole.Body.GetBone(TallenorRoleBoneID.Head);
+        headTrans = roleControl.CurRole.Body.GetBone(CocoRoleBoneID.Head);
         transform.position = headTrans.position;
         transform.rotation = headTrans.rotation;
         GetComponentInChildren<MeshRenderer>().enabled = true;

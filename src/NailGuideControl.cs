@@ -76,7 +76,7 @@ public class NailGuideControl : MonoBehaviour
 
     CCGuideCircle CreateGuide(Vector3 position)
     {
-        GameObject guide = TallenorLoad.Instantiate("nail_guide", transform);
+        GameObject guide = CocoLoad.Instantiate("nail_guide", transform);
         guide.transform.localScale = Vector3.one;
         CCGuideCircle circle = guide.GetComponent<CCGuideCircle>();
         circle.SetTipPosition(CCTool.GetSceneToUIWorldPos(position),GuideArrowType.Up);

@@ -6,9 +6,9 @@ using UnityEngine;
 public class NailRoleEntity
 {
 
-	private List<TallenorDressItemModelSet> m_DressList;
-	private List<TallenorDressItemModelSet> m_GloveList;
-	private TallenorRoleEntity m_Role;
+	private List<CocoDressItemModelSet> m_DressList;
+	private List<CocoDressItemModelSet> m_GloveList;
+	private CocoRoleEntity m_Role;
 	private CCNailControl m_NailControl;
 	public Collider collider;
 	
@@ -24,7 +24,7 @@ public class NailRoleEntity
 		}
 	}
 
-	public TallenorRoleEntity role
+	public CocoRoleEntity role
 	{
 		get
 		{
@@ -35,20 +35,20 @@ public class NailRoleEntity
 	public bool Modified
 	{ get { return m_Modified; } }
 
-	public void Init(TallenorRoleEntity role, Transform braceletsColliderRoot)
+	public void Init(CocoRoleEntity role, Transform braceletsColliderRoot)
 	{
 		this.m_Role = role;
-		this.m_DressList = new List<TallenorDressItemModelSet>();
-		this.m_GloveList = new List<TallenorDressItemModelSet>();
-		List<TallenorDressItemModelSet> allItems = m_Role.Dress.GetAllDressItems();
-		foreach (TallenorDressItemModelSet item in allItems)
+		this.m_DressList = new List<CocoDressItemModelSet>();
+		this.m_GloveList = new List<CocoDressItemModelSet>();
+		List<CocoDressItemModelSet> allItems = m_Role.Dress.GetAllDressItems();
+		foreach (CocoDressItemModelSet item in allItems)
 		{
 			// Items whose parent holder is "basic" and inactive items are ignored. Gloves are
 			// hidden right away and remembered for Clear. Other clothes are only recorded here;
 			// SetDressActive hides and shows them.
 			if (item.ItemHolder.ParentHolder.id != "basic" && item.IsActive == true)
 			{
-				if (item.ItemHolder.CoverLayer == Game.TallenorDressCoverLayer.Top_Gloves)
+				if (item.ItemHolder.CoverLayer == Game.CocoDressCoverLayer.Top_Gloves)
 				{
 					item.IsActive = false;
 					this.m_GloveList.Add(item);
@@ -85,7 +85,7 @@ public class NailRoleEntity
 
 	public void SetDressActive(bool active)
 	{
-		m_DressList.ForEach(delegate (TallenorDressItemModelSet item)
+		m_DressList.ForEach(delegate (CocoDressItemModelSet item)
 		{
 			item.IsActive = active;
 		});
@@ -98,7 +98,7 @@ public class NailRoleEntity
 	public void Clear()
 	{
 		SetDressActive(true);
-		foreach (TallenorDressItemModelSet item in m_GloveList)
+		foreach (CocoDressItemModelSet item in m_GloveList)
 		{
 			item.IsActive = true;
 		}

@@ -30,8 +30,8 @@ public class NailSceneManager : GameGenericSceneBase
 	[SerializeField]
 	private Transform braceletsColliderRoot;
 
-    private List<List<TallenorDressItemModelSet>> needHideDress;
-    private TallenorDressItemModelSet Hand;
+    private List<List<CocoDressItemModelSet>> needHideDress;
+    private CocoDressItemModelSet Hand;
 
 	private bool recordTap;
     #region unity生命周期
@@ -76,9 +76,9 @@ public class NailSceneManager : GameGenericSceneBase
 	protected override void PlayStart()
 	{
 		base.PlayStart();
-		if (recordStateModel.firstEnterScene(TallenorSceneID.NailSalon))
+		if (recordStateModel.firstEnterScene(CocoSceneID.NailSalon))
 		{
-			recordStateModel.SetFirstEnteredScene(TallenorSceneID.NailSalon, false);
+			recordStateModel.SetFirstEnteredScene(CocoSceneID.NailSalon, false);
 			GameFlurry.DeltaDNA_TutorialStepCompleted("Nail_entered", 30, true, string.Empty);
 		}
     }
@@ -108,7 +108,7 @@ public class NailSceneManager : GameGenericSceneBase
 	/// </summary>
 	private void HideSomeDress()
     {
-		needHideDress = new List<List<TallenorDressItemModelSet>>();
+		needHideDress = new List<List<CocoDressItemModelSet>>();
 		// Every item in these categories is hidden. Categories that return null are skipped, so
 		// ResumeSomeDress only touches lists that were actually hidden.
 		string[] categorys = new string[]
@@ -186,7 +186,7 @@ public class NailSceneManager : GameGenericSceneBase
 
 	private void AddHand()
     {
-		nailHand = TallenorLoad.Instantiate("nail_hand_001", this.m_CurRole.transform, TallenorLoad.TransStayOption.Non);
+		nailHand = CocoLoad.Instantiate("nail_hand_001", this.m_CurRole.transform, CocoLoad.TransStayOption.Non);
 		this.m_CurRole.Dress.RebindModelBone(nailHand);
 
         // Applies the player's skin colour to the separate hand model so it matches the body.
@@ -194,12 +194,12 @@ public class NailSceneManager : GameGenericSceneBase
     }
 
 	//播放贴图粒子
-	public static void PlayParticle(Vector3 pos, string prefabs, Game.TallenorAudioID audio = Game.TallenorAudioID.Nail_01)
+	public static void PlayParticle(Vector3 pos, string prefabs, Game.CocoAudioID audio = Game.CocoAudioID.Nail_01)
 	{
-		GameObject particle = TallenorLoad.Instantiate(prefabs, TallenorMainController.Canvas_UI.transform, TallenorLoad.TransStayOption.Non);
+		GameObject particle = CocoLoad.Instantiate(prefabs, CocoMainController.Canvas_UI.transform, CocoLoad.TransStayOption.Non);
 		// Converts the scene position into UI space, because the particle is parented under the UI
 		// canvas.
 		particle.transform.position = CCTool.GetSceneToUIWorldPos(pos);
-		TallenorAudio.PlaySound(audio, false);
+		CocoAudio.PlaySound(audio, false);
 	}
 }

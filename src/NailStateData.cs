@@ -1,6 +1,6 @@
 using ZenmeNia;
 
-public class NailStateData : TallenorLockableStateData
+public class NailStateData : CocoLockableStateData
 {
     public override string GetStateName()
     {
@@ -8,9 +8,9 @@ public class NailStateData : TallenorLockableStateData
         return "nailStateData";
     }
 
-    public override TallenorLockableStateData Create()
+    public override CocoLockableStateData Create()
     {
         return new NailStateData();
     }
 }
-public class NailStateModel : TallenorLockableStateModel<NailStateData>{ }
+public class NailStateModel : CocoLockableStateModel<NailStateData>{ }

@@ -18,9 +18,9 @@ public class NailUIControl : GameView
     [SerializeField]
     GameObject m_UICollider;
     [SerializeField]
-    TallenorScrollControl m_CategoryScroll;
+    CocoScrollControl m_CategoryScroll;
     [SerializeField]
-    TallenorScrollControl m_ItemScroll;
+    CocoScrollControl m_ItemScroll;
 	[SerializeField]
 	Transform m_CameraFar;
     [SerializeField]
@@ -33,7 +33,7 @@ public class NailUIControl : GameView
     NailCategoryButton m_SelectedCategoryButton;
     NailGuideControl m_GuideControl;
     List<string> m_UsedHistory;
-    TallenorRoleEntity m_Role;
+    CocoRoleEntity m_Role;
     CCNailControl m_NailControl;
     [SerializeField]
     NailStateButton m_StateButton;
@@ -86,7 +86,7 @@ public class NailUIControl : GameView
     /// Must run before the category scroll loads, because LoadCategory selects Shape and that calls
     /// MoveCamera, which needs m_Role, m_NailControl and m_GuideControl set here.
     /// </summary>
-    public void Init(TallenorRoleEntity role, CCNailControl nailControl)
+    public void Init(CocoRoleEntity role, CCNailControl nailControl)
     {
         m_GuideControl = GetComponentInChildren<NailGuideControl>();
         m_UsedHistory = new List<string>();
@@ -288,7 +288,7 @@ public class NailUIControl : GameView
         int num = 3;
         int Score = 35;
         if ((button.Data.sort_index-1) % 3 == 0) {
-            if (recordStateModel.GetInt(TallenorSceneID.NailSalon.ToString()) == 0) {
+            if (recordStateModel.GetInt(CocoSceneID.NailSalon.ToString()) == 0) {
                 Score = 35;
                 num = 3;
             }
@@ -393,7 +393,7 @@ public class NailUIControl : GameView
         // The UI collider and TouchEnable = false block input for the 1.2 s move; the completion
         // callback restores both.
         m_UICollider.SetActive(true);
-        TallenorMainController.Instance.TouchEnable = false;
+        CocoMainController.Instance.TouchEnable = false;
         LeanTween.moveLocal(camera, nextTrans.position, 1.2f).setEase(LeanTweenType.easeOutSine).setOnComplete(()=> {
             if (category == NailCategory.Bracelets)
             {
@@ -401,7 +401,7 @@ public class NailUIControl : GameView
             }
             m_CameraInMove = false;
             m_UICollider.SetActive(false);
-            TallenorMainController.Instance.TouchEnable = true;
+            CocoMainController.Instance.TouchEnable = true;
             if (onFinish != null)
             {
                 onFinish();
@@ -465,7 +465,7 @@ public class NailUIControl : GameView
         // from m_FingerNearTrans, so that array needs one entry per finger.
         NailItemTag item = m_NailControl.ColliderControl.GetTouchCollider(NailCategory.Shape, tap.Position);
         if (item == null) return;
-        TallenorMainController.Instance.TouchEnable = false;
+        CocoMainController.Instance.TouchEnable = false;
         m_CameraInMove = true;
         m_UICollider.SetActive(true);
         GameObject camera = Camera.main.gameObject;
@@ -474,7 +474,7 @@ public class NailUIControl : GameView
         LeanTween.moveLocal(camera, nextTrans.position, 3.3f).setEase(LeanTweenType.linear).setOnComplete(()=> {
             m_CameraInMove = false;
             m_UICollider.SetActive(false);
-            TallenorMainController.Instance.TouchEnable = true;
+            CocoMainController.Instance.TouchEnable = true;
         });
         LeanTween.rotate(camera, nextTrans.eulerAngles, 3.3f).setEase(LeanTweenType.linear);
 
@@ -489,7 +489,7 @@ public class NailUIControl : GameView
         m_NailControl.SetHandState(NailHandState.Open);
         m_HandState = NailHandState.Open;
         m_MoveInCount++;
-        TallenorFlurry.LogEvent("Nail_Salon_Finger_ZoomIn", "Count_per_Scene_Entry", m_MoveInCount);
+        CocoFlurry.LogEvent("Nail_Salon_Finger_ZoomIn", "Count_per_Scene_Entry", m_MoveInCount);
     }
 
     /// <summary>
@@ -497,7 +497,7 @@ public class NailUIControl : GameView
     /// </summary>
     void CameraMoveBack()
     {
-        TallenorMainController.Instance.TouchEnable = false;
+        CocoMainController.Instance.TouchEnable = false;
         m_CameraInMove = true;
         m_UICollider.SetActive(true);
         GameObject camera = Camera.main.gameObject;
@@ -506,7 +506,7 @@ public class NailUIControl : GameView
         LeanTween.rotate(camera, nextTrans.eulerAngles, 1f).setEase(LeanTweenType.linear).setOnComplete(()=> {
             m_CameraInMove = false;
             m_UICollider.SetActive(false);
-            TallenorMainController.Instance.TouchEnable = true;
+            CocoMainController.Instance.TouchEnable = true;
         });
     }
 

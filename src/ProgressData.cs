@@ -6,11 +6,11 @@ using Game;
 /// </summary>
 public class ProgressData
 {
-    private List<TallenorSceneID> mStarSceneIDs = new List<TallenorSceneID>();
+    private List<CocoSceneID> mStarSceneIDs = new List<CocoSceneID>();
     /// <summary>
     /// Returns a copy, so callers cannot change the stored list.
     /// </summary>
-    public List<TallenorSceneID> SceneFinishStar { get { return new List<TallenorSceneID>(mStarSceneIDs); } }
+    public List<CocoSceneID> SceneFinishStar { get { return new List<CocoSceneID>(mStarSceneIDs); } }
 
     /// <summary>
     /// -1 is the start value before anything assigns it.
@@ -19,10 +19,10 @@ public class ProgressData
 
     public ProgressData()
     {
-        mStarSceneIDs = new List<TallenorSceneID>();
+        mStarSceneIDs = new List<CocoSceneID>();
     }
 
-    public void AddSceneFinishStar(TallenorSceneID pScene)
+    public void AddSceneFinishStar(CocoSceneID pScene)
     {
         if (!mStarSceneIDs.Contains(pScene))
         {

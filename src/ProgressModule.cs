@@ -3,7 +3,7 @@ using ZenmeNia;
 /// <summary>
 /// Binds the progress signals and data and unbinds the same set on cleanup.
 /// </summary>
-public class ProgressModule : TallenorModuleBase
+public class ProgressModule : CocoModuleBase
 {
 	protected override void InitSignals()
 	{

@@ -1,15 +1,12 @@
 using ZenmeNia;
 using Game;
 using UnityEngine;
-using strange.extensions.mediation.impl;
 using System.Collections;
-using strange.extensions.signal.impl;
 using System;
 using System.Collections.Generic;
 using UnityEngine.UI;
 
 using Game;
-using strange.extensions.command.impl;
 using TabTale;
 
 /// <summary>
@@ -34,7 +31,7 @@ public class RankPopupControl : GameView,IBackButtonListener
     public RankPopupCloseSignal rankCloseSignal{ get; set; }
 
     [Inject]
-    public TallenorPopupClosedSignal closeSignal { get; set; }
+    public CocoPopupClosedSignal closeSignal { get; set; }
 
     [SerializeField]
     private float m_AnimDuration = 0.8f;
@@ -107,17 +104,17 @@ public class RankPopupControl : GameView,IBackButtonListener
     public void ShowRankPopup()
     {
         if(!globalData.FirstTimeFlowFinished){
-            TallenorFlurry.LogEvent("FirstTimeFlow_18_Rank_PopUp_Open");
+            CocoFlurry.LogEvent("FirstTimeFlow_18_Rank_PopUp_Open");
         }
         SubscribeToBackButtonEvent();
-        TallenorFlurry.TimeStart("Leaderboard_duration_unlocked");
+        CocoFlurry.TimeStart("Leaderboard_duration_unlocked");
         PopupEntryEvent();
         m_Mask.SetActive(true);
         globalData.curMapPopupStatus = IsPopUpEnum.RankPop;
         if(!globalData.isSkipStory)
             ShowRankStory();
         m_Origin.transform.localScale = Vector3.zero;
-        TallenorAudio.PlaySound("sound_effect/burst");
+        CocoAudio.PlaySound("sound_effect/burst");
         // Seeding the last button with the Country one lets the Gym click pass the same-category
         // guard and run its setup and scroll animation on open.
         m_LastCategoryBtn = m_CountryCategoryBtn;
@@ -265,7 +262,7 @@ public class RankPopupControl : GameView,IBackButtonListener
             var items = m_GymParent.GetComponentsInChildren<RankItemButton>();
             for (int i = 0; i < items.Length; i++) {
                 if (items [i].ItemData.isMy) {
-                    TallenorSprite.SetSprite(items [i].flagImage, CountryJsonData.Instance.GetRecordCountryIcon());
+                    CocoSprite.SetSprite(items [i].flagImage, CountryJsonData.Instance.GetRecordCountryIcon());
                     break;
                 }
             }
@@ -339,7 +336,7 @@ public class RankPopupControl : GameView,IBackButtonListener
             if(curIndex != lastIndex){
                 if(VideoData.Instance.isLevelup){
                     m_LevelupPar.Play();
-                    TallenorAudio.PlaySound("sound_effect/firework");
+                    CocoAudio.PlaySound("sound_effect/firework");
                 }
                 StartCoroutine(ShowRankAnim());
             }
@@ -353,7 +350,7 @@ public class RankPopupControl : GameView,IBackButtonListener
     /// </summary>
     IEnumerator ShowRankAnim()
     {
-        TallenorMainController.Instance.TouchEnable = false;
+        CocoMainController.Instance.TouchEnable = false;
         scroll_Height = m_ScrollRect.GetComponent<RectTransform>().rect.height;
         content_Height = content.rect.height;
         cellsizeY = m_GridLayout.cellSize.y;
@@ -407,7 +404,7 @@ public class RankPopupControl : GameView,IBackButtonListener
             needUpdateIndexItems[key].Index = key;
             needUpdateIndexItems[key].SetNumber();
         }
-        TallenorMainController.Instance.TouchEnable = true;
+        CocoMainController.Instance.TouchEnable = true;
         VideoData.Instance.isLevelup = false;
         // The rank is stored as seen, so the next open does not replay this climb.
         recordStateModel.CharacterLastIndex = VideoData.Instance.CharacterCurIndex;
@@ -420,7 +417,7 @@ public class RankPopupControl : GameView,IBackButtonListener
     /// </summary>
     IEnumerator ShowCountryAnim()
     {
-        TallenorMainController.Instance.TouchEnable = false;
+        CocoMainController.Instance.TouchEnable = false;
         scroll_Height = m_ScrollRect.GetComponent<RectTransform>().rect.height;
         content_Height = content.rect.height;
         cellsizeY = m_GridLayout.cellSize.y;
@@ -432,7 +429,7 @@ public class RankPopupControl : GameView,IBackButtonListener
         if (lastIndex > curIndex) {
             myRank.m_UpScore.gameObject.SetActive(true);
             myRank.m_UpScore.text = "+" + globalData.CurContestScore;
-            par = TallenorLoad.Instantiate ("CountryUpParicle", myRank.transform);
+            par = CocoLoad.Instantiate ("CountryUpParicle", myRank.transform);
             ps = par.GetComponent<ParticleSystem> ();
             ps.Play ();
         }
@@ -471,7 +468,7 @@ public class RankPopupControl : GameView,IBackButtonListener
             needUpdateIndexItems[key].Index = key;
             needUpdateIndexItems[key].SetNumber();
         }
-        TallenorMainController.Instance.TouchEnable = true;
+        CocoMainController.Instance.TouchEnable = true;
         LeanTween.value(myRank.m_UpScore.gameObject, t => { myRank.m_UpScore.color = new Color(1.0f, 1.0f, 1.0f, t); }, 0.0f, 1.0f, 0.5f)
             .setLoopCount(5)
             .setLoopPingPong()
@@ -538,11 +535,11 @@ public class RankPopupControl : GameView,IBackButtonListener
             myRank.m_UpScore.gameObject.SetActive (false);  
         }
 
-        TallenorFlurry.TimeEnd("Leaderboard_duration_unlocked");
+        CocoFlurry.TimeEnd("Leaderboard_duration_unlocked");
         // Set only by the story invite button; it sends the player on to the Dressup scene after
         // closing.
         if(isStoryToClose)
-            this.GuideToEnterSceneSignal.Dispatch(TallenorSceneID.Dressup);
+            this.GuideToEnterSceneSignal.Dispatch(CocoSceneID.Dressup);
         rankCloseSignal.Dispatch();
     }
 
@@ -583,13 +580,13 @@ public class RankPopupControl : GameView,IBackButtonListener
         yield return new WaitForSeconds(1f);
         string tHead = "judge_02";
         string[] tTexts = new string[] { GameLocalization.Get("txt_tutorial_1_24_mentor"),GameLocalization.Get("txt_tutorial_1_25_mentor")};
-        TallenorStoryDialogDataModel tDialog = TallenorStoryDialogDB.GeneralLeft(tHead, tTexts);
+        CocoStoryDialogDataModel tDialog = CocoStoryDialogDB.GeneralLeft(tHead, tTexts);
         tDialog.buttonEnable = false;
         tDialog.tipEnable = true;
         tDialog.hasMask = true;
         tDialog.backEvent = true;
         tDialog.autoClose = true;
-        yield return StartCoroutine(TallenorStoryDialogManager.Instance.ShowDialog(tDialog));
+        yield return StartCoroutine(CocoStoryDialogManager.Instance.ShowDialog(tDialog));
         bgButton.transform.localScale = Vector3.zero;
         // The first story ends by switching to the country tab and drawing the eye to its button.
         OnCategoryBtnClick(m_CountryCategoryBtn);
@@ -600,27 +597,27 @@ public class RankPopupControl : GameView,IBackButtonListener
     {
         bgButton.transform.localScale = Vector3.one;
         yield return new WaitForSeconds (2f);
-        TallenorFlurry.LogEvent("Story_3_Start");
+        CocoFlurry.LogEvent("Story_3_Start");
         string tHead = globalData.GetRoleName();
         string[] tTexts = new string[] { GameLocalization.Get("txt_story_3_1_player")};
-        TallenorStoryDialogDataModel tDialog = TallenorStoryDialogDB.GeneralRight(tHead, tTexts);
+        CocoStoryDialogDataModel tDialog = CocoStoryDialogDB.GeneralRight(tHead, tTexts);
         tDialog.buttonEnable = false;
         tDialog.tipEnable = true;
         tDialog.hasMask = true;
         tDialog.backEvent = true;
         tDialog.autoClose = true;
-        yield return StartCoroutine(TallenorStoryDialogManager.Instance.ShowDialog(tDialog));
+        yield return StartCoroutine(CocoStoryDialogManager.Instance.ShowDialog(tDialog));
 
         tHead = "judge_02";
         tTexts = new string[] {GameLocalization.Get("txt_story_3_2_mentor") };
-        tDialog = TallenorStoryDialogDB.GeneralLeft(tHead, tTexts);
+        tDialog = CocoStoryDialogDB.GeneralLeft(tHead, tTexts);
         tDialog.buttonEnable = false;
         tDialog.tipEnable = true;
         tDialog.hasMask = true;
         tDialog.backEvent = true;
         tDialog.autoClose = true;
 
-        yield return StartCoroutine(TallenorStoryDialogManager.Instance.ShowDialog(tDialog));
+        yield return StartCoroutine(CocoStoryDialogManager.Instance.ShowDialog(tDialog));
         bgButton.transform.localScale = Vector3.zero;
 
     }
@@ -629,10 +626,10 @@ public class RankPopupControl : GameView,IBackButtonListener
     {
         bgButton.transform.localScale = Vector3.one;
         yield return new WaitForSeconds(2f);
-        TallenorFlurry.LogEvent("Story_4_Start");
+        CocoFlurry.LogEvent("Story_4_Start");
         string tHead = "judge_02";
         string[] tTexts = new string[] {GameLocalization.Get("txt_story_4_1_mentor"),GameLocalization.Get("txt_story_4_3_mentor") };
-        TallenorStoryDialogDataModel tDialog1 = TallenorStoryDialogDB.GeneralRight(tHead, tTexts);
+        CocoStoryDialogDataModel tDialog1 = CocoStoryDialogDB.GeneralRight(tHead, tTexts);
         tDialog1.buttonEnable = false;
         tDialog1.tipEnable = true;
         tDialog1.hasMask = true;
@@ -640,21 +637,21 @@ public class RankPopupControl : GameView,IBackButtonListener
         tDialog1.autoClose = true;
         tHead = globalData.GetRoleName();
         tTexts = new string[] {GameLocalization.Get("txt_story_4_2_player"), GameLocalization.Get("txt_story_4_4_player") };
-        TallenorStoryDialogDataModel tDialog2 = TallenorStoryDialogDB.GeneralLeft(tHead, tTexts);
+        CocoStoryDialogDataModel tDialog2 = CocoStoryDialogDB.GeneralLeft(tHead, tTexts);
         tDialog2.buttonEnable = false;
         tDialog2.tipEnable = true;
         tDialog2.hasMask = true;
         tDialog2.backEvent = true;
         tDialog2.autoClose = true;
         //Invitation
-        TallenorUINormalButton btn = null;
+        CocoUINormalButton btn = null;
         // The invite row is wired to close the popup; the listener is removed once the chat ends
         // so later clicks on that button do nothing here.
-        yield return StartCoroutine(TallenorStoryDialogManager.Instance.ShowChatDialog(tDialog1, tDialog2, (pIndex, pDialogButtonData, pItemControl) => {
+        yield return StartCoroutine(CocoStoryDialogManager.Instance.ShowChatDialog(tDialog1, tDialog2, (pIndex, pDialogButtonData, pItemControl) => {
             if (pIndex == 1 && pDialogButtonData == tDialog2)
             {
                 pItemControl.button.enabled = true;
-                btn = pItemControl.button.gameObject.GetComponent<TallenorUINormalButton>();
+                btn = pItemControl.button.gameObject.GetComponent<CocoUINormalButton>();
                 btn.uiButtonClickSignal.AddListener(ClosePopup);
             }
         }));
@@ -668,7 +665,7 @@ public class RankPopupControl : GameView,IBackButtonListener
     /// Only the button named "StoryButton" closes the popup. The flag is set after CloseBtnClick,
     /// but the close runs when the tween ends, so ClosePopup still sees it.
     /// </summary>
-    private void ClosePopup(TallenorUINormalButton pBtn) {
+    private void ClosePopup(CocoUINormalButton pBtn) {
         if (pBtn.gameObject.name == "StoryButton") {
             GameFlurry.m_SpecialSceneEntryFrom = SceneEntryFrom.From_Invite_Click;
             CloseBtnClick();
@@ -679,14 +676,14 @@ public class RankPopupControl : GameView,IBackButtonListener
 
     #region 对战排名 PopEntry 与 PopAction
     [Inject]
-    public ZenmeNia.TallenorGlobalRecordModel GlobalRecordModel { get; set; }
+    public ZenmeNia.CocoGlobalRecordModel GlobalRecordModel { get; set; }
 
     private void PopupEntryEvent()
     {
         Dictionary<string, object> tDict = new Dictionary<string, object>();
         tDict.Add("Game_Duration", GlobalRecordModel.GameDuration);
         tDict.Add("Session_Number", GlobalRecordModel.SessionNumber);
-        TallenorFlurry.LogEvent("Leaderboard_duration_unlocked", tDict);
+        CocoFlurry.LogEvent("Leaderboard_duration_unlocked", tDict);
     }
     #endregion
 
@@ -715,7 +712,7 @@ public class RankPopupControl : GameView,IBackButtonListener
     /// </summary>
     protected virtual bool OnBackButtonPress()
     {
-        if (!TallenorMainController.Instance.TouchEnable)
+        if (!CocoMainController.Instance.TouchEnable)
         {
             return true;
         }

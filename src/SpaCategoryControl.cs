@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using TabTale;
 using ZenmeNia;
-using strange.extensions.signal.impl;
 using System.Collections.Generic;
 using UnityEngine.UI;
 
@@ -326,7 +325,7 @@ public class SpaCategoryControl : GameView
 
                 break;
 
-            case ContinuousGesturePhase.Ended:
+            case ContinuousGesturePhase.Finished:
                 if (m_InDragNozzle)
                 {
                     m_NozzleView.DragEnd();

@@ -1,5 +1,6 @@
 using UnityEngine;
 using ZenmeNia;
+using TabTale;
 using System.Collections.Generic;
 using System;
 using Game;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using strange.extensions.signal.impl;
 using UnityEngine.EventSystems;
 using ZenmeNia;
 

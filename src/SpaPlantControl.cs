@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using ZenmeNia;
+using TabTale;
 
 /// <summary>
 /// Slides the plant decoration down and up when a spa category is picked, swapping the plant while
@@ -82,7 +83,7 @@ public class SpaPlantControl : GameView
         }
         // An empty plant name leaves the slot empty but still slides back to the shown position.
         if (!string.IsNullOrEmpty(plantName)) {
-            m_Plant = TallenorLoad.Instantiate(plantName, transform, TallenorLoad.TransStayOption.Non);
+            m_Plant = CocoLoad.Instantiate(plantName, transform, CocoLoad.TransStayOption.Non);
         }
         yield return StartCoroutine(MoveTo(m_ShowPos));
         m_SwitchPlantCoroutine = null;

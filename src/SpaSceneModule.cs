@@ -1,7 +1,7 @@
 using UnityEngine;
 using ZenmeNia;
 
-public class SpaSceneModule : TallenorSceneModuleBase
+public class SpaSceneModule : CocoSceneModuleBase
 {
     /// <summary>
     /// Signals bound here exist only for the spa scene and are unbound before the base cleans up.

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using ZenmeNia;
-using SimpleJSON;
 
 /// <summary>
 /// Tray that slides in from a start point and out to an end point, then runs a callback.

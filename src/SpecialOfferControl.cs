@@ -2,7 +2,7 @@ using UnityEngine;
 using ZenmeNia;
 using TabTale;
 
-public class SpecialOfferControl : TallenorGenericPopupBase
+public class SpecialOfferControl : CocoGenericPopupBase
 {
 	[Inject]
 	public StoreClickSignal storeClickSignal {

@@ -1,6 +1,6 @@
 using ZenmeNia;
 
-public class TallenorClinicModule : TallenorSceneModuleBase 
+public class TallenorClinicModule : CocoSceneModuleBase 
 {
     /// <summary>
     /// Each signal bound here is unbound in CleanSignals; keep both lists matched.

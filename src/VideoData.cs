@@ -3,7 +3,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using LitJson;
 
-using strange.extensions.command.impl;
 using Game;
 
 /// <summary>
@@ -75,8 +74,8 @@ public class VideoData
 
     private VideoData()
     {
-        recordStateModel = TallenorRoot.GetInstance<GameRankVideoStateModel>();
-		gameStateModel = TallenorRoot.GetInstance<Game.GameRecordStateModel>();
+        recordStateModel = CocoRoot.GetInstance<GameRankVideoStateModel>();
+		gameStateModel = CocoRoot.GetInstance<Game.GameRecordStateModel>();
         InitData();
     }
 

@@ -1,12 +1,7 @@
 using System;
 using ZenmeNia;
-using Fenlaria.Common.GameConfig;
-using Fenlaria.Common.Xml;
-using Fenlaria.Common.XmlConfig;
 using TabTale;
 using UnityEngine;
-using Fenlaria.Common.Master;
-using Game.Utility;
 
 public static class VideoDataExtensions
 {

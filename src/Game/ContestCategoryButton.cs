@@ -9,7 +9,7 @@ namespace Game
     /// A contest category tab that swaps between normal and selected art, and reports clicks
     /// through onCategoryClick.
     /// </summary>
-    public class ContestCategoryButton : TallenorUINormalButton
+    public class ContestCategoryButton : CocoUINormalButton
     {
         [Inject]
         public ContestData ContestData { get; set; }
@@ -87,8 +87,8 @@ namespace Game
                     if (m_Category == ContestCategory.SceneLight)
                     {
                         Debug.LogError("Work");
-                        TallenorSprite.SetSprite(m_Icon, "ico_style_foot2_normal");
-                        TallenorSprite.SetSprite(m_IconSelected, "ico_style_foot2_focus");
+                        CocoSprite.SetSprite(m_Icon, "ico_style_foot2_normal");
+                        CocoSprite.SetSprite(m_IconSelected, "ico_style_foot2_focus");
                     }
                 }
             }
@@ -96,7 +96,7 @@ namespace Game
 
         public static ContestCategoryButton Create(ContestCategory pCategory, Transform pParent)
         {
-            ContestCategoryButton button = TallenorLoad.InstantiateOrCreate<ContestCategoryButton>("button/ContestCategoryButton", pParent, TallenorLoad.TransStayOption.Non);
+            ContestCategoryButton button = CocoLoad.InstantiateOrCreate<ContestCategoryButton>("button/ContestCategoryButton", pParent, CocoLoad.TransStayOption.Non);
             button.InitInfo(pCategory);
             return button;
         }
@@ -106,9 +106,9 @@ namespace Game
             m_Category = pCategory;
             name = pCategory.GetName();
             //icon
-            TallenorSprite.SetSprite(m_Icon, pCategory.GetCategorySpritePath(false));
+            CocoSprite.SetSprite(m_Icon, pCategory.GetCategorySpritePath(false));
             m_Icon.SetNativeSize();
-            TallenorSprite.SetSprite(m_IconSelected, pCategory.GetCategorySpritePath(true));
+            CocoSprite.SetSprite(m_IconSelected, pCategory.GetCategorySpritePath(true));
             m_IconSelected.SetNativeSize();
             // Tabs start unselected. The Selected setter switches icon and background together and
             // resizes the background to the new sprite.

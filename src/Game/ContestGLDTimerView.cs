@@ -50,7 +50,7 @@ namespace Game
         }
         private void Update()
         {
-            ITallenorTimerData timerData = gldControl.TimerUnit.GetTimerData(m_TimeID);
+            ICocoTimerData timerData = gldControl.TimerUnit.GetTimerData(m_TimeID);
             if (timerData != null && !timerData.IsTargetReached)
             {
                 TimeSpan timeSpan = timerData.TargetTime - DateTime.Now;

@@ -83,11 +83,11 @@ namespace Game
                 {
                     if (recordStateModel.ShowCompleteTimes == 0)
                     {
-                        m_DanceProgress = TallenorLoad.Instantiate("Update/progress_3", m_ProgerssParent, TallenorLoad.TransStayOption.Local);
+                        m_DanceProgress = CocoLoad.Instantiate("Update/progress_3", m_ProgerssParent, CocoLoad.TransStayOption.Local);
                     }
                     else
                     {
-                        m_DanceProgress = TallenorLoad.Instantiate("Update/progress_" + contestData.GetSlot().ToString() + "_1", m_ProgerssParent, TallenorLoad.TransStayOption.Local);
+                        m_DanceProgress = CocoLoad.Instantiate("Update/progress_" + contestData.GetSlot().ToString() + "_1", m_ProgerssParent, CocoLoad.TransStayOption.Local);
                     }
                     // Starts at local Y 84, the same hidden height HideProgress tweens back to.
                     m_DanceProgress.transform.SetLocal_Y(84.0f);
@@ -160,38 +160,38 @@ namespace Game
             m_CountDownImage.gameObject.transform.localScale = Vector3.one;
             m_CountDownImage.gameObject.SetActive(true);
 
-            TallenorSprite.SetSprite(m_CountDownImage, "tip_3");
+            CocoSprite.SetSprite(m_CountDownImage, "tip_3");
             // Each digit grows to double size over 0.4s and then shrinks back over 0.4s, which
             // fits inside the one-second step.
             LeanTween.scale(m_CountDownImage.gameObject, Vector3.one * 2f, 0.4f).setEase(LeanTweenType.easeOutSine).setOnComplete(delegate
             {
                 LeanTween.scale(m_CountDownImage.gameObject, Vector3.one, 0.4f);
             });
-            TallenorAudio.PlaySound(TallenorAudioID.Button_Click_20, false);
+            CocoAudio.PlaySound(CocoAudioID.Button_Click_20, false);
             yield return new WaitForSeconds(1f);
 
-            TallenorSprite.SetSprite(m_CountDownImage, "tip_2");
+            CocoSprite.SetSprite(m_CountDownImage, "tip_2");
             LeanTween.scale(m_CountDownImage.gameObject, Vector3.one * 2f, 0.4f).setEase(LeanTweenType.easeOutSine).setOnComplete(delegate
             {
                 LeanTween.scale(m_CountDownImage.gameObject, Vector3.one, 0.4f);
             });
-            TallenorAudio.PlaySound(TallenorAudioID.Button_Click_20, false);
+            CocoAudio.PlaySound(CocoAudioID.Button_Click_20, false);
             yield return new WaitForSeconds(1f);
 
-            TallenorSprite.SetSprite(m_CountDownImage, "tip_1");
+            CocoSprite.SetSprite(m_CountDownImage, "tip_1");
             LeanTween.scale(m_CountDownImage.gameObject, Vector3.one * 2f, 0.4f).setEase(LeanTweenType.easeOutSine).setOnComplete(delegate
             {
                 LeanTween.scale(m_CountDownImage.gameObject, Vector3.one, 0.4f);
             });
-            TallenorAudio.PlaySound(TallenorAudioID.Button_Click_20, false);
+            CocoAudio.PlaySound(CocoAudioID.Button_Click_20, false);
             yield return new WaitForSeconds(1f);
 
-            TallenorSprite.SetSprite(m_CountDownImage, "tip_go", true);
+            CocoSprite.SetSprite(m_CountDownImage, "tip_go", true);
             LeanTween.scale(m_CountDownImage.gameObject, Vector3.one * 2f, 0.4f).setEase(LeanTweenType.easeOutSine).setOnComplete(delegate
             {
                 LeanTween.scale(m_CountDownImage.gameObject, Vector3.one, 0.4f);
             });
-            TallenorAudio.PlaySound(TallenorAudioID.Button_Click_20, false);
+            CocoAudio.PlaySound(CocoAudioID.Button_Click_20, false);
             yield return new WaitForSeconds(1f);
             m_CountDownImage.gameObject.SetActive(false);
             yield break;

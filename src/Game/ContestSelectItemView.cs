@@ -11,7 +11,7 @@ namespace Game
     /// Contest choice button, unlocked by owning gym levels for that contest or by the DanceMoves
     /// purchase.
     /// </summary>
-    public class ContestSelectItemView : ZenmeNia.TallenorUINormalButton
+    public class ContestSelectItemView : ZenmeNia.CocoUINormalButton
     {
         [UnityEngine.SerializeField]
         private ContestSceneManager m_ContestSceneManager;
@@ -45,13 +45,13 @@ namespace Game
             set;
         }
         [Inject]
-        public TallenorStoreUpdateStateSignal UpdateStoreStateSingal
+        public CocoStoreUpdateStateSignal UpdateStoreStateSingal
         {
             get;
             set;
         }
         [Inject]
-        public TallenorStoreControl StoreControl
+        public CocoStoreControl StoreControl
         {
             get;
             set;
@@ -156,7 +156,7 @@ namespace Game
                 // Owning more levels picks a lower-numbered icon: 3 owned gives "_001" and 1 owned
                 // gives "_004".
                 string loadName = string.Format("{0}_{1:D3}", m_ContestType.ToString().ToLower(), 4 - mOwnerGym);
-                TallenorSprite.SetSprite(m_LevelIcon, loadName);
+                CocoSprite.SetSprite(m_LevelIcon, loadName);
                 m_LevelIcon.gameObject.SetActive(true);
             }
         }
@@ -171,14 +171,14 @@ namespace Game
             this.UpdateStoreStateSingal.RemoveListener(OnUpdateStoreHandler);
         }
         [Inject]
-        public TallenorGlobalRecordModel globalRecordModel
+        public CocoGlobalRecordModel globalRecordModel
         {
             get;
             set;
         }
         private void OnUpdateStoreHandler()
         {
-            if (!StoreControl.IsPurchased(TallenorStoreID.DanceMoves))
+            if (!StoreControl.IsPurchased(CocoStoreID.DanceMoves))
             {
                 return;
             }
@@ -203,7 +203,7 @@ namespace Game
             {
                 return;
             }
-            TallenorFlurry.LogEvent("Main_scene_select_event", "Event_type", GetFlurryKey(this.m_IsLocked));
+            CocoFlurry.LogEvent("Main_scene_select_event", "Event_type", GetFlurryKey(this.m_IsLocked));
             GameFlurry.DeltaDNA_UIInteraction(this.m_ContestType.ToString(), UIType.Item, true, string.Empty);
             if (!this.m_IsLocked)
             {
@@ -213,7 +213,7 @@ namespace Game
             {
                 GameFlurry.m_CurStoreTrigger = StoreTrigger.click;
                 GameFlurry.m_CurStoreItem = this.m_ContestType.ToString();
-                TallenorMainController.Instance.ShowMiniStorePopup(TallenorStoreID.DanceMoves, TallenorMiniStoreOpenType.ItemClickMiniStore);
+                CocoMainController.Instance.ShowMiniStorePopup(CocoStoreID.DanceMoves, CocoMiniStoreOpenType.ItemClickMiniStore);
             }
         }
         private void doWork()
@@ -230,7 +230,7 @@ namespace Game
             this.stepSignal.Dispatch(pStep);
             if (!this.gameGlobalData.FirstTimeFlowFinished)
             {
-                TallenorFlurry.LogEvent("FirstTimeFlow_8a_Select_event",
+                CocoFlurry.LogEvent("FirstTimeFlow_8a_Select_event",
                     "Event_type", this.m_ContestType.ToString());
             }
             var attributes = new Dictionary<string, object>()
@@ -244,9 +244,9 @@ namespace Game
             // Any locked contest has already been stopped by OnClick, so only the unlocked event
             // is logged from there.
             if (m_IsLocked)
-                TallenorFlurry.LogEvent(string.Format("Main_scene_{0}_selected_locked", gameObject.name), attributes);
+                CocoFlurry.LogEvent(string.Format("Main_scene_{0}_selected_locked", gameObject.name), attributes);
             else
-                TallenorFlurry.LogEvent(string.Format("Main_scene_{0}_selected_unlocked", gameObject.name), attributes);
+                CocoFlurry.LogEvent(string.Format("Main_scene_{0}_selected_unlocked", gameObject.name), attributes);
             // Saved so the next selection can report it as the previous one.
             stateModel.ContestLastType = GetFlurryKey(this.m_IsLocked);
         }

@@ -13,7 +13,7 @@ namespace Game
 	/// </summary>
 	public class CoreLogicFloor : MonoBehaviour, ICoreLogic
 	{
-		private TallenorRoleEntity m_CurRole;
+		private CocoRoleEntity m_CurRole;
 		private ContestData m_ContestData;
 		private Transform m_CameraAnimRoot;
 		private ContestPlayDanceUIControl m_PlayDanceUIControl;
@@ -37,7 +37,7 @@ namespace Game
 			m_ContestData = pParamEntity.ContestData;
 			m_PlayDanceUIControl = pParamEntity.PlayDanceUIControl;
 			m_CameraAnimRoot = pParamEntity.CameraAnimRoot;
-			m_PoseControl = TallenorLoad.InstantiateOrCreate<DancePosControl>("prop/FloorPosFummy", transform, TallenorLoad.TransStayOption.Non);
+			m_PoseControl = CocoLoad.InstantiateOrCreate<DancePosControl>("prop/FloorPosFummy", transform, CocoLoad.TransStayOption.Non);
 			m_StageParent = pParamEntity.StageParent;
 		}
 
@@ -59,8 +59,8 @@ namespace Game
 			// that shot.
 			m_CurRole.gameObject.SetActive(false);
 			m_StageParent.transform.localEulerAngles = m_StagePlayAngle;
-			var anim = GameCameraAniControl.CreateCameraAnim("CameraAnim/camera@in", m_CameraAnimRoot, TallenorLoad.TransStayOption.Non);
-			var floorInEffect = TallenorLoad.InstantiateOrCreate("prop/FloortInEffect", transform, TallenorLoad.TransStayOption.Non);
+			var anim = GameCameraAniControl.CreateCameraAnim("CameraAnim/camera@in", m_CameraAnimRoot, CocoLoad.TransStayOption.Non);
+			var floorInEffect = CocoLoad.InstantiateOrCreate("prop/FloortInEffect", transform, CocoLoad.TransStayOption.Non);
 			yield return new WaitForSeconds(anim.Length);
 			m_CurRole.gameObject.SetActive(true);
 			//表演前粒子特效
@@ -68,26 +68,26 @@ namespace Game
 			var floorEffectFoot = floorInEffect.transform.Find("floor_effect_foot").GetComponent<ParticleSystem>();
 			var hand = floorEffectHand;
 			var foot = floorEffectFoot;
-			StartCoroutine(TallenorWait.WaitForTime(0.3f, () => { hand.Play(); }));
-			StartCoroutine(TallenorWait.WaitForTime(3.4f, () => { foot.Play(); }));
+			StartCoroutine(CocoWait.WaitForTime(0.3f, () => { hand.Play(); }));
+			StartCoroutine(CocoWait.WaitForTime(3.4f, () => { foot.Play(); }));
 			// The stage is moved aside only for the first dance-in camera clip and is put back at
 			// its play position right after.
 			m_StageParent.transform.localPosition = new Vector3(5.06f, 0.22f, 8.86f);
 			m_CurRole.Animation.PlayList(m_ContestData.ContestDanceIn);
 			var randomDance = "CameraAnim/camera@dance_in_01";
-			anim = GameCameraAniControl.CreateCameraAnim(randomDance, m_CameraAnimRoot, TallenorLoad.TransStayOption.Non);
+			anim = GameCameraAniControl.CreateCameraAnim(randomDance, m_CameraAnimRoot, CocoLoad.TransStayOption.Non);
 			yield return new WaitForSeconds(anim.Length);
 			m_StageParent.transform.localPosition = m_StagePlayPos;
 			randomDance = "CameraAnim/camera@dance_in_02";
-			anim = GameCameraAniControl.CreateCameraAnim(randomDance, m_CameraAnimRoot, TallenorLoad.TransStayOption.Non);
+			anim = GameCameraAniControl.CreateCameraAnim(randomDance, m_CameraAnimRoot, CocoLoad.TransStayOption.Non);
 
 			yield return new WaitForSeconds(anim.Length);
 			// Random.Range with ints excludes the upper bound, so the value is 1 to 3; it is used
 			// both as the 1-based camera clip suffix and, minus one, as the ContestShowAnim index.
 			int randomshowIndex = UnityEngine.Random.Range(1, 4);
 			var animData = m_ContestData.ContestShowAnim[randomshowIndex - 1];
-			GameCameraAniControl.CreateCameraAnim(string.Format("CameraAnim/camera@dance_show0{0}", randomshowIndex), m_CameraAnimRoot, TallenorLoad.TransStayOption.Non);
-			TallenorAudio.PlaySound("sound_effect/contest_07_handclap", false);
+			GameCameraAniControl.CreateCameraAnim(string.Format("CameraAnim/camera@dance_show0{0}", randomshowIndex), m_CameraAnimRoot, CocoLoad.TransStayOption.Non);
+			CocoAudio.PlaySound("sound_effect/contest_07_handclap", false);
 			m_CurRole.Animation.Play(animData[0]);
 			// animData needs at least three entries, and the middle one is held for a fixed 3
 			// seconds instead of its clip length.
@@ -117,11 +117,11 @@ namespace Game
 				var targetPoint = m_PoseControl.GetTargetPoint(movetype, ref targetIndex);
 				var animData = m_ContestData.GetFloorAnim(pData[i].m_Index);
 				m_CurRole.Animation.Play(animData);
-				var anim = GameCameraAniControl.CreateCameraAnim(pData[i].m_AniCameraPath, m_CameraAnimRoot, TallenorLoad.TransStayOption.Non);
+				var anim = GameCameraAniControl.CreateCameraAnim(pData[i].m_AniCameraPath, m_CameraAnimRoot, CocoLoad.TransStayOption.Non);
 				// Only every second skill (index 1, 3, 5...) schedules a cheer, at that skill's
 				// cheerTime.
 				if(i % 2 == 1)
-					StartCoroutine(TallenorWait.WaitForTime(pData[i].cheerTime, () =>
+					StartCoroutine(CocoWait.WaitForTime(pData[i].cheerTime, () =>
 					{
 						ContestData.PlayCheerSound(gameObject, 0f, string.Empty);
 					}));
@@ -155,7 +155,7 @@ namespace Game
 							targetPoint = m_PoseControl.GetTargetPoint(SkillMoveType.Center, ref targetIndex);
 							UpdateCameraPos(targetPoint, targetIndex);
 							m_CurRole.Animation.Play(m_ContestData.ContestLink);
-							anim = GameCameraAniControl.CreateCameraAnim("CameraAnim/camera@dance_link", m_CameraAnimRoot, TallenorLoad.TransStayOption.Non);
+							anim = GameCameraAniControl.CreateCameraAnim("CameraAnim/camera@dance_link", m_CameraAnimRoot, CocoLoad.TransStayOption.Non);
 							yield return new WaitForSeconds(anim.Length);
 							targetPoint = m_PoseControl.GetTargetPoint(SkillMoveType.Diagonaphal, ref targetIndex);
 							UpdateCameraPos(targetPoint, targetIndex);
@@ -194,7 +194,7 @@ namespace Game
 						{
 							UpdateCameraPos(targetPoint, targetIndex);
 							m_CurRole.Animation.Play(m_ContestData.ContestLink);
-							anim = GameCameraAniControl.CreateCameraAnim("CameraAnim/camera@dance_link", m_CameraAnimRoot, TallenorLoad.TransStayOption.Non);
+							anim = GameCameraAniControl.CreateCameraAnim("CameraAnim/camera@dance_link", m_CameraAnimRoot, CocoLoad.TransStayOption.Non);
 							yield return new WaitForSeconds(anim.Length);
 							targetPoint = m_PoseControl.GetTargetPoint(SkillMoveType.Diagonaphal, ref targetIndex);
 							UpdateCameraPos(targetPoint, targetIndex);
@@ -228,9 +228,9 @@ namespace Game
 		{
 			yield return StartCoroutine(PlayContestShowRandom(m_CurRole));
 			m_CurRole.Animation.Play(m_ContestData.ContestEnd);
-			TallenorAudio.PlaySound("sound_effect/contest_08_applauded", false);
-			var anim = GameCameraAniControl.CreateCameraAnim("CameraAnim/camera@dance_end", m_CameraAnimRoot, TallenorLoad.TransStayOption.Non);
-			var floorRoseEffect = TallenorLoad.InstantiateOrCreate<ShowDropRoseView>("DanceEffect/RoseEffect", transform, TallenorLoad.TransStayOption.Local);
+			CocoAudio.PlaySound("sound_effect/contest_08_applauded", false);
+			var anim = GameCameraAniControl.CreateCameraAnim("CameraAnim/camera@dance_end", m_CameraAnimRoot, CocoLoad.TransStayOption.Non);
+			var floorRoseEffect = CocoLoad.InstantiateOrCreate<ShowDropRoseView>("DanceEffect/RoseEffect", transform, CocoLoad.TransStayOption.Local);
 			floorRoseEffect.transform.localEulerAngles = new Vector3(0, -90, 0) * m_PoseControl.CurPointIndex;
 			// The rose effect is placed 5 units in front of the role and takes the role's world
 			// rotation, which overrides the angle set just above.
@@ -249,7 +249,7 @@ namespace Game
 			ContestData.StopCheerSound(gameObject);
 		}
 
-		IEnumerator PlayContestShowRandom(TallenorRoleEntity pRole)
+		IEnumerator PlayContestShowRandom(CocoRoleEntity pRole)
 		{
 			int randomshowIndex = UnityEngine.Random.Range(1, 4);
 			var animData = m_ContestData.ContestShowAnim[randomshowIndex - 1];
@@ -257,7 +257,7 @@ namespace Game
 			// them one after another.
 			float animTime = animData.Sum(pAnim => pRole.Animation.GetAnimatinClipLength(pAnim));
 			pRole.Animation.PlayList(animData);
-			GameCameraAniControl.CreateCameraAnim(string.Format("CameraAnim/camera@dance_show0{0}", randomshowIndex), m_CameraAnimRoot, TallenorLoad.TransStayOption.Non);
+			GameCameraAniControl.CreateCameraAnim(string.Format("CameraAnim/camera@dance_show0{0}", randomshowIndex), m_CameraAnimRoot, CocoLoad.TransStayOption.Non);
 			yield return new WaitForSeconds(animTime);
 		}
 

@@ -17,7 +17,7 @@ namespace Game
 		ContestEffect m_UnevenHandEffect;
 		GameObject m_UnevenHighEffect;
 		GameObject m_UnevenLowEffect;
-		TallenorRoleEntity m_CurRole;
+		CocoRoleEntity m_CurRole;
 		ContestData m_ContestData;
 		Animator m_PropAnimator;
 		Transform m_CameraAnimRoot;
@@ -42,7 +42,7 @@ namespace Game
 			m_PlayDanceUIControl = pParamEntity.PlayDanceUIControl;
 			m_CameraAnimRoot = pParamEntity.CameraAnimRoot;
 			m_StageParent = pParamEntity.StageParent;
-			PoseEffect = TallenorLoad.InstantiateOrCreate("prop/UnevenBarPoseEffect", m_StageParent.transform, TallenorLoad.TransStayOption.Non);
+			PoseEffect = CocoLoad.InstantiateOrCreate("prop/UnevenBarPoseEffect", m_StageParent.transform, CocoLoad.TransStayOption.Non);
 			m_UnevenHandEffect = PoseEffect.transform.Find("Uneven_Hand").GetComponent<ContestEffect>();
 			m_UnevenHighEffect = PoseEffect.transform.Find("Uneven_High").gameObject;
 			m_UnevenLowEffect = PoseEffect.transform.Find("Uneven_Lower").gameObject;
@@ -72,7 +72,7 @@ namespace Game
 			float animInPlayTime = m_CurRole.Animation.GetAnimatinClipLength(anim_in);
 			if(!string.IsNullOrEmpty(anim_in.AniCameraPath))
 			{
-				GameCameraAniControl.CreateCameraAnim(anim_in.AniCameraPath, m_CameraAnimRoot, TallenorLoad.TransStayOption.Non);
+				GameCameraAniControl.CreateCameraAnim(anim_in.AniCameraPath, m_CameraAnimRoot, CocoLoad.TransStayOption.Non);
 			}
 			m_CurRole.Animation.Play(anim_in);
 			// The clap and countdown start 3 seconds before the intro clip ends, and the final
@@ -152,12 +152,12 @@ namespace Game
 
 				if(!string.IsNullOrEmpty(item.AniCameraPath))
 				{
-					GameCameraAniControl.CreateCameraAnim(allAnim[i].AniCameraPath, m_CameraAnimRoot, TallenorLoad.TransStayOption.Non);
+					GameCameraAniControl.CreateCameraAnim(allAnim[i].AniCameraPath, m_CameraAnimRoot, CocoLoad.TransStayOption.Non);
 				}
 
 				// Cheers on odd entries longer than 1 second, and always on the last entry.
 				if((i % 2 == 1 && playTime > 1f) || i == allAnim.Count - 1)
-					StartCoroutine(TallenorWait.WaitForTime(allAnim[i].CheerTime, () =>
+					StartCoroutine(CocoWait.WaitForTime(allAnim[i].CheerTime, () =>
 					{
 						ContestData.PlayCheerSound(gameObject, 0f, string.Empty);
 					}));

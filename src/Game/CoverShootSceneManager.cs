@@ -3,8 +3,6 @@ using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using ZenmeNia;
-using strange.extensions.signal.impl;
-using DG.Tweening;
 using System.Collections.Generic;
 using System.Collections;
 namespace Game

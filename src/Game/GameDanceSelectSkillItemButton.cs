@@ -12,7 +12,7 @@ namespace Game
     /// list and emptied by dragging its icon away, and it stays locked unless the per-slot flag is
     /// off or a dance purchase owns it.
     /// </summary>
-    public class GameDanceSelectSkillItemButton : TallenorUINormalButton, IBeginDragHandler, IDragHandler, IEndDragHandler
+    public class GameDanceSelectSkillItemButton : CocoUINormalButton, IBeginDragHandler, IDragHandler, IEndDragHandler
     {
         /// <summary>
         /// int.MaxValue means no fill tween has been started yet, so StopFillTip skips the cancel
@@ -39,7 +39,7 @@ namespace Game
         private GameDanceSelectDanceUIControl m_SelectDanceUIControl;
 
         [Inject]
-        public TallenorStoreUpdateStateSignal storeUpdateStateSignal { get; set; }
+        public CocoStoreUpdateStateSignal storeUpdateStateSignal { get; set; }
 
         [SerializeField]
         private Image m_FillImage;
@@ -123,7 +123,7 @@ namespace Game
         }
 
         [Inject]
-        public TallenorStoreControl StoreControl { get; set; }
+        public CocoStoreControl StoreControl { get; set; }
 
         /// <summary>
         /// 改变永久购买解锁状态
@@ -132,8 +132,8 @@ namespace Game
         {
             // Either purchase unlocks every slot. Without one, the slot goes back to its
             // serialized flag, so this can run again safely on each store update.
-            if (  StoreControl.IsPurchased(TallenorStoreID.UltimateDance) ||
-                StoreControl.IsPurchased(TallenorStoreID.DanceTime))
+            if (  StoreControl.IsPurchased(CocoStoreID.UltimateDance) ||
+                StoreControl.IsPurchased(CocoStoreID.DanceTime))
             {
                 IsLock = false;
             }
@@ -162,9 +162,9 @@ namespace Game
                     // The bonus sound and effect play only when a locked-type move fills a bonus
                     // slot. Every other case stops the effect, so it never keeps running after the
                     // slot is emptied.
-                    if (m_IsFill && m_IsBonus && m_SkillData.m_LockType != TallenorLockType.Non) 
+                    if (m_IsFill && m_IsBonus && m_SkillData.m_LockType != CocoLockType.Non) 
                     {
-                        TallenorAudio.PlaySound(TallenorAudioID.Update_711, false);
+                        CocoAudio.PlaySound(CocoAudioID.Update_711, false);
                         if (m_BounsEffect != null)
                         {
                             m_BounsEffect.Play();
@@ -209,7 +209,7 @@ namespace Game
             {
                 GameFlurry.m_CurStoreTrigger = StoreTrigger.click;
                 GameFlurry.m_CurStoreItem = "Performance slot";
-                TallenorMainController.Instance.ShowMiniStorePopup(TallenorStoreID.DanceTime, TallenorMiniStoreOpenType.ItemClickMiniStore);
+                CocoMainController.Instance.ShowMiniStorePopup(CocoStoreID.DanceTime, CocoMiniStoreOpenType.ItemClickMiniStore);
                 return;
             }
             m_SkillListItemBtn = button;
@@ -351,11 +351,11 @@ namespace Game
         {
             // Global touch is turned off during the return so no new input starts mid-animation.
             // It is only turned back on if it was on before.
-            bool mainTouchEnable = TallenorMainController.Instance.TouchEnable;
+            bool mainTouchEnable = CocoMainController.Instance.TouchEnable;
             m_DragTrans.parent = transform;
             if (mainTouchEnable)
             {
-                TallenorMainController.Instance.TouchEnable = false;
+                CocoMainController.Instance.TouchEnable = false;
             }
             if (m_EnableBackAnimation)
             {
@@ -371,7 +371,7 @@ namespace Game
             }
             if (mainTouchEnable)
             {
-                TallenorMainController.Instance.TouchEnable = true;
+                CocoMainController.Instance.TouchEnable = true;
             }
 
             OnMoveBackFinish();
@@ -398,7 +398,7 @@ namespace Game
             {
                 GameFlurry.m_CurStoreTrigger = StoreTrigger.click;
                 GameFlurry.m_CurStoreItem = "Performance slot";
-                TallenorMainController.Instance.ShowMiniStorePopup(TallenorStoreID.DanceTime, TallenorMiniStoreOpenType.ItemClickMiniStore);
+                CocoMainController.Instance.ShowMiniStorePopup(CocoStoreID.DanceTime, CocoMiniStoreOpenType.ItemClickMiniStore);
             }
         }
 

@@ -9,7 +9,7 @@ namespace Game
     /// A button greyed out by a material swap that drops both press and click while disabled.
     /// m_Enable starts false, so it stays inert until ChangeButtonStatus(true) is called.
     /// </summary>
-    public class GameDanceShowSkillButton : TallenorUINormalButton
+    public class GameDanceShowSkillButton : CocoUINormalButton
     {
         private bool m_Enable;
         [SerializeField]

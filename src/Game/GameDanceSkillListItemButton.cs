@@ -10,7 +10,7 @@ namespace Game
     /// A move entry in the scrolling list. A tap or a drop onto a slot sends the click signal,
     /// while a sideways drag passes through to the scroll view.
     /// </summary>
-    public class GameDanceSkillListItemButton : TallenorScrollDragButton
+    public class GameDanceSkillListItemButton : CocoScrollDragButton
     {
         /// <summary>
         /// The dance skill item prefabs path.技能动作Item预制体
@@ -56,7 +56,7 @@ namespace Game
         public GameDanceSkillItemBtnClickSignal danceSkillItemBtnClick { get; set; }
 
         [Inject]
-        public TallenorStoreUpdateStateSignal storeUpdateStateSignal { get; set; }
+        public CocoStoreUpdateStateSignal storeUpdateStateSignal { get; set; }
 
         #endregion
 
@@ -65,7 +65,7 @@ namespace Game
 
         public static GameDanceSkillListItemButton Create(GameDanceSelectDanceUIControl pUIControl, GameSkillsData pSkillData,Transform pArent)
         {
-            GameDanceSkillListItemButton skillItemButton = TallenorLoad.Instantiate<GameDanceSkillListItemButton>(DANCE_SKILL_ITEM_PREFABS_PATH, pArent, TallenorLoad.TransStayOption.Non);
+            GameDanceSkillListItemButton skillItemButton = CocoLoad.Instantiate<GameDanceSkillListItemButton>(DANCE_SKILL_ITEM_PREFABS_PATH, pArent, CocoLoad.TransStayOption.Non);
             skillItemButton.name = string.Format("skillItem_"+pSkillData.m_Index);
             skillItemButton.InitInfo(pUIControl, pSkillData);
             return skillItemButton;
@@ -159,10 +159,10 @@ namespace Game
 
         private void Init()
         {
-            TallenorSprite.SetSprite(m_Icon, m_DanceSkillData.m_IconPath);
+            CocoSprite.SetSprite(m_Icon, m_DanceSkillData.m_IconPath);
             m_Icon.SetNativeSize();
 
-            TallenorSprite.SetSprite(m_DragIcon, m_DanceSkillData.m_IconPath);
+            CocoSprite.SetSprite(m_DragIcon, m_DanceSkillData.m_IconPath);
             m_DragIcon.SetNativeSize();
 
             m_IconTip.fillAmount = 0;
@@ -213,12 +213,12 @@ namespace Game
 
         private void OnWork()
         {
-            if (m_DanceSkillData.m_LockType == TallenorLockType.RV)
+            if (m_DanceSkillData.m_LockType == CocoLockType.RV)
             {
                 // Counts uses of RV-locked moves, and marks that an IAP-locked move was used.
                 gameGlobalData.m_floorRvUseCount++;
             }
-            else if (m_DanceSkillData.m_LockType == TallenorLockType.IAP)
+            else if (m_DanceSkillData.m_LockType == CocoLockType.IAP)
             {
                 gameGlobalData.m_floorIAPUse = true;
             }
@@ -286,7 +286,7 @@ namespace Game
         }
 
         [Inject]
-        public TallenorDressStateModel dressStateModel { get; set; }
+        public CocoDressStateModel dressStateModel { get; set; }
 
         [Inject]
         public GameRecordStateModel recordStateModel { get; set; }
@@ -369,7 +369,7 @@ namespace Game
                 return;
             }
 
-            TallenorLockType lockType = TallenorLockType.Non;
+            CocoLockType lockType = CocoLockType.Non;
             // If the gym item check fails and DanceMoves isn't owned, the move is IAP-locked and
             // greyed. Otherwise it uses the skill's own lock type and is only shown bright once
             // its lock-level record key exists.
@@ -377,9 +377,9 @@ namespace Game
 
             m_ButtonState.ShowORHideStateIcon(!isFullStar);
 
-            if (!isFullStar && !gameGlobalData.IsPurchased(TallenorStoreID.DanceMoves))
+            if (!isFullStar && !gameGlobalData.IsPurchased(CocoStoreID.DanceMoves))
             {
-                lockType = TallenorLockType.IAP;
+                lockType = CocoLockType.IAP;
                 m_DragImage.color = new Color(100 / 255f, 100 / 255f, 100 / 255f, 1f);
             }
             else
@@ -396,10 +396,10 @@ namespace Game
                 lockType = m_DanceSkillData.m_LockType;
             }
 
-            TallenorLockableItemData stateData = new TallenorLockableItemData
+            CocoLockableItemData stateData = new CocoLockableItemData
             {
                 itemId = contestData.CurContestType.ToString() + "move_" + (m_DanceSkillData.m_Index + 1),
-                storeProductId = TallenorStoreID.DanceMoves,
+                storeProductId = CocoStoreID.DanceMoves,
                 lockType = lockType,
             };
 

@@ -3,11 +3,10 @@ using System.Collections.Generic;
 using ZenmeNia;
 using UnityEngine;
 using UnityEngine.UI;
-using com.clipwiz.performer;
 
 namespace Game
 {
-	public class GameDanceVideoPopup: TallenorGenericPopupBase
+	public class GameDanceVideoPopup: CocoGenericPopupBase
 	{
 		[SerializeField]
 		private GameObject[] m_Vote;
@@ -63,7 +62,7 @@ namespace Game
 			ShowVideoBar ();
 
 			if (!gameGlobalData.FirstTimeFlowFinished) {
-				TallenorFlurry.LogEvent ("FirstTimeFlow_13_Voting_Video_Start");
+				CocoFlurry.LogEvent ("FirstTimeFlow_13_Voting_Video_Start");
 			}
 		}
 
@@ -127,7 +126,7 @@ namespace Game
 					m_CanClosePop = true;
 
 					if (!gameGlobalData.FirstTimeFlowFinished) {
-						TallenorFlurry.LogEvent ("FirstTimeFlow_13a_Vote");
+						CocoFlurry.LogEvent ("FirstTimeFlow_13a_Vote");
 					}
 
 					break;
@@ -137,7 +136,7 @@ namespace Game
 					m_CanClosePop = true;
 
 					if (!gameGlobalData.FirstTimeFlowFinished) {
-						TallenorFlurry.LogEvent ("FirstTimeFlow_13a_Vote");
+						CocoFlurry.LogEvent ("FirstTimeFlow_13a_Vote");
 					}
 
 					break;
@@ -147,7 +146,7 @@ namespace Game
 					m_CanClosePop = true;
 
 					if (!gameGlobalData.FirstTimeFlowFinished) {
-                        TallenorFlurry.LogEvent ("FirstTimeFlow_13a_Vote");
+                        CocoFlurry.LogEvent ("FirstTimeFlow_13a_Vote");
 					}
 
 					break;
@@ -196,10 +195,10 @@ namespace Game
 		{
 			// Touch is disabled for one second so the shown stars can be seen without further
 			// input before closing.
-			TallenorMainController.Instance.TouchEnable = false;
+			CocoMainController.Instance.TouchEnable = false;
 			yield return new WaitForSeconds (1.0f);
 			CloseBtnClick ();
-			TallenorMainController.Instance.TouchEnable = true;
+			CocoMainController.Instance.TouchEnable = true;
 		}
 	}
 }

@@ -3,22 +3,21 @@ using UnityEngine.UI;
 using ZenmeNia;
 using System.Collections;
 using System.Collections.Generic;
-using CodeStage.AntiCheat.ObscuredTypes;
 
 namespace Game
 {
     public class GameDressupSceneManage : GameGenericSceneBase
     {
         [Inject]
-        public TallenorDressupData dressupData { get; set; }
+        public CocoDressupData dressupData { get; set; }
         [Inject]
         public DragGestureSignal dragGestureSignal { get; set; }
         [Inject]
         public PinchGestureSignal pinchGestureSignal { get; set; }
         [Inject]
-        public TallenorDressupCategoryBtnClickSignal categoryBtnClickSignal { get; set; }
+        public CocoDressupCategoryBtnClickSignal categoryBtnClickSignal { get; set; }
         [Inject]
-        public TallenorDressupItemBtnClickSignal itemBtnClickSignal { get; set; }
+        public CocoDressupItemBtnClickSignal itemBtnClickSignal { get; set; }
         [Inject]
         public GameGlobalData m_GameData { get; set; }
         [Inject]
@@ -44,7 +43,7 @@ namespace Game
         protected override void Start()
         {
             base.Start();
-            dressGuide = TallenorLoad.InstantiateOrCreate("character_rotate_arrow", this.transform, TallenorLoad.TransStayOption.Local);
+            dressGuide = CocoLoad.InstantiateOrCreate("character_rotate_arrow", this.transform, CocoLoad.TransStayOption.Local);
             // Pinch zoom needs multi-touch. PlayEnd turns it off again.
             Input.multiTouchEnabled = true;
         }
@@ -58,7 +57,7 @@ namespace Game
                 if (recordStateModel.FlowStep == 0)
                 {
                     recordStateModel.FlowStep = 1;
-                    progressData.AddSceneFinishStar(TallenorSceneID.Dressup);
+                    progressData.AddSceneFinishStar(CocoSceneID.Dressup);
                 }
                 if (!gameGlobalData.FirstTimeFlowFinished)
                 {
@@ -75,7 +74,7 @@ namespace Game
             m_CameraOriginPos = m_MainCamera.transform.position;
             m_CameraOriginAngles = m_MainCamera.transform.eulerAngles;
             m_CameraMoveDir = m_CameraFarPos - m_CameraNearPos;
-            base.GetComponent<TallenorDressupUIControl>().Init(dressupData.GetSceneID(m_SceneID));
+            base.GetComponent<CocoDressupUIControl>().Init(dressupData.GetSceneID(m_SceneID));
             CCAnimatorBase animator = m_CurRole.Animation;
             animator.SetAnimationData(new DressupAnimationData());
             animator.SetAnimatorController("dressup_animator");
@@ -113,7 +112,7 @@ namespace Game
             base.RemoveListeners();
         }
 
-        protected override void OnButtonClickWithButtonId(TallenorUINormalButton button, TallenorUIButtonID buttonID)
+        protected override void OnButtonClickWithButtonId(CocoUINormalButton button, CocoUIButtonID buttonID)
         {
             base.OnButtonClickWithButtonId(button, buttonID);
         }
@@ -124,7 +123,7 @@ namespace Game
             StartCoroutine(StartStoryFirst());
             if (!gameGlobalData.FirstTimeFlowFinished)
             {
-                TallenorFlurry.LogEvent("FirstTimeFlow_5_Enter_DU");
+                CocoFlurry.LogEvent("FirstTimeFlow_5_Enter_DU");
             }
         }
         protected override void PlayStart()
@@ -151,13 +150,13 @@ namespace Game
         }
 
 
-        private void OnCategoryBtnClick(TallenorDressupCategoryButton button)
+        private void OnCategoryBtnClick(CocoDressupCategoryButton button)
         {
             m_CurCategory = button.DressupCategoryData.CategoryID;
             ResetCameraAndCharaceter(m_CurCategory);
         }
 
-        private void OnItemBtnClick(TallenorDressupItemButton button)
+        private void OnItemBtnClick(CocoDressupItemButton button)
         {
             if (m_CurCategory== "dress")
             {
@@ -191,7 +190,7 @@ namespace Game
             StarScore(button.DressupItemData);
             GameCenterData.Instance.SetFashionDesignerAchievements(button.DressupItemData.id);
         }
-        public void StarScore(TallenorRoleDressItemHolder dressupItemData)
+        public void StarScore(CocoRoleDressItemHolder dressupItemData)
         {
             // Each item id scores only once for this scene instance, so reclicking or switching
             // back gives no stars.
@@ -207,7 +206,7 @@ namespace Game
             // case uses 35. The star count is always 3.
             if (dressupItemData.lockType == LockType.Free)
             {
-                if (recordStateModel.GetInt(TallenorSceneID.Dressup.ToString()) == 0)
+                if (recordStateModel.GetInt(CocoSceneID.Dressup.ToString()) == 0)
                 {
                     i = 3;
                     
@@ -241,7 +240,7 @@ namespace Game
                 case ContinuousGesturePhase.Started:
                     // A drag that starts on the UI collider is ignored until Finished clears the
                     // flag.
-                    isUGUITouched = CCCollider.IsTouchCollider(TallenorMainController.UICamera, m_UICollider);
+                    isUGUITouched = CCCollider.IsTouchCollider(CocoMainController.UICamera, m_UICollider);
                     // The drag's mode is decided once from its first movement: mostly horizontal
                     // rotates the character, otherwise it pans the camera vertically. It does not
                     // switch mid-gesture.
@@ -287,7 +286,7 @@ namespace Game
             switch (pPinchGesture.Phase)
             {
                 case ContinuousGesturePhase.Started:
-                    isUGUITouched = CCCollider.IsTouchCollider(TallenorMainController.UICamera, m_UICollider);
+                    isUGUITouched = CCCollider.IsTouchCollider(CocoMainController.UICamera, m_UICollider);
                     if (!isUGUITouched)
                     {
                         // Stops any category camera move so the pinch does not fight a running
@@ -462,14 +461,14 @@ namespace Game
             isStoryOn = true;
             string tHead = "judge_02";
             string[] tTexts = new string[] { GameLocalization.Get("txt_tutorial_1_4_mentor") };
-            TallenorStoryDialogDataModel tDialog = TallenorStoryDialogDB.GeneralLeft(tHead, tTexts);
+            CocoStoryDialogDataModel tDialog = CocoStoryDialogDB.GeneralLeft(tHead, tTexts);
             tDialog.buttonEnable = false;
             tDialog.tipEnable = true;
             tDialog.hasMask = true;
             tDialog.backEvent = true;
             tDialog.autoClose = true;
             // Waits for the dialog, which closes itself, before allowing drag again.
-            yield return StartCoroutine(TallenorStoryDialogManager.Instance.ShowDialog(tDialog));
+            yield return StartCoroutine(CocoStoryDialogManager.Instance.ShowDialog(tDialog));
             isStoryOn = false;
         }
     }

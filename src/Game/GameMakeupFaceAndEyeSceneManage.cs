@@ -4,8 +4,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 
-using strange.extensions.command.impl;
-using strange.extensions.mediation.impl;
 
 using ZenmeNia;
 
@@ -27,7 +25,7 @@ namespace Game
         Collider m_UICollider = null;
         bool isUGUITouched = false;
         [SerializeField]
-        TallenorSceneID m_NextScene;
+        CocoSceneID m_NextScene;
 
         [Inject]
         public DownEventSignal m_DownSingal { get; set; }
@@ -41,7 +39,7 @@ namespace Game
         [Inject]
         public MakeupItemDragStartSignal makeupItemBtnStartDragSignal { get; set; }
         [Inject]
-        public TallenorMakeupPaintEndSignal tallenorMakePaintEndSignal { get; set; }
+        public CocoMakeupPaintEndSignal tallenorMakePaintEndSignal { get; set; }
         
         protected override void Start()
         {
@@ -123,9 +121,9 @@ namespace Game
         protected override void PlayStart()
         {
             base.PlayStart();
-            if ( recordStateModel.firstEnterScene( TallenorSceneID.Makeup ) )
+            if ( recordStateModel.firstEnterScene( CocoSceneID.Makeup ) )
             {
-                recordStateModel.SetFirstEnteredScene( TallenorSceneID.Makeup, false );
+                recordStateModel.SetFirstEnteredScene( CocoSceneID.Makeup, false );
                 GameFlurry.DeltaDNA_TutorialStepCompleted( "MU_entered", 29, true, string.Empty );
             }
         }
@@ -156,7 +154,7 @@ namespace Game
         {
             // Records whether this press started on the UI collider, so the drag and pinch that
             // follow leave the character and camera alone.
-            isUGUITouched = CCCollider.IsTouchCollider(TallenorMainController.UICamera, m_UICollider);
+            isUGUITouched = CCCollider.IsTouchCollider(CocoMainController.UICamera, m_UICollider);
         }
         void OnSceneDrag(DragGesture pDragGesture)
         {
@@ -258,7 +256,7 @@ namespace Game
             // Painting items with index 4 or higher use PattingFaceToCamera, which turns the
             // character only when it faces more than 90 degrees away; all other items turn it
             // fully toward the camera.
-            if(pButton.MakeupItemData.Category != TallenorMakeupCategory.Painting)
+            if(pButton.MakeupItemData.Category != CocoMakeupCategory.Painting)
                 MakeCharacterFaceToCamera();
             else if(pButton.MakeupItemData.m_Index < 4)
                 MakeCharacterFaceToCamera();
@@ -269,7 +267,7 @@ namespace Game
             PlayGuide( pButton );
         }
 
-        private void OnItemEndDrag( TallenorMakeupCategory _category)
+        private void OnItemEndDrag( CocoMakeupCategory _category)
         {
             PlayCharacterAnimation(_category, false);
             StopGuide();
@@ -280,29 +278,29 @@ namespace Game
         /// switching; eyelash freezes the face; eyeline and eyeshadow close the eyes. Drag end
         /// undoes each of these.
         /// </summary>
-        public void PlayCharacterAnimation( TallenorMakeupCategory _category, bool OnStart )
+        public void PlayCharacterAnimation( CocoMakeupCategory _category, bool OnStart )
         {
             if (OnStart)
             {
                 switch (_category)
                 {
-                    case TallenorMakeupCategory.Eyebrow:
-                    case TallenorMakeupCategory.Eyecolor:
-                    case TallenorMakeupCategory.Lipgloss:
-                    case TallenorMakeupCategory.Lipstick:
-                    case TallenorMakeupCategory.Cheek:
-                    case TallenorMakeupCategory.Painting:
-                    case TallenorMakeupCategory.Grease:
+                    case CocoMakeupCategory.Eyebrow:
+                    case CocoMakeupCategory.Eyecolor:
+                    case CocoMakeupCategory.Lipgloss:
+                    case CocoMakeupCategory.Lipstick:
+                    case CocoMakeupCategory.Cheek:
+                    case CocoMakeupCategory.Painting:
+                    case CocoMakeupCategory.Grease:
                         if( !m_CurRole.Animation.animator.GetCurrentAnimatorStateInfo(0).IsName("face_standby"))
                             m_CurRole.Animation.Play("face_standby");
                         CurAniData.SetEnableSwitch ( false );
                         break;
-                    case TallenorMakeupCategory.Eyelash:
+                    case CocoMakeupCategory.Eyelash:
                         m_CurRole.Animation.Play ( "face_stop" );
                         m_CurRole.Animation.SetAutoSwithEnable ( false );
                         break;
-                    case TallenorMakeupCategory.Eyeline:
-                    case TallenorMakeupCategory.Eyeshadow:
+                    case CocoMakeupCategory.Eyeline:
+                    case CocoMakeupCategory.Eyeshadow:
                         // Marks the eyes as closed so only the matching drag end plays the
                         // open-eye animation.
                         close = true;
@@ -315,21 +313,21 @@ namespace Game
             {
                 switch (_category)
                 {
-                    case TallenorMakeupCategory.Eyebrow:
-                    case TallenorMakeupCategory.Eyecolor:
-                    case TallenorMakeupCategory.Lipgloss:
-                    case TallenorMakeupCategory.Lipstick:
-                    case TallenorMakeupCategory.Cheek:
-                    case TallenorMakeupCategory.Painting:
-                    case TallenorMakeupCategory.Grease:
+                    case CocoMakeupCategory.Eyebrow:
+                    case CocoMakeupCategory.Eyecolor:
+                    case CocoMakeupCategory.Lipgloss:
+                    case CocoMakeupCategory.Lipstick:
+                    case CocoMakeupCategory.Cheek:
+                    case CocoMakeupCategory.Painting:
+                    case CocoMakeupCategory.Grease:
                         CurAniData.SetEnableSwitch ( true );
                         break;
-                    case TallenorMakeupCategory.Eyelash:
+                    case CocoMakeupCategory.Eyelash:
                         m_CurRole.Animation.SwitchAnimation ();
                         m_CurRole.Animation.SetAutoSwithEnable ( true );
                         break;
-                    case TallenorMakeupCategory.Eyeline:
-                    case TallenorMakeupCategory.Eyeshadow:
+                    case CocoMakeupCategory.Eyeline:
+                    case CocoMakeupCategory.Eyeshadow:
                         // The close flag keeps a second end event from playing the open-eye
                         // animation twice.
                         if (close)
@@ -346,7 +344,7 @@ namespace Game
         }
         bool close = false;
 
-        TallenorMakeupCategory category;
+        CocoMakeupCategory category;
         public void CameraCharacter( bool zoomIn)
         {
             MakeCharacterFaceToCamera();
@@ -409,7 +407,7 @@ namespace Game
         {
             m_Controller.PlayPosGuide( pButton.MakeupItemData.Category, pButton.MakeupItemData.m_Index );
         }
-        public void PlayGuide( TallenorMakeupCategory category)
+        public void PlayGuide( CocoMakeupCategory category)
         {
             // An index of -1 asks for the category guide without a particular item.
             m_Controller.PlayPosGuide( category, -1);
@@ -430,12 +428,12 @@ namespace Game
         protected Texture2D m_EyelashTexture;
         public void Clean()
         {
-            Renderer c_Render = m_CurRole.Body.GetRenderer(TallenorRoleRendererID.Head);
+            Renderer c_Render = m_CurRole.Body.GetRenderer(CocoRoleRendererID.Head);
             ResetTexture(m_HeadTexture, c_Render, "_MainTex");
             ResetTexture(m_HeadDetailLayer, c_Render, "_LayerTex1");
             ResetTexture(m_HeadUV2, c_Render, "_LayerTex2");
 
-            c_Render = m_CurRole.Body.GetRenderer(TallenorRoleRendererID.Eyelash);
+            c_Render = m_CurRole.Body.GetRenderer(CocoRoleRendererID.Eyelash);
             ResetTexture(m_EyelashTexture, c_Render, "_MainTex");
         }
 
@@ -453,12 +451,12 @@ namespace Game
             // Renderer.material gives this renderer its own material instance, so the texture swap
             // does not change the shared material.
             var tex = pRender.material.GetTexture(pLayer) as Texture2D;
-            if (tex != null && !TallenorObjectPool.IsInPool(tex))
+            if (tex != null && !CocoObjectPool.IsInPool(tex))
             {
                 return;
             }
             Debug.LogErrorFormat("[ResetTexture] layer:{0}", pLayer);
-            TallenorObjectPool.DestroyFromPool(tex);
+            CocoObjectPool.DestroyFromPool(tex);
             tex =
                 new Texture2D(pDefaultTexture.width, pDefaultTexture.height, TextureFormat.ARGB32, false);
             tex.SetPixels32(pDefaultTexture.GetPixels32());
@@ -471,7 +469,7 @@ namespace Game
         [SerializeField]
         Image m_BackButtonImage;
         [SerializeField]
-        TallenorUITweenScaleButton m_Vbutton;
+        CocoUITweenScaleButton m_Vbutton;
 
         void PlayVButtonPop()
         {

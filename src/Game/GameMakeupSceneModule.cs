@@ -1,10 +1,5 @@
 using UnityEngine;
 
-using strange.extensions.injector.api;
-using strange.extensions.mediation.api;
-using strange.extensions.mediation.impl;
-using strange.extensions.command.impl;
-using strange.extensions.injector.impl;
 
 using ZenmeNia;
 
@@ -14,7 +9,7 @@ namespace Game
     /// Adds the makeup UI signals on top of the base module. Unbinding runs in reverse before the
     /// base cleanup, so the base signals outlive these.
     /// </summary>
-    public class GameMakeupSceneModule : TallenorMakeupSceneModule
+    public class GameMakeupSceneModule : CocoMakeupSceneModule
     {
         protected override void InitSignals()
         {

@@ -14,9 +14,9 @@ namespace Game
     public class GameMakeupUIControl : GameView
     {
         [SerializeField]
-        TallenorScrollControl m_CategoryScroll = null;
+        CocoScrollControl m_CategoryScroll = null;
         [SerializeField]
-        TallenorScrollControl m_ItemScroll = null;
+        CocoScrollControl m_ItemScroll = null;
         [SerializeField]
         MakeupNewControl m_MakeupControl = null;
 
@@ -27,7 +27,7 @@ namespace Game
         [Inject]
         public MakeupCategoryClickSignal categoryClickSignal { get; set; }
         [Inject]
-        public ZenmeNia.ITallenorMakeupData MakeupData { get; set; }
+        public ZenmeNia.ICocoMakeupData MakeupData { get; set; }
 
         public List<MakeupItemButton> ButtonList
         {
@@ -57,7 +57,7 @@ namespace Game
             // Touch and scrolling stay off while the old list slides 768 units down over 0.3
             // seconds and is rebuilt. The frame waits let destroyed cells go before the next
             // layout and sizing pass.
-            TallenorMainController.Instance.TouchEnable = false;
+            CocoMainController.Instance.TouchEnable = false;
             m_CategoryScroll.ScrollRect.enabled = false;
             CCAction.MoveLocalY(m_CategoryScroll.GridGroup.gameObject, -768.0f, 0.3f, LeanTweenType.linear);
             yield return new WaitForSeconds(0.3f);
@@ -68,18 +68,18 @@ namespace Game
             InitCategories();
             yield return new WaitForEndOfFrame();
             m_CategoryScroll.ScrollRect.enabled = true;
-            TallenorMainController.Instance.TouchEnable = true;
+            CocoMainController.Instance.TouchEnable = true;
         }
 
         void InitCategories()
         {
-            List<TallenorMakeupCategoryData> c_CategoryInfoList = MakeupData.GetCategoryList();
+            List<CocoMakeupCategoryData> c_CategoryInfoList = MakeupData.GetCategoryList();
             MakeupCategoryButton c_Button = null;
             for (int i = 0; i < c_CategoryInfoList.Count; i++)
             {
                 var data = c_CategoryInfoList[i];
                 // Eyebrow and eyecolor are never given a category button.
-                if (data.Category == TallenorMakeupCategory.Eyebrow || data.Category == TallenorMakeupCategory.Eyecolor)
+                if (data.Category == CocoMakeupCategory.Eyebrow || data.Category == CocoMakeupCategory.Eyecolor)
                     continue;
                 MakeupCategoryButton c_Cell = MakeupCategoryButton.Create(c_CategoryInfoList[i], m_CategoryScroll.GridGroup.transform);
                 if (c_Button == null)
@@ -105,9 +105,9 @@ namespace Game
 
             m_MakeupControl.SetCategoryData(pButton.CategoryData);
         }
-        IEnumerator UpdateItemList(TallenorMakeupCategoryData data)
+        IEnumerator UpdateItemList(CocoMakeupCategoryData data)
         {
-            TallenorMainController.Instance.TouchEnable = false;
+            CocoMainController.Instance.TouchEnable = false;
             m_ItemScroll.ScrollRect.enabled = false;
             CCAction.MoveLocalY(m_ItemScroll.GridGroup.gameObject, -768.0f, 0.3f, LeanTweenType.linear);
             yield return new WaitForSeconds(0.3f);
@@ -118,14 +118,14 @@ namespace Game
             InitCategoryItems(data.Category);
             yield return new WaitForEndOfFrame();
             m_ItemScroll.ScrollRect.enabled = true;
-            TallenorMainController.Instance.TouchEnable = true;
+            CocoMainController.Instance.TouchEnable = true;
         }
 
-        void InitCategoryItems(TallenorMakeupCategory category)
+        void InitCategoryItems(CocoMakeupCategory category)
         {
             // The grid layout comes from the category before any buttons are added.
             m_ItemScroll.GridGroup.SetInfo(GameMakeupFaceData.GetGridInfo(category));
-            List<TallenorMakeupItemData> c_ItemInfos = MakeupData.GetItemList(category);
+            List<CocoMakeupItemData> c_ItemInfos = MakeupData.GetItemList(category);
             string c_AssetPath = MakeupData.GetCategoryData(category).m_ItemPrefabsPath;
             int c_TextureIndex = MakeupRoleData.Instance.GetTextureIndex(category);
 
@@ -158,7 +158,7 @@ namespace Game
             m_ItemScroll.SetGridEnable(true);
         }
 
-        public MakeupItemButton GetItemButton( TallenorMakeupCategory category, int textureIndex )
+        public MakeupItemButton GetItemButton( CocoMakeupCategory category, int textureIndex )
         {
             // Returns null when the category is not the one on screen, since m_ButtonList holds
             // only that category's buttons. Calling this before any category is chosen fails,

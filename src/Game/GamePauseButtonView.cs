@@ -1,13 +1,10 @@
 using ZenmeNia;
-using Fenlaria.Common.GameConfig;
-using Fenlaria.Common.Xml;
-using Fenlaria.Common.XmlConfig;
 using UnityEngine;
 using UnityEngine.UI;
 
 namespace Game
 {
-    public class GamePauseButtonView : TallenorUINormalButton
+    public class GamePauseButtonView : CocoUINormalButton
     {
         [SerializeField]
         private Sprite m_PauseSpr;

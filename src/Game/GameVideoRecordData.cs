@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using ZenmeNia;
 using TabTale;
-using Fenlaria.Common.GameConfig;
 
 namespace Game
 {

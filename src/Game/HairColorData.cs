@@ -223,15 +223,15 @@ namespace Game
 			return paintingDatas[pSelected];
 		}
 
-		public void SetHairMaterial(TallenorRoleEntity pRoleEntiry, int pIndex)
+		public void SetHairMaterial(CocoRoleEntity pRoleEntiry, int pIndex)
 		{
 			// Only the first hair item and its first renderer are tinted.
-			List<TallenorDressItemModelSet> hairs = pRoleEntiry.Dress.GetDressItemsByCategory("hair");
+			List<CocoDressItemModelSet> hairs = pRoleEntiry.Dress.GetDressItemsByCategory("hair");
 			if(hairs == null || hairs.Count == 0)
 			{
 				return;
 			}
-			TallenorDressItemModelSet hair = hairs[0];
+			CocoDressItemModelSet hair = hairs[0];
 
 			SkinnedMeshRenderer render = hair.ItemRenderers[0];
 			// Reading material gives this renderer its own material copy, so the tint stays on

@@ -26,7 +26,7 @@ public class MakeupGestureManager : GameView {
     public DownEventSignal m_DownSingal { get; set; }
     [Inject]
     public UpEventSignal m_UpEventSingal { get; set; }
-    TallenorMakeupCategory category;
+    CocoMakeupCategory category;
     List<MakeupItemButton> itemDataList;
 
     protected override void AddListeners()
@@ -69,31 +69,31 @@ public class MakeupGestureManager : GameView {
         makeupGestureMove.transform.position = InitStartPosition().position;
     }
 
-    void InitTargetPosition(TallenorMakeupCategory _category)
+    void InitTargetPosition(CocoMakeupCategory _category)
     {
         Debug.LogError(_category);
         switch (_category)
         {
-            case TallenorMakeupCategory.Eyebrow:
+            case CocoMakeupCategory.Eyebrow:
                 makeupGestureMove.m_ToPos = m_EyeBrowPos.position;
                 break;
-            case TallenorMakeupCategory.Eyecolor:
-            case TallenorMakeupCategory.Eyelash:
-            case TallenorMakeupCategory.Eyeline:
-            case TallenorMakeupCategory.Eyeshadow:
+            case CocoMakeupCategory.Eyecolor:
+            case CocoMakeupCategory.Eyelash:
+            case CocoMakeupCategory.Eyeline:
+            case CocoMakeupCategory.Eyeshadow:
                 makeupGestureMove.m_ToPos = m_EyePos.position;
                 break;
-            case TallenorMakeupCategory.Cheek:
-            case TallenorMakeupCategory.Grease:
+            case CocoMakeupCategory.Cheek:
+            case CocoMakeupCategory.Grease:
                 Debug.LogError("cheek");
                 makeupGestureMove.m_ToPos = m_CheekPos.position;
                 break;
-            case TallenorMakeupCategory.Lipgloss:
-            case TallenorMakeupCategory.Lipstick:
+            case CocoMakeupCategory.Lipgloss:
+            case CocoMakeupCategory.Lipstick:
                 Debug.LogError("lip");
                 makeupGestureMove.m_ToPos = m_LipPos.position;
                 break;
-            case TallenorMakeupCategory.Painting:
+            case CocoMakeupCategory.Painting:
                 makeupGestureMove.m_ToPos = m_PaintPos.position;
                 break;
         }

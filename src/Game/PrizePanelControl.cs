@@ -46,7 +46,7 @@ namespace Game
         {
             this.mainPanel.SetActive(true);
             fullScreenEffect.Play();
-            TallenorAudio.PlaySound(TallenorAudioID.Button_Click_15, false);
+            CocoAudio.PlaySound(CocoAudioID.Button_Click_15, false);
             string path = string.Format("ico_champion_{0}", rankNum);
             // The sprite is loaded by rank from a Resources path "ico_champion_{rank}".
             medalImage.sprite = Resources.Load<Sprite>(path);

@@ -64,7 +64,7 @@ namespace Game
                 m_BounsAni.Play("FinalBounsAni");
                 yield return new WaitForSeconds(1.4f);
             }
-            TallenorAudio.PlayOnTarget(base.gameObject, "sound_effect/button_click_10", true);
+            CocoAudio.PlayOnTarget(base.gameObject, "sound_effect/button_click_10", true);
             float time = (float)(score / 100f);
             LeanTween.scale(bounsScoreText.gameObject, Vector3.one * 1.2f, 0.07f).setLoopPingPong();
             LeanTween.value(bounsScoreText.gameObject, delegate (float value)
@@ -77,7 +77,7 @@ namespace Game
             yield return new WaitForSeconds(time);
             LeanTween.cancel(bounsScoreText.gameObject);
             bounsScoreText.transform.localScale = Vector3.one;
-            TallenorAudio.StopOnTarget(base.gameObject);
+            CocoAudio.StopOnTarget(base.gameObject);
         }
         public IEnumerator SetBounsFinalProgress(int score)
         {

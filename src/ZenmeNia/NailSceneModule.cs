@@ -1,8 +1,7 @@
-using strange.extensions.context.api;
 
 namespace ZenmeNia
 {
-	public class NailSceneModule : TallenorSceneModuleBase
+	public class NailSceneModule : CocoSceneModuleBase
     {
         protected override void InitSignals()
         {

@@ -1,0 +1,177 @@
+// Stand-in for UnityEngine's Component, Behaviour and MonoBehaviour (engine stand-in; not Unity).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Component : Object
+    {
+        internal GameObject m_GameObject;
+        internal bool m_Awoken;
+        internal bool m_Live;
+        internal bool m_Started;
+
+        public GameObject gameObject
+        {
+            get { return m_GameObject; }
+        }
+
+        public Transform transform
+        {
+            get { return m_GameObject == null ? null : m_GameObject.m_Transform; }
+        }
+
+        public string tag
+        {
+            get { return m_GameObject.tag; }
+            set { m_GameObject.tag = value; }
+        }
+
+        public bool CompareTag(string tag)
+        {
+            return m_GameObject.CompareTag(tag);
+        }
+
+        public T GetComponent<T>()
+        {
+            return m_GameObject.GetComponent<T>();
+        }
+
+        public Component GetComponent(Type type)
+        {
+            return m_GameObject.GetComponent(type);
+        }
+
+        public T[] GetComponents<T>()
+        {
+            return m_GameObject.GetComponents<T>();
+        }
+
+        public T GetComponentInChildren<T>()
+        {
+            return m_GameObject.GetComponentInChildren<T>();
+        }
+
+        public T GetComponentInChildren<T>(bool includeInactive)
+        {
+            return m_GameObject.GetComponentInChildren<T>(includeInactive);
+        }
+
+        public Component GetComponentInChildren(Type type)
+        {
+            return m_GameObject.GetComponentInChildren(type);
+        }
+
+        public T[] GetComponentsInChildren<T>()
+        {
+            return m_GameObject.GetComponentsInChildren<T>();
+        }
+
+        public T[] GetComponentsInChildren<T>(bool includeInactive)
+        {
+            return m_GameObject.GetComponentsInChildren<T>(includeInactive);
+        }
+
+        public T GetComponentInParent<T>()
+        {
+            return m_GameObject.GetComponentInParent<T>();
+        }
+    }
+
+    public class Behaviour : Component
+    {
+        internal bool m_Enabled = true;
+
+        public bool enabled
+        {
+            get { return m_Enabled; }
+            set
+            {
+                if (m_Enabled == value)
+                    return;
+                m_Enabled = value;
+                if (m_GameObject != null && !m_Destroyed)
+                    EngineLoop.UpdateState(this);
+            }
+        }
+
+        public bool isActiveAndEnabled
+        {
+            get { return m_Enabled && m_GameObject != null && m_GameObject.activeInHierarchy; }
+        }
+    }
+
+    /// Messages (Awake, OnEnable, Start, Update, LateUpdate, FixedUpdate, OnDisable, OnDestroy) are
+    /// found by name on any component type, public or not, including base classes.
+    public class MonoBehaviour : Behaviour
+    {
+        internal readonly List<Coroutine> m_Coroutines = new List<Coroutine>();
+
+        /// Runs the first step now; returns null (and logs an error) when the object is inactive.
+        public Coroutine StartCoroutine(IEnumerator routine)
+        {
+            if (routine == null)
+                return null;
+            if (m_GameObject == null || !m_GameObject.activeInHierarchy)
+            {
+                Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
+                return null;
+            }
+            Coroutine co = new Coroutine(this, routine);
+            m_Coroutines.Add(co);
+            EngineLoop.s_Coroutines.Add(co);
+            co.Step();
+            return co;
+        }
+
+        public void StopCoroutine(Coroutine routine)
+        {
+            if (routine != null)
+                routine.Stop();
+        }
+
+        public void StopCoroutine(IEnumerator routine)
+        {
+            foreach (Coroutine co in m_Coroutines.ToArray())
+                if (co.m_Root == routine)
+                    co.Stop();
+        }
+
+        public void StopAllCoroutines()
+        {
+            foreach (Coroutine co in m_Coroutines.ToArray())
+                co.Stop();
+        }
+
+        public void Invoke(string methodName, float time)
+        {
+            EngineLoop.s_Invokes.Add(new EngineLoop.PendingInvoke { target = this, method = methodName, due = Time.s_Time + time, repeat = -1f });
+        }
+
+        public void InvokeRepeating(string methodName, float time, float repeatRate)
+        {
+            EngineLoop.s_Invokes.Add(new EngineLoop.PendingInvoke { target = this, method = methodName, due = Time.s_Time + time, repeat = repeatRate });
+        }
+
+        public void CancelInvoke()
+        {
+            EngineLoop.s_Invokes.RemoveAll(i => i.target == this);
+        }
+
+        public void CancelInvoke(string methodName)
+        {
+            EngineLoop.s_Invokes.RemoveAll(i => i.target == this && i.method == methodName);
+        }
+
+        public bool IsInvoking()
+        {
+            return EngineLoop.s_Invokes.Exists(i => i.target == this);
+        }
+
+        public bool IsInvoking(string methodName)
+        {
+            return EngineLoop.s_Invokes.Exists(i => i.target == this && i.method == methodName);
+        }
+    }
+}

@@ -1,0 +1,172 @@
+// Stand-in for UnityEngine's Input, Touch, TouchPhase and KeyCode (engine stand-in; not Unity): driven by the player.
+namespace UnityEngine
+{
+    public enum TouchPhase
+    {
+        Began,
+        Moved,
+        Stationary,
+        Ended,
+        Canceled
+    }
+
+    public struct Touch
+    {
+        public int fingerId { get; set; }
+        public Vector2 position { get; set; }
+        public Vector2 deltaPosition { get; set; }
+        public float deltaTime { get; set; }
+        public int tapCount { get; set; }
+        public TouchPhase phase { get; set; }
+    }
+
+    public enum KeyCode
+    {
+        None = 0,
+        Backspace = 8,
+        Tab = 9,
+        Return = 13,
+        Escape = 27,
+        Space = 32,
+        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
+        UpArrow = 273,
+        DownArrow = 274,
+        RightArrow = 275,
+        LeftArrow = 276,
+        Mouse0 = 323,
+        Mouse1 = 324,
+        Mouse2 = 325
+    }
+
+    /// Input as the player sets it between frames:
+    /// - SetMouse(pos, down): mouse position and left button (button 0). GetMouseButtonDown/Up are true
+    ///   for the one frame after the change (a press and release between two frames gives both).
+    /// - SetTouches(touches): the touches seen from now on. In each later frame Began/Moved touches
+    ///   turn Stationary (delta zero) and Ended/Canceled ones go away, unless set again.
+    /// - PressKey(key): the key is down during the next frame only (GetKeyDown and GetKey true), then up.
+    public static class Input
+    {
+        static Vector3 s_MousePos;
+        static bool s_Mouse, s_PrevMouse, s_ClickedSince, s_MouseDownEdge, s_MouseUpEdge;
+        static Touch[] s_Touches = new Touch[0];
+        static bool s_TouchesFresh;
+        static readonly System.Collections.Generic.HashSet<KeyCode> s_Pending = new System.Collections.Generic.HashSet<KeyCode>();
+        static readonly System.Collections.Generic.HashSet<KeyCode> s_Held = new System.Collections.Generic.HashSet<KeyCode>();
+        static readonly System.Collections.Generic.HashSet<KeyCode> s_Up = new System.Collections.Generic.HashSet<KeyCode>();
+
+        public static bool multiTouchEnabled { get; set; } = true;
+
+        public static void SetMouse(Vector3 position, bool down)
+        {
+            s_MousePos = position;
+            if (down && !s_Mouse)
+                s_ClickedSince = true;
+            s_Mouse = down;
+        }
+
+        public static void SetTouches(Touch[] touches)
+        {
+            s_Touches = touches ?? new Touch[0];
+            s_TouchesFresh = true;
+        }
+
+        public static void PressKey(KeyCode key)
+        {
+            s_Pending.Add(key);
+        }
+
+        internal static void BeginFrame()
+        {
+            s_MouseDownEdge = s_ClickedSince && !s_PrevMouse;
+            s_MouseUpEdge = !s_Mouse && (s_PrevMouse || s_ClickedSince);
+            s_PrevMouse = s_Mouse;
+            s_ClickedSince = false;
+
+            if (!s_TouchesFresh)
+            {
+                var list = new System.Collections.Generic.List<Touch>();
+                foreach (Touch t in s_Touches)
+                {
+                    if (t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled)
+                        continue;
+                    Touch a = t;
+                    a.phase = TouchPhase.Stationary;
+                    a.deltaPosition = Vector2.zero;
+                    list.Add(a);
+                }
+                s_Touches = list.ToArray();
+            }
+            s_TouchesFresh = false;
+
+            s_Up.Clear();
+            s_Up.UnionWith(s_Held);
+            s_Held.Clear();
+            s_Held.UnionWith(s_Pending);
+            s_Pending.Clear();
+            s_Up.ExceptWith(s_Held);
+        }
+
+        internal static void ResetState()
+        {
+            s_MousePos = Vector3.zero;
+            s_Mouse = s_PrevMouse = s_ClickedSince = s_MouseDownEdge = s_MouseUpEdge = false;
+            s_Touches = new Touch[0];
+            s_Pending.Clear();
+            s_Held.Clear();
+            s_Up.Clear();
+            multiTouchEnabled = true;
+        }
+
+        public static Vector3 mousePosition
+        {
+            get { return s_MousePos; }
+        }
+
+        public static bool GetMouseButton(int button)
+        {
+            return button == 0 && (s_Mouse || s_MouseDownEdge);
+        }
+
+        public static bool GetMouseButtonDown(int button)
+        {
+            return button == 0 && s_MouseDownEdge;
+        }
+
+        public static bool GetMouseButtonUp(int button)
+        {
+            return button == 0 && s_MouseUpEdge;
+        }
+
+        public static int touchCount
+        {
+            get { return s_Touches.Length; }
+        }
+
+        public static Touch[] touches
+        {
+            get { return (Touch[])s_Touches.Clone(); }
+        }
+
+        public static Touch GetTouch(int index)
+        {
+            if (index < 0 || index >= s_Touches.Length)
+                throw new System.ArgumentException("Index out of bounds.");
+            return s_Touches[index];
+        }
+
+        public static bool GetKey(KeyCode key)
+        {
+            return s_Held.Contains(key) || (key == KeyCode.Mouse0 && GetMouseButton(0));
+        }
+
+        public static bool GetKeyDown(KeyCode key)
+        {
+            return s_Held.Contains(key) || (key == KeyCode.Mouse0 && s_MouseDownEdge);
+        }
+
+        public static bool GetKeyUp(KeyCode key)
+        {
+            return s_Up.Contains(key) || (key == KeyCode.Mouse0 && s_MouseUpEdge);
+        }
+    }
+}

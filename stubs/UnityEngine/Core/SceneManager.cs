@@ -1,0 +1,93 @@
+// Stand-in for UnityEngine.SceneManagement's SceneManager and Scene (engine stand-in; not Unity).
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.SceneManagement
+{
+    public enum LoadSceneMode
+    {
+        Single,
+        Additive
+    }
+
+    public struct Scene
+    {
+        public string name { get; internal set; }
+        public int buildIndex { get; internal set; }
+
+        public bool IsValid()
+        {
+            return name != null;
+        }
+
+        public bool isLoaded
+        {
+            get { return name != null; }
+        }
+
+        /// The live root objects, DontDestroyOnLoad ones excepted.
+        public GameObject[] GetRootGameObjects()
+        {
+            return EngineLoop.s_Roots.FindAll(g => !g.m_Destroyed && !g.m_DontDestroy).ToArray();
+        }
+    }
+
+    /// LoadScene clears the scene (DontDestroyOnLoad objects stay) and builds a blank one: "Main Camera"
+    /// (tag MainCamera, at (0,1,-10), Camera with field of view 60) and a placeholder root named after
+    /// the scene holding EngineLoop.SceneScripts(name) in order. Inside a frame it happens at the frame's end.
+    public static class SceneManager
+    {
+        internal static Scene s_Active;
+
+        /// Scene names by build index; a name loaded by name is appended when missing.
+        public static readonly List<string> BuildScenes = new List<string>();
+
+        public static event Action<Scene, LoadSceneMode> sceneLoaded;
+
+        public static Scene GetActiveScene()
+        {
+            return s_Active;
+        }
+
+        public static void LoadScene(string sceneName)
+        {
+            LoadScene(sceneName, LoadSceneMode.Single);
+        }
+
+        public static void LoadScene(string sceneName, LoadSceneMode mode)
+        {
+            if (EngineLoop.s_InFrame)
+                EngineLoop.s_PendingScene = sceneName;
+            else
+                DoLoad(sceneName);
+        }
+
+        public static void LoadScene(int sceneBuildIndex)
+        {
+            LoadScene(BuildScenes[sceneBuildIndex]);
+        }
+
+        internal static void DoLoad(string name)
+        {
+            foreach (GameObject go in EngineLoop.s_Roots.ToArray())
+                if (!go.m_DontDestroy)
+                    EngineLoop.DestroyNow(go);
+            if (!BuildScenes.Contains(name))
+                BuildScenes.Add(name);
+            s_Active = new Scene { name = name, buildIndex = BuildScenes.IndexOf(name) };
+            EngineLoop.s_LevelLoadTime = Time.s_Time;
+
+            GameObject cam = new GameObject("Main Camera");
+            cam.tag = "MainCamera";
+            cam.transform.position = new Vector3(0f, 1f, -10f);
+            cam.AddComponent<Camera>().fieldOfView = 60f;
+
+            GameObject root = new GameObject(name) { IsPlaceholder = true };
+            Type[] scripts = EngineLoop.SceneScripts == null ? null : EngineLoop.SceneScripts(name);
+            if (scripts != null)
+                foreach (Type t in scripts)
+                    root.AddComponent(t);
+            sceneLoaded?.Invoke(s_Active, LoadSceneMode.Single);
+        }
+    }
+}

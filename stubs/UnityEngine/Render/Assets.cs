@@ -1,0 +1,153 @@
+// Stand-in for UnityEngine's Sprite, Material, Shader and Mesh assets (engine stand-in; not Unity).
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Sprite : Object
+    {
+        public Texture2D texture { get; private set; }
+        public Rect rect { get; private set; }
+        public Rect textureRect { get { return rect; } }
+        public Vector2 pivot { get; private set; }
+        public float pixelsPerUnit { get; private set; } = 100f;
+
+        public Bounds bounds
+        {
+            get
+            {
+                Vector2 size = rect.size / pixelsPerUnit;
+                Vector2 c = (rect.size * 0.5f - pivot) / pixelsPerUnit;
+                return new Bounds(new Vector3(c.x, c.y, 0f), new Vector3(size.x, size.y, 0f));
+            }
+        }
+
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
+        {
+            return Create(texture, rect, pivot, 100f);
+        }
+
+        // pivot is given relative (0..1) and kept in pixels, as Unity does.
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
+        {
+            Sprite s = new Sprite();
+            s.texture = texture;
+            s.rect = rect;
+            s.pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height);
+            s.pixelsPerUnit = pixelsPerUnit;
+            s.name = texture != null ? texture.name : "";
+            return s;
+        }
+    }
+
+    public class Shader : Object
+    {
+        static readonly Dictionary<string, Shader> s_Shaders = new Dictionary<string, Shader>();
+
+        public int maximumLOD { get; set; } = -1;
+
+        public static Shader Find(string name)
+        {
+            Shader s;
+            if (!s_Shaders.TryGetValue(name ?? "", out s) || s == null)
+            {
+                s = new Shader();
+                s.name = name;
+                s_Shaders[name ?? ""] = s;
+            }
+            return s;
+        }
+
+        public static int PropertyToID(string name) { return name == null ? 0 : name.GetHashCode(); }
+    }
+
+    // Keeps every property set on it; HasProperty is true only for a property that was set.
+    public class Material : Object
+    {
+        Dictionary<string, Color> m_Colors = new Dictionary<string, Color>();
+        Dictionary<string, float> m_Floats = new Dictionary<string, float>();
+        Dictionary<string, Vector4> m_Vectors = new Dictionary<string, Vector4>();
+        Dictionary<string, Texture> m_Textures = new Dictionary<string, Texture>();
+        Dictionary<string, Vector2> m_Offsets = new Dictionary<string, Vector2>();
+        Dictionary<string, Vector2> m_Scales = new Dictionary<string, Vector2>();
+        List<string> m_Keywords = new List<string>();
+
+        public Shader shader { get; set; }
+        public int renderQueue { get; set; } = -1;
+
+        public Material() { shader = Shader.Find("Standard"); }
+
+        public Material(Shader shader) { this.shader = shader; name = ""; }
+
+        public Material(Material source)
+        {
+            name = source.name;
+            CopyPropertiesFromMaterial(source);
+        }
+
+        public void CopyPropertiesFromMaterial(Material m)
+        {
+            shader = m.shader;
+            renderQueue = m.renderQueue;
+            m_Colors = new Dictionary<string, Color>(m.m_Colors);
+            m_Floats = new Dictionary<string, float>(m.m_Floats);
+            m_Vectors = new Dictionary<string, Vector4>(m.m_Vectors);
+            m_Textures = new Dictionary<string, Texture>(m.m_Textures);
+            m_Offsets = new Dictionary<string, Vector2>(m.m_Offsets);
+            m_Scales = new Dictionary<string, Vector2>(m.m_Scales);
+            m_Keywords = new List<string>(m.m_Keywords);
+        }
+
+        public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
+        public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
+        public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
+        public Vector2 mainTextureScale { get { return GetTextureScale("_MainTex"); } set { SetTextureScale("_MainTex", value); } }
+
+        public bool HasProperty(string name)
+        {
+            return m_Colors.ContainsKey(name) || m_Floats.ContainsKey(name) || m_Vectors.ContainsKey(name)
+                || m_Textures.ContainsKey(name) || m_Offsets.ContainsKey(name) || m_Scales.ContainsKey(name);
+        }
+
+        // An unset colour reads white, as a shader's tint defaults.
+        public Color GetColor(string name) { Color c; return m_Colors.TryGetValue(name, out c) ? c : Color.white; }
+        public void SetColor(string name, Color value) { m_Colors[name] = value; }
+        public float GetFloat(string name) { float f; return m_Floats.TryGetValue(name, out f) ? f : 0f; }
+        public void SetFloat(string name, float value) { m_Floats[name] = value; }
+        public int GetInt(string name) { return (int)GetFloat(name); }
+        public void SetInt(string name, int value) { SetFloat(name, value); }
+        public Vector4 GetVector(string name) { Vector4 v; return m_Vectors.TryGetValue(name, out v) ? v : Vector4.zero; }
+        public void SetVector(string name, Vector4 value) { m_Vectors[name] = value; }
+        public Texture GetTexture(string name) { Texture t; return m_Textures.TryGetValue(name, out t) ? t : null; }
+        public void SetTexture(string name, Texture value) { m_Textures[name] = value; }
+        public Vector2 GetTextureOffset(string name) { Vector2 v; return m_Offsets.TryGetValue(name, out v) ? v : Vector2.zero; }
+        public void SetTextureOffset(string name, Vector2 value) { m_Offsets[name] = value; }
+        public Vector2 GetTextureScale(string name) { Vector2 v; return m_Scales.TryGetValue(name, out v) ? v : Vector2.one; }
+        public void SetTextureScale(string name, Vector2 value) { m_Scales[name] = value; }
+
+        public void EnableKeyword(string keyword) { if (!m_Keywords.Contains(keyword)) m_Keywords.Add(keyword); }
+        public void DisableKeyword(string keyword) { m_Keywords.Remove(keyword); }
+        public bool IsKeywordEnabled(string keyword) { return m_Keywords.Contains(keyword); }
+    }
+
+    public class Mesh : Object
+    {
+        public Vector3[] vertices { get; set; } = new Vector3[0];
+        public Vector3[] normals { get; set; } = new Vector3[0];
+        public Vector2[] uv { get; set; } = new Vector2[0];
+        public int[] triangles { get; set; } = new int[0];
+        public Bounds bounds { get; set; }
+        public int vertexCount { get { return vertices.Length; } }
+
+        public void Clear() { vertices = new Vector3[0]; normals = new Vector3[0]; uv = new Vector2[0]; triangles = new int[0]; }
+
+        public void RecalculateBounds()
+        {
+            if (vertices.Length == 0) { bounds = new Bounds(); return; }
+            Bounds b = new Bounds(vertices[0], Vector3.zero);
+            foreach (Vector3 v in vertices) b.Encapsulate(v);
+            bounds = b;
+        }
+
+        public void RecalculateNormals() { }
+    }
+}

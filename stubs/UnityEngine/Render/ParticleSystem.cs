@@ -1,0 +1,102 @@
+// Stand-in for UnityEngine's ParticleSystem (engine stand-in; not Unity). Keeps play state; draws nothing.
+namespace UnityEngine
+{
+    public enum ParticleSystemStopBehavior { StopEmittingAndClear = 0, StopEmitting = 1 }
+
+    public struct ParticleCollisionEvent
+    {
+        public Vector3 intersection;
+        public Vector3 normal;
+        public Vector3 velocity;
+        public Component colliderComponent;
+    }
+
+    public class ParticleSystem : Component
+    {
+        float m_Start;
+        bool m_Playing;
+        bool m_Paused;
+
+        public struct MainModule
+        {
+            readonly ParticleSystem m_System;
+            internal MainModule(ParticleSystem system) { m_System = system; }
+            public float duration { get { return m_System.m_Duration; } set { m_System.m_Duration = value; } }
+            public bool loop { get { return m_System.m_Loop; } set { m_System.m_Loop = value; } }
+            public float startLifetime { get { return m_System.m_Lifetime; } set { m_System.m_Lifetime = value; } }
+            public float simulationSpeed { get { return m_System.m_SimulationSpeed; } set { m_System.m_SimulationSpeed = value; } }
+            public bool playOnAwake { get { return m_System.m_PlayOnAwake; } set { m_System.m_PlayOnAwake = value; } }
+        }
+
+        public struct EmissionModule
+        {
+            readonly ParticleSystem m_System;
+            internal EmissionModule(ParticleSystem system) { m_System = system; }
+            public bool enabled { get { return m_System.m_Emission; } set { m_System.m_Emission = value; } }
+        }
+
+        internal float m_Duration = 5f;
+        internal bool m_Loop = true;
+        internal float m_Lifetime = 5f;
+        internal float m_SimulationSpeed = 1f;
+        internal bool m_PlayOnAwake = true;
+        internal bool m_Emission = true;
+
+        public MainModule main { get { return new MainModule(this); } }
+        public EmissionModule emission { get { return new EmissionModule(this); } }
+
+        public float time { get { return m_Playing ? (Time.time - m_Start) * m_SimulationSpeed : 0f; } }
+
+        // A system that does not loop stops once its duration and its particles' lifetime are over.
+        public bool isPlaying
+        {
+            get
+            {
+                if (m_Playing && !m_Paused && !m_Loop && time >= m_Duration + m_Lifetime) m_Playing = false;
+                return m_Playing && !m_Paused;
+            }
+        }
+
+        public bool isPaused { get { return m_Playing && m_Paused; } }
+        public bool isStopped { get { return !isPlaying && !m_Paused; } }
+        public bool isEmitting { get { return isPlaying && m_Emission && (m_Loop || time < m_Duration); } }
+        public int particleCount { get { return isEmitting ? 1 : 0; } }
+
+        ParticleSystem[] Targets(bool withChildren)
+        {
+            return withChildren ? GetComponentsInChildren<ParticleSystem>() : new[] { this };
+        }
+
+        public void Play() { Play(true); }
+        public void Play(bool withChildren)
+        {
+            foreach (ParticleSystem p in Targets(withChildren))
+            {
+                if (!p.m_Playing || !p.m_Paused) p.m_Start = Time.time;
+                p.m_Playing = true;
+                p.m_Paused = false;
+            }
+        }
+
+        public void Stop() { Stop(true); }
+        public void Stop(bool withChildren) { Stop(withChildren, ParticleSystemStopBehavior.StopEmitting); }
+        public void Stop(bool withChildren, ParticleSystemStopBehavior stopBehavior)
+        {
+            foreach (ParticleSystem p in Targets(withChildren)) { p.m_Playing = false; p.m_Paused = false; }
+        }
+
+        public void Pause() { Pause(true); }
+        public void Pause(bool withChildren) { foreach (ParticleSystem p in Targets(withChildren)) if (p.m_Playing) p.m_Paused = true; }
+
+        public bool IsAlive() { return isPlaying || isPaused; }
+        public bool IsAlive(bool withChildren) { return IsAlive(); }
+
+        // No particles fly, so none collide.
+        public int GetSafeCollisionEventSize() { return 0; }
+        public int GetCollisionEvents(GameObject go, ParticleCollisionEvent[] collisionEvents) { return 0; }
+
+        public void Clear() { }
+        public void Clear(bool withChildren) { }
+        public void Emit(int count) { }
+    }
+}

@@ -1,0 +1,21 @@
+using System;
+using System.IO;
+using UnityEngine;
+
+namespace Game.Tests
+{
+    /// <summary>Boots the game as the player does, on a clean engine; a new boot keeps the saved data unless asked.</summary>
+    static class TestBoot
+    {
+        public static void Boot(string scene = null, bool keepSaves = false)
+        {
+            EngineLoop.Reset();
+            if (!keepSaves)
+                Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N")));
+            PlayerPrefs.Reload();
+            Player.Program.Boot();
+            if (scene != null)
+                Player.Program.EnterScene(scene);
+        }
+    }
+}
