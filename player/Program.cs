@@ -283,6 +283,8 @@ namespace Player
             Renderer renderer = component as Renderer;
             if (renderer != null && renderer.sharedMaterial != null && renderer.sharedMaterial.mainTexture != null)
                 return name + " tex=" + renderer.sharedMaterial.mainTexture.name;
+            if (component is Camera)
+                return name + " at " + component.transform.position;
             return name;
         }
     }

@@ -1,6 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Game;
+using ZenmeNia;
 
 namespace Player
 {
@@ -14,23 +20,316 @@ namespace Player
         public static readonly Dictionary<string, Type[]> Scenes = new Dictionary<string, Type[]>
         {
             { "Spa", new[] { typeof(SpaSceneModule) } },
+            { "Makeup", new[] { typeof(GameMakeupSceneModule), typeof(GameMakeupFaceAndEyeSceneManage), typeof(MakeupNewControl), typeof(GameMakeupUIControl) } },
+            { "Dressup", new[] { typeof(GameDressupSceneModule), typeof(GameDressupSceneManage), typeof(CocoDressupUIControl) } },
+            { "NailSalon", new[] { typeof(NailSceneModule), typeof(NailSceneManager), typeof(NailUIControl) } },
+        };
+
+        /// <summary>
+        /// Scene name: the parts its UI holds. The UI is the "Camera_UI" child of the scene's root (a
+        /// UI camera holding the canvas parts); each part is built into it when the scene loads.
+        /// </summary>
+        public static readonly Dictionary<string, List<Action<Transform>>> SceneUI = new Dictionary<string, List<Action<Transform>>>
+        {
+            { "Spa", new List<Action<Transform>> { StarBar, Spa } },
+            { "NailSalon", new List<Action<Transform>> { StarBar, NailSalon } },
+            { "Hairsalon", new List<Action<Transform>> { StarBar } },
+            { "Makeup", new List<Action<Transform>> { StarBar, Makeup } },
+            { "Dressup", new List<Action<Transform>> { StarBar } },
+            { "CoverShoot", new List<Action<Transform>> { StarBar } },
+            { "Contest", new List<Action<Transform>> { StarBar } },
         };
 
         /// <summary>Prefab path: the scripts its root carries, and the serialized values a job needs.</summary>
         public static readonly Dictionary<string, Action<GameObject>> Prefabs = new Dictionary<string, Action<GameObject>>
         {
+            { "spa_category", p => p.AddComponent<SpaCategoryButton>() },
+            { "spa_plant/cleaner", p => SpaTool<SpaCleanserButton>(p, "Cleanser", SpaCategory.Cleanser) },
+            { "spa_plant/mask", SpaMask },
+            { "spa_plant/pimple", p =>
+                {
+                    SpaTool<SpaPimpleButton>(p, "Pimple", SpaCategory.Pimple);
+                    SpaTool<SpaPimpleButton>(p, "Swab", SpaCategory.PimpleSwab);
+                }
+            },
+            { "spa_plant/nosestrip", p =>
+                {
+                    SpaTray(p.AddComponent<SpaNosestripControl>());
+                    SpaTool<SpaNosestripButton>(p, "Nosestrip", SpaCategory.Nosestrip);
+                }
+            },
+            { "spa_plant/steam", p => SpaTool<SpaSteamButton>(p, "Steam", SpaCategory.Steam) },
+            { "spa_plant/pouch", p => SpaTool<SpaPouchButton>(p, "Pouch", SpaCategory.Pouch) },
+            { "spa_plant/concealer", p => SpaTool<SpaConcealerButton>(p, "Concealer", SpaCategory.Concealer) },
+            { "spa_plant/perfume", p => SpaTool<SpaPerfumeButton>(p, "Perfume", SpaCategory.Perfume) },
+            { "Gold", p => p.transform.Find("Gold").gameObject.AddComponent<GameGoldMoveView>() },
+            { "FinishedStarPrefab", FinishedStar },
+            { "SpecialOffer", p => Popup<SpecialOfferControl>(p, "SpecialOffer") },
+            { "PausePopup", p =>
+                {
+                    Popup<PausePopup>(p, "PausePopup");
+                    Button(p, "Play", CocoUIButtonID.Pause_Play);
+                    Button(p, "Quit", CocoUIButtonID.Pause_Popup_Close);
+                }
+            },
+            { "Popup/NoStarPopup", p => Popup<CocoGenericPopupBase>(p, "NoStarPopup") },
+            { "Popup/FinalScorePopup", p => Popup<CocoGenericPopupBase>(p, "FinalScore") },
+            { "Popup/SaveVideoPopup", p => Popup<CocoGenericPopupBase>(p, "SaveVideo") },
+            { "Panel_RateUSPop", p => Popup<CocoGenericPopupBase>(p, "Rateus") },
+            { "UI/button/NailShapeButton", p => p.AddComponent<NailShapeButton>() },
+            { "UI/button/NailPolishButton", p => p.AddComponent<NailPolishButton>() },
+            { "UI/button/NailPatternButton", p => p.AddComponent<NailPatternButton>() },
+            { "UI/button/NailRhinestoneButton", p => p.AddComponent<NailRhinestoneButton>() },
+            { "UI/button/NailringButton", p => p.AddComponent<NailRingButton>() },
+            { "UI/button/NailAccessoryButton", p => p.AddComponent<NailAccessoryButton>() },
+            { "UI/button/NailClearButton", p => p.AddComponent<NailClearButton>() },
         };
 
+        /// <summary>Gives the prefabs their scripts, and has each scene's UI built as it loads.</summary>
         public static void LoadPrefabs()
         {
+            for (int f = 1; f <= 5; f++)
+                foreach (string shape in new[] { "a", "b", "c", "d", "e", "f" })
+                    foreach (string kind in new[] { "shape", "collide" })
+                        NailModel(Resources.Load<GameObject>(string.Format("nail/{0}/nail_{1}_{2:D2}", kind, shape, f)), f);
             foreach (KeyValuePair<string, Action<GameObject>> prefab in Prefabs)
                 prefab.Value(Resources.Load<GameObject>(prefab.Key));
+            SceneManager.sceneLoaded -= BuildUI;
+            SceneManager.sceneLoaded += BuildUI;
+        }
+
+        static Transform UIOf(string scene)
+        {
+            GameObject root = GameObject.Find("/" + scene);
+            if (root == null)
+                return null;
+            Transform ui = root.transform.Find("Camera_UI");
+            ui.GetComponent<Camera>();
+            return ui;
+        }
+
+        static void BuildUI(Scene scene, LoadSceneMode mode)
+        {
+            List<Action<Transform>> parts;
+            if (SceneUI.TryGetValue(scene.name, out parts))
+                foreach (Action<Transform> part in parts)
+                    part(UIOf(scene.name));
+        }
+
+        /// <summary>The coin score bar (its gold icon is "statesIcon") and the coin spawner.</summary>
+        static void StarBar(Transform ui)
+        {
+            ui.Find("GoldScoreBar").gameObject.AddComponent<GoldScoreBarView>().TargetGold.name = "statesIcon";
+            GameGenerateStarView spawner = ui.Find("StarSpawner").gameObject.AddComponent<GameGenerateStarView>();
+            spawner.starRange = Enumerable.Range(0, 5).Select(i => new Vector2(i * 0.2f - 0.5f, i * 0.2f - 0.4f)).ToArray();
+        }
+
+        /// <summary>
+        /// The makeup root's wiring: the makeup control and its list know each other and share the
+        /// manager's effect control; the face's makeup layers start clear; the item list sits right
+        /// of the face; the UI collider is out of the way; the guide has its four far anchors.
+        /// </summary>
+        static void Makeup(Transform ui)
+        {
+            Transform root = ui.parent;
+            MakeupNewControl control = root.GetComponent<MakeupNewControl>();
+            GameMakeupUIControl list = root.GetComponent<GameMakeupUIControl>();
+            GameMakeupFaceAndEyeSceneManage manager = root.GetComponent<GameMakeupFaceAndEyeSceneManage>();
+            Wire(control, "m_UIControl", list);
+            Wire(list, "m_MakeupControl", control);
+            Wire(control, "m_EffectControl", Serialized(manager, "m_EffectControl"));
+            Texture2D clear = new Texture2D(64, 64);
+            clear.SetPixels(new Color[64 * 64]);
+            Wire(manager, "m_HeadDetailLayer", clear);
+            Wire(manager, "m_HeadUV2", clear);
+            Transform items = ((Component)Serialized(list, "m_ItemScroll")).transform;
+            items.position = new Vector3(3f, 0f, 0f);
+            items.localScale = Vector3.one * 0.001f;
+            ((Component)Serialized(manager, "m_UICollider")).transform.position = new Vector3(0f, 0f, -100f);
+            Component guide = (Component)Serialized(manager, "m_Controller");
+            Wire(guide, "m_FarPos", Enumerable.Range(0, 4).Select(i => guide.transform.Find("FarPos" + i)).ToArray());
+        }
+
+        /// <summary>Where the role's nail_0N bone is (role space; see CocoRoleEntity.Create).</summary>
+        static Vector3 NailAt(int finger)
+        {
+            return new Vector3(0.06f + 0.03f * (finger - 3), 1.5f, 0.63f);
+        }
+
+        /// <summary>A nail model (or its open-hand collider model): its mesh, 2 cm wide, sits on its finger's nail.</summary>
+        static void NailModel(GameObject p, int finger)
+        {
+            p.IsPlaceholder = false;
+            Transform mesh = new GameObject("mesh").transform;
+            mesh.SetParent(p.transform, false);
+            mesh.localPosition = NailAt(finger);
+            mesh.localScale = Vector3.one * 0.02f;
+            mesh.gameObject.AddComponent<SkinnedMeshRenderer>();
+        }
+
+        /// <summary>
+        /// The nail camera's poses: the hand 30 cm ahead (near, work), the wrist (far), each finger
+        /// close up; the item list at the right edge of the near view.
+        /// </summary>
+        static void NailSalon(Transform ui)
+        {
+            NailUIControl control = ui.parent.GetComponent<NailUIControl>();
+            Vector3 near = new Vector3(0.06f, 1.5f, 0.33f);
+            ((Transform)Serialized(control, "m_CameraNear")).position = near;
+            ((Transform)Serialized(control, "m_CameraWork")).position = near;
+            ((Transform)Serialized(control, "m_CameraFar")).position = new Vector3(0.06f, 1.47f, 0.13f);
+            ((Component)Serialized(control, "m_ItemScroll")).transform.position = new Vector3(0.26f, 1.5f, 0.63f);
+            Wire(control, "m_FingerNearTrans", Enumerable.Range(1, 5).Select(f =>
+            {
+                Transform t = new GameObject("FingerNear" + f).transform;
+                t.SetParent(ui.parent, false);
+                t.position = NailAt(f) + new Vector3(0f, 0f, -0.12f);
+                return t;
+            }).ToArray());
+        }
+
+        /// <summary>
+        /// The spa, placed for the main camera at (0,1,-10): the face 1 unit before it ("Face", a 1x1
+        /// quad filling the screen's middle; its disabled collider only marks it for scripts), the UI
+        /// canvas 100 before the UI camera (1 unit a pixel) with the category tabs' strip on the left
+        /// and the tool tray below (sliding 200 up), the rinse nozzle whose shown place is on screen
+        /// and hidden place off it, the effects camera; the manager last, so the parts start first.
+        /// </summary>
+        static void Spa(Transform ui)
+        {
+            Transform root = ui.parent;
+            Transform canvas = SpaPart(ui, "Canvas", new Vector3(0f, 0f, 100f), 0.1504f);
+            SpaPlantControl plant = SpaPart(canvas, "Plant", new Vector3(300f, -500f, 0f), 1f, false).gameObject.AddComponent<SpaPlantControl>();
+            Wire(plant, "m_ShowOffset", new Vector3(0f, 200f, 0f));
+            GameSpaNozzleItemView nozzle = SpaPart(SpaPart(root, "NozzleRoot", new Vector3(-0.07f, -3.232f, -9.988f), 4f), "Nozzle", Vector3.zero, 0.05f).gameObject.AddComponent<GameSpaNozzleItemView>();
+            nozzle.transform.localPosition = nozzle.showPos;
+            Wire(plant, "nozzle", nozzle);
+            plant.gameObject.SetActive(true);
+            Camera effects = SpaPart(root, "EffectCamera", new Vector3(0f, 1f, -10f), 1f).gameObject.AddComponent<Camera>();
+            effects.gameObject.AddComponent<SpaParticleControl>();
+            SpaCategoryControl tabs = SpaPart(root, "CategoryControl", Vector3.zero, 1f).gameObject.AddComponent<SpaCategoryControl>();
+            Wire(tabs, "m_PlantControl", plant);
+            Wire(tabs, "m_NozzleView", nozzle);
+            Wire(tabs, "m_SelectedButton", null);
+            Wire(tabs, "UICamera", ui.GetComponent<Camera>());
+            Collider strip = SpaPart(canvas, "CategoryStrip", new Vector3(-482f, 0f, 0f), 1f).gameObject.AddComponent<BoxCollider>();
+            ((BoxCollider)strip).size = new Vector3(60f, 768f, 1f);
+            Wire(tabs, "m_UICollider", strip);
+            SpaSceneManager manager = root.gameObject.AddComponent<SpaSceneManager>();
+            Component face = (Component)Serialized(manager, "characterController");
+            face.name = "Face";
+            face.transform.position = new Vector3(0f, 1f, -9f);
+            face.gameObject.AddComponent<BoxCollider>().enabled = false;
+            foreach (KeyValuePair<string, int> guide in new Dictionary<string, int> { { "m_PimpleGuide", 7 }, { "m_PouchGuide", 2 } })
+            {
+                Component view = (Component)Serialized(face, guide.Key);
+                Wire(view, "m_Icons", Enumerable.Range(0, guide.Value).Select(i => view.transform.Find("Icon" + i).gameObject).ToList());
+                view.gameObject.SetActive(false);
+            }
+            Action naming = null;
+            naming = () =>
+            {
+                SpaCategoryButton[] buttons = UnityEngine.Object.FindObjectsOfType<SpaCategoryButton>();
+                foreach (SpaCategoryButton button in buttons)
+                    button.name = "Tab_" + button.Category;
+                if (buttons.Length > 0)
+                    EngineLoop.BeforeUpdate -= naming;
+            };
+            EngineLoop.BeforeUpdate += naming;
+        }
+
+        static Transform SpaPart(Transform parent, string name, Vector3 position, float scale, bool active = true)
+        {
+            GameObject go = new GameObject(name) { IsPlaceholder = true };
+            go.SetActive(active);
+            go.transform.SetParent(parent, false);
+            go.transform.localPosition = position;
+            go.transform.localScale = Vector3.one * scale;
+            return go.transform;
+        }
+
+        /// <summary>A tool of a spa_plant tray: its step, and its icon following the finger.</summary>
+        static T SpaTool<T>(GameObject p, string name, SpaCategory category) where T : SpaDragButton
+        {
+            T tool = p.transform.Find(name).gameObject.AddComponent<T>();
+            Wire(tool, "m_category", category);
+            return tool;
+        }
+
+        /// <summary>The mask tray: the mask brush (the cleanser with the mask step), two cucumbers.</summary>
+        static void SpaMask(GameObject p)
+        {
+            SpaMaskControl control = p.AddComponent<SpaMaskControl>();
+            SpaTool<SpaCleanserButton>(p, "MaskBrush", SpaCategory.Mask);
+            for (int i = 0; i < 2; i++)
+                p.transform.Find("Cucumber" + i).gameObject.AddComponent<SpaPasteButton>();
+            SpaTray(control);
+        }
+
+        /// <summary>The tray a control brings in to take things off, with two icon slots.</summary>
+        static void SpaTray(Component control)
+        {
+            Component tray = (Component)Serialized(control, "m_TrayPrefab");
+            Wire(tray, "m_IconPosTranses", new[] { tray.transform.Find("Slot0"), tray.transform.Find("Slot1") });
+            Wire(tray, "m_StartPos", new Vector3(0f, -600f, 0f));
+            Wire(tray, "m_EndPos", new Vector3(0f, -600f, 0f));
+            Wire(tray, "m_TartetPos", new Vector3(0f, -300f, 0f));
+        }
+
+        static object Serialized(object target, string field)
+        {
+            return target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(target);
+        }
+
+        /// <summary>Sets a serialized field; a blank part it held goes.</summary>
+        static void Wire(object target, string field, object value)
+        {
+            Component old = Serialized(target, field) as Component;
+            if (old != null)
+                UnityEngine.Object.Destroy(old.gameObject);
+            target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
+        }
+
+        /// <summary>The reward popup with its three skill slots (style, fitness, dance) and the star bar.</summary>
+        static void FinishedStar(GameObject p)
+        {
+            GameFinishedStarView view = p.AddComponent<GameFinishedStarView>();
+            view.profileIcons = Parts(p, "ProfileIcon", 3);
+            view.profileFillUIs = Parts(p, "ProfileFill", 3);
+            view.flyIconUIs = Parts(p, "FlyIcon", 3);
+            view.levelTexts = Parts(p, "LevelText", 3).Select(g => g.GetComponent<Text>()).ToArray();
+            view.profileParticles = Parts(p, "ProfileParticle", 2).Select(g => g.GetComponent<ParticleSystem>()).ToArray();
+            view.progressBarUI.AddComponent<ProgressBarControl>();
+        }
+
+        static GameObject[] Parts(GameObject p, string name, int count)
+        {
+            return Enumerable.Range(0, count).Select(i => p.transform.Find(name + i).gameObject).ToArray();
+        }
+
+        /// <summary>A popup script reporting key when it closes, with a close button ("Close", Popup_Close).</summary>
+        static void Popup<T>(GameObject p, string key) where T : CocoGenericPopupBase
+        {
+            p.AddComponent<T>().popupKey = key;
+            Button(p, "Close", CocoUIButtonID.Popup_Close);
+        }
+
+        static void Button(GameObject p, string name, CocoUIButtonID id)
+        {
+            p.transform.Find(name).gameObject.AddComponent<CocoUINormalButton>().ButtonID = id;
         }
 
         /// <summary>A blank button of that name in the current scene's UI, as a scene's button would be.</summary>
         public static GameObject BlankButton(string name)
         {
-            return null;
+            Transform ui = UIOf(SceneManager.GetActiveScene().name);
+            if (ui == null)
+                return null;
+            GameObject button = new GameObject(name);
+            button.transform.SetParent(ui, false);
+            button.AddComponent<Image>();
+            button.AddComponent<CocoUINormalButton>();
+            return button;
         }
 
         public static Type[] ScriptsFor(string scene)

@@ -59,7 +59,7 @@ public class CCNailControl : MonoBehaviour
     {
 		m_HandState = state;
 
-		if (m_HandState == NailHandState.Closed)
+		if (m_HandState == NailHandState.Close)
 		{
 			foreach (KeyValuePair<int, ZenmeNia.CocoMakeupPaintKit> pair in m_PaintDict)
 			{
@@ -253,7 +253,7 @@ public class CCNailControl : MonoBehaviour
 		Material newMat = new Material(material);
 		Texture2D texture = Resources.Load<Texture2D>(NailCategory.Rhinestone.GetTexturePath(texture_index));
 		newMat.SetTexture("_MainTex", texture);
-		newMat.name = NailCategory.Pattern.GetRVKey(texture_index);
+		newMat.name = NailCategory.Rhinestone.GetRVKey(texture_index);
 		Material[] mats = new Material[3];
 		mats[0] = material;
 		// Carries over slot 1 when present. The rhinestone always goes into slot 2.
@@ -353,7 +353,7 @@ public class CCNailControl : MonoBehaviour
 		{
 			// Each nail has one collider for the closed hand and another for the open hand. The
 			// one matching the current state is tested.
-			MeshCollider mCollider = m_HandState == NailHandState.Closed ? item.ItemMeshCollider_01 : item.ItemMeshCollider_02;
+			MeshCollider mCollider = m_HandState == NailHandState.Close ? item.ItemMeshCollider_01 : item.ItemMeshCollider_02;
 			RaycastHit hit = mCollider.GetColliderHit(screenPos);
 			if (hit.collider == null) continue;
 
@@ -377,7 +377,7 @@ public class CCNailControl : MonoBehaviour
 			// Unpainted nails are skipped before any raycast is made.
 			if (!item.IsPatterned) continue;
 
-			MeshCollider mCollider = m_HandState == NailHandState.Closed ? item.ItemMeshCollider_01 : item.ItemMeshCollider_02;
+			MeshCollider mCollider = m_HandState == NailHandState.Close ? item.ItemMeshCollider_01 : item.ItemMeshCollider_02;
 			RaycastHit hit = mCollider.GetColliderHit(screenPos);
 			if (hit.collider == null) continue;
 

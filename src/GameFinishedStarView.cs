@@ -273,7 +273,8 @@ public class GameFinishedStarView: GameView
 			
 			pStartPos = this.popupUICamera.ScreenToWorldPoint(pStartPos);
 			this.flyStarUI.transform.position = pStartPos;
-			this.flyIconUI.transform.position = pStartPos;
+			// Scenes without a skill (CoverShoot, for one) have no icon: only the star flies.
+			if (flyIconUI != null) this.flyIconUI.transform.position = pStartPos;
 
 
 			Transform pShineParticleTrans = flyStarUI.transform.Find("Particle System - Star");
@@ -286,14 +287,14 @@ public class GameFinishedStarView: GameView
 
 			Transform pLightTrans = flyStarUI.transform.Find("GiftLighting");
 			pLightTrans.localScale = Vector3.zero;
-			Transform pIconLightTrans = flyIconUI.transform.Find("GiftLighting");
-			pIconLightTrans.localScale = Vector3.zero;
+			Transform pIconLightTrans = flyIconUI != null ? flyIconUI.transform.Find("GiftLighting") : null;
+			if (pIconLightTrans != null) pIconLightTrans.localScale = Vector3.zero;
 			
 			// Spin direction depends on which side of x = -100 the star starts.
 			float pDir = flyStarUI.transform.localPosition.x > -100f ? 1f : -1f;
 			float pFallTime = 1f;
-			LeanTween.moveLocalY(flyIconUI, -28f, pFallTime).setEase(LeanTweenType.easeOutBounce);
-			LeanTween.moveLocalX(flyIconUI, 100f, pFallTime);
+			if (flyIconUI != null) LeanTween.moveLocalY(flyIconUI, -28f, pFallTime).setEase(LeanTweenType.easeOutBounce);
+			if (flyIconUI != null) LeanTween.moveLocalX(flyIconUI, 100f, pFallTime);
 			LeanTween.rotateAroundLocal(flyStarUI.transform.Find("Image_Star").GetComponent<RectTransform>(), Vector3.forward, 144f * pDir, pFallTime);
 			LeanTween.moveLocalY(flyStarUI, 0f, pFallTime).setEase(LeanTweenType.easeOutBounce).setOnUpdate(onStarFallUpdate);
 			LeanTween.moveLocalX(flyStarUI, -30f, pFallTime);
@@ -302,7 +303,7 @@ public class GameFinishedStarView: GameView
 			float pShowLightTime = 0.1f;
 			yield return new WaitForSeconds(pShowLightTime);
 			LeanTween.scale(pLightTrans.gameObject, Vector3.one, 0.3f);
-			LeanTween.scale(pIconLightTrans.gameObject, Vector3.one, 0.3f);
+			if (pIconLightTrans != null) LeanTween.scale(pIconLightTrans.gameObject, Vector3.one, 0.3f);
 			// Waits until 0.2 s before the fall ends so the bar starts sliding in as the star
 			// lands.
 			yield return new WaitForSeconds(pFallTime - pShowLightTime - 0.2f);
@@ -373,7 +374,7 @@ public class GameFinishedStarView: GameView
 
 			yield return new WaitForSeconds(pFlyTime);
 			CocoAudio.PlaySound(CocoAudioID.Button_Click_03);
-			flyIconUI.SetActive(false);
+			if (flyIconUI != null) flyIconUI.SetActive(false);
 			profileParticles[0].Stop();
 			if (pEndPosUI != null)
 			{

@@ -19,16 +19,39 @@ public class GameHairSalonScenceManager : GameGenericSceneBase
 	[SerializeField]
 	private Image m_BackButton;
 
+	[Inject]
+	public HairSalonToNextStepSignal toNextStepSignal { get; set; }
+
     #region Func
 
     protected override void AddListeners()
     {
 		base.AddListeners();
+		toNextStepSignal.AddListener(OnNextStep);
 	}
 
 	protected override void RemoveListeners()
     {
         base.RemoveListeners();
+        toNextStepSignal.RemoveListener(OnNextStep);
+    }
+
+    /// <summary>
+    /// Records the finished step and hands over: the shampoo to the shower, the shower to the
+    /// styling panel.
+    /// </summary>
+    void OnNextStep(HairsalonCategory category)
+    {
+        HairSalonData.Instance.AddFinishedCategory(category);
+        if (category == HairsalonCategory.Shampoo)
+        {
+            GetComponentInChildren<HairSalonShampooView>().enableDrag = false;
+            GetComponentInChildren<HairSalonShowerView>().enableDrag = true;
+        }
+        else if (category == HairsalonCategory.Shower)
+        {
+            GetComponentInChildren<HairSalonUIControl>().Show();
+        }
     }
 
     protected override void Awake()
@@ -42,6 +65,8 @@ public class GameHairSalonScenceManager : GameGenericSceneBase
         base.Start();
         // Multi-touch stays off for the whole scene and is turned back on in PlayEnd.
         Input.multiTouchEnabled = false;
+        // The shower waits for the shampoo.
+        GetComponentInChildren<HairSalonShowerView>().enableDrag = false;
 	}
 
     void InitRenderTex()

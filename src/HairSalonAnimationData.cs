@@ -19,10 +19,12 @@ public class HairSalonAnimationData : ISceneAnimationData
 
 	/// <summary>
 	/// Returns a pose, then two basic clips, then another pose. random_count starts at 0, so the
-	/// first call returns a pose.
+	/// first call returns a pose. With poses off only basic clips play.
 	/// </summary>
 	public CCAnimationData GetNextAnimData()
 	{
+		if (!m_PoseEnable)
+			return m_basicData[Random.Range(0, m_basicData.Count)];
 		if (random_count <= 0)
 		{
 			random_count = 2;

@@ -73,9 +73,9 @@ public class MakeupNewControl : CocoMakeupControl
     {
         base.PlayPaintEffect();
         GetComponentInChildren<MakeupGuideControl>().StopFinger();
-        // For PaintDefault the dragged item counts as applied as soon as painting starts, not when
+        // For ChangeTexture the dragged item counts as applied as soon as painting starts, not when
         // it ends.
-        if (m_CurrCategoryData.PaintData.paintType == CocoMakeupPaintType.PaintDefault)
+        if (m_CurrCategoryData.PaintData.paintType == CocoMakeupPaintType.ChangeTexture)
         {
             OnItemButtonWork(m_CurDragButton);
         }

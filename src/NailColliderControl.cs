@@ -145,8 +145,6 @@ public class NailColliderControl : GameView
             m_ColliderDict.Add(category, new List<NailItemTag>());
         }
         m_ColliderDict[category].Add(item);
-
-        item.texture_index = 0;
     }
 
     /// <summary>

@@ -49,8 +49,10 @@ public class SpaSteamButton : SpaDragButton
     }
     protected override void OnCCDragEnd(PointerEventData eventData)
     {
-        // There is no isCanDrag guard here, unlike the other tools; each call resets the sprite,
-        // particles and sound.
+        if (!isCanDrag)
+        {
+            return;
+        }
         Debug.LogError("||||||||||||||| OnCCDragEnd = " + m_category);
         base.OnCCDragEnd(eventData);
         if (m_Shadow != null)

@@ -10,7 +10,6 @@ namespace strange.extensions.command.impl { public class __P8 {} }
 namespace strange.extensions.injector.api { public class __P9 {} }
 namespace strange.extensions.injector.impl { public class __P10 {} }
 namespace strange.extensions.context.api { public class __P11 {} }
-namespace TabTale.Plugins.Ads { public class __P12 {} }
 namespace TabTale.Plugins.PSDK { public class __P13 {} }
 namespace TabTale.Plugins.GameAnalyticsSDK { public class __P14 {} }
 namespace TabTale.UI { public class __P15 {} }

@@ -53,10 +53,11 @@ namespace Game
             if (!gameGlobalData.isSkipStory)
             {
                 // FlowStep 0 to 1 happens once and awards the scene-finish star once.
-                // OnLoadingFinished shows the tutorial dialog whenever FlowStep is 1.
+                // OnLoadingFinished shows the tutorial dialog on that first visit only.
                 if (recordStateModel.FlowStep == 0)
                 {
                     recordStateModel.FlowStep = 1;
+                    m_FirstVisit = true;
                     progressData.AddSceneFinishStar(CocoSceneID.Dressup);
                 }
                 if (!gameGlobalData.FirstTimeFlowFinished)
@@ -75,7 +76,7 @@ namespace Game
             m_CameraOriginAngles = m_MainCamera.transform.eulerAngles;
             m_CameraMoveDir = m_CameraFarPos - m_CameraNearPos;
             base.GetComponent<CocoDressupUIControl>().Init(dressupData.GetSceneID(m_SceneID));
-            CCAnimatorBase animator = m_CurRole.Animation;
+            CCCharacterAnimation animator = m_CurRole.Animation;
             animator.SetAnimationData(new DressupAnimationData());
             animator.SetAnimatorController("dressup_animator");
             animator.SetAutoSwithEnable(true);
@@ -93,6 +94,7 @@ namespace Game
             m_CharOriAngle = m_CurRole.transform.eulerAngles;
         }
         Vector3 recordScale;
+        bool m_FirstVisit;
         protected override void AddListeners()
         {
             base.AddListeners();
@@ -119,7 +121,7 @@ namespace Game
         protected override void OnLoadingFinished()
         {
             base.OnLoadingFinished();
-            if (!gameGlobalData.isSkipStory&&recordStateModel.FlowStep == 1)    
+            if (!gameGlobalData.isSkipStory && m_FirstVisit)
             StartCoroutine(StartStoryFirst());
             if (!gameGlobalData.FirstTimeFlowFinished)
             {
@@ -204,7 +206,7 @@ namespace Game
 
             // Free items on a scene with a nonzero record use 25 as the max score. Every other
             // case uses 35. The star count is always 3.
-            if (dressupItemData.lockType == LockType.Free)
+            if (dressupItemData.lockType == CocoLockType.Non)
             {
                 if (recordStateModel.GetInt(CocoSceneID.Dressup.ToString()) == 0)
                 {

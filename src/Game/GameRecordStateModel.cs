@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using TabTale;
+using UnityEngine;
 
 namespace Game
 {
@@ -20,6 +21,27 @@ namespace Game
     /// <summary>The player's saved progress (bound globally by the main controller). Each setter saves.</summary>
     public class GameRecordStateModel : StateModel<GameRecordStateData>
     {
+        /// <summary>Stars earned (0..maxStar); one per finished scene.</summary>
+        public int currentStar { get { return GetInt("currentStar"); } set { SetData("currentStar", value); } }
+        public int maxStar { get { return 3; } }
+        /// <summary>0 new, 1 in the dress-up tutorial, 2 after the first contest.</summary>
+        public int FlowStep { get { return GetInt("FlowStep"); } set { SetData("FlowStep", value); } }
+        /// <summary>Contest shows completed.</summary>
+        public int ShowCompleteTimes { get { return GetInt("ShowCompleteTimes"); } set { SetData("ShowCompleteTimes", value); } }
+
+        /// <summary>Skill levels start at 1; progress within a level is 0..1.</summary>
+        public int styleLevel { get { return Level("styleLevel"); } set { SetData("styleLevel", value); } }
+        public float styleProgress { get { return Progress("styleProgress"); } set { SetProgress("styleProgress", value); } }
+        public int fitnessLevel { get { return Level("fitnessLevel"); } set { SetData("fitnessLevel", value); } }
+        public float fitnessProgress { get { return Progress("fitnessProgress"); } set { SetProgress("fitnessProgress", value); } }
+        public int danceLevel { get { return Level("danceLevel"); } set { SetData("danceLevel", value); } }
+        public float danceProgress { get { return Progress("danceProgress"); } set { SetProgress("danceProgress", value); } }
+
+        private int Level(string key) { return HasKey(key) ? GetInt(key) : 1; }
+        // Saved in ten-thousandths.
+        private float Progress(string key) { return GetInt(key) / 10000f; }
+        private void SetProgress(string key, float value) { SetData(key, Mathf.RoundToInt(value * 10000f)); }
+
         public void SetData(string key, int value)
         {
             _data.intKeyValueDic[key] = value;
@@ -50,5 +72,9 @@ namespace Game
         {
             return _data.intKeyValueDic.ContainsKey(key) || _data.stringKeyValueDic.ContainsKey(key);
         }
+
+        /// <summary>True until SetFirstEnteredScene(scene, false) marks the scene entered.</summary>
+        public bool firstEnterScene(CocoSceneID scene) { return GetInt("FirstEnter_" + scene) == 0; }
+        public void SetFirstEnteredScene(CocoSceneID scene, bool first) { SetData("FirstEnter_" + scene, first ? 0 : 1); }
     }
 }

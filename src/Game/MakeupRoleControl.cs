@@ -95,7 +95,7 @@ namespace Game
                 if (!File.Exists(textPath)) continue;
 
                 byte[] bytes = File.ReadAllBytes(textPath);
-                tex = new Texture2D(t1.width, t1.height);
+                tex = new Texture2D(2, 2);
                 tex.LoadImage(bytes);
                 // Pooling marks the texture as loaded here, so DestroyMakeupTexture can free it
                 // later.
@@ -108,7 +108,7 @@ namespace Game
             if (File.Exists(textPath))
             {
                 byte[] bytes1 = File.ReadAllBytes(textPath);
-                tex = new Texture2D(t1.width, t1.height);
+                tex = new Texture2D(2, 2);
                 tex.LoadImage(bytes1);
                 CocoObjectPool.AddToPool(tex);
 

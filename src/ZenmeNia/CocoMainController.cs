@@ -37,6 +37,27 @@ namespace ZenmeNia
             get { return Instance != null ? Instance.m_CanvasUI : null; }
         }
 
+        /// <summary>Opens and closes the popups (under the "DialogCanvas" child).</summary>
+        public CocoPopupManager popManager { get; private set; }
+
+        /// <summary>Opens the popup prefab at path under the dialog canvas.</summary>
+        public static void ShowPopup(string path, TabTale.IModalMaskType maskType, CocoAudioID audioId = CocoAudioID.None)
+        {
+            if (Instance != null)
+            {
+                Instance.popManager.Show(path, maskType, audioId);
+            }
+        }
+
+        /// <summary>The back key goes to the back-button listeners.</summary>
+        protected virtual void Update()
+        {
+            if (Input.GetKeyDown(KeyCode.Escape))
+            {
+                GlobalBinder.GetInstance<TabTale.BackButtonService>().HandleBackButton();
+            }
+        }
+
         protected virtual void Awake()
         {
             Instance = this;
@@ -47,6 +68,18 @@ namespace ZenmeNia
             GlobalBinder.Bind<CocoMainController>(this);
             GlobalBinder.Bind<GameGlobalData>();
             GlobalBinder.Bind<GameRecordStateModel>();
+            GlobalBinder.Bind<GameRoleStateModel>();
+            GlobalBinder.Bind<CocoDressStateModel>();
+            GlobalBinder.Bind<ShapingRoleData>();
+            GlobalBinder.Bind<CocoRoleControl>();
+            GlobalBinder.Bind<CocoStoreControl>();
+            GlobalBinder.Bind<CocoStoreUpdateStateSignal>();
+            GlobalBinder.Bind<NailStateModel>();
+            GlobalBinder.Bind<CocoUIButtonClickSignal>();
+            GlobalBinder.Bind<CocoPopupClosedSignal>();
+            GlobalBinder.Bind<StoreClickSignal>();
+            GlobalBinder.Bind<TabTale.BackButtonService>();
+            GlobalBinder.Bind<TabTale.SoundManager>();
 
             var audioData = new GameAudioData();
             audioData.InitAudioDatas();
@@ -56,6 +89,15 @@ namespace ZenmeNia
             m_UICamera.transform.SetParent(transform, false);
             m_CanvasUI = new GameObject("Canvas_UI");
             m_CanvasUI.transform.SetParent(transform, false);
+            // The canvas plane lies 100 before the UI camera, so screen points map onto it.
+            m_CanvasUI.transform.localPosition = new Vector3(0f, 0f, 100f);
+            var dialogCanvas = new GameObject("DialogCanvas");
+            dialogCanvas.transform.SetParent(transform, false);
+            new GameObject("DialogCanvas Camera").AddComponent<Camera>().transform.SetParent(dialogCanvas.transform, false);
+            popManager = new CocoPopupManager(dialogCanvas.transform);
+
+            AddModule<GestureModule>();
+            AddModule<ProgressModule>();
         }
 
         protected virtual void OnDestroy()
@@ -111,6 +153,13 @@ namespace ZenmeNia
                 Instance.GlobalBinder.GetInstance<GameGlobalData>().CurSceneID = sceneId;
             }
             SceneManager.LoadScene(sceneId.ToString());
+        }
+
+        /// <summary>Opens the mini store popup for a product and asks the billing plug-in for it.</summary>
+        public void ShowMiniStorePopup(CocoStoreID id, CocoMiniStoreOpenType openType)
+        {
+            ShowPopup("MiniStorePopup", TabTale.IModalMaskType.Masked, CocoAudioID.None);
+            GlobalBinder.GetInstance<CocoStoreControl>().Purchase(id);
         }
 
         public static void CleanResources()

@@ -147,6 +147,20 @@ public static class LeanTween
         return Add(gameObject, time, () => t.localPosition, v => t.localPosition = v, to);
     }
 
+    // A bezier path: each group of four points is a start, two control points and an end.
+    public static LTDescr moveLocal(GameObject gameObject, Vector3[] path, float time)
+    {
+        Transform t = gameObject.transform;
+        Vector3[] p = (Vector3[])path.Clone();
+        int segments = p.Length / 4;
+        return Add(gameObject, time, () => V(0f), v =>
+        {
+            int i = Mathf.Min((int)(v.x * segments), segments - 1);
+            float u = v.x * segments - i, w = 1f - u;
+            t.localPosition = p[4 * i] * (w * w * w) + p[4 * i + 1] * (3f * w * w * u) + p[4 * i + 2] * (3f * w * u * u) + p[4 * i + 3] * (u * u * u);
+        }, V(1f));
+    }
+
     public static LTDescr moveLocalX(GameObject gameObject, float to, float time)
     {
         Transform t = gameObject.transform;

@@ -1,4 +1,5 @@
 // Stand-in for UnityEngine's Input, Touch, TouchPhase and KeyCode (engine stand-in; not Unity): driven by the player.
+using System.Linq;
 namespace UnityEngine
 {
     public enum TouchPhase
@@ -139,12 +140,12 @@ namespace UnityEngine
 
         public static int touchCount
         {
-            get { return s_Touches.Length; }
+            get { return multiTouchEnabled ? s_Touches.Length : System.Math.Min(s_Touches.Length, 1); }
         }
 
         public static Touch[] touches
         {
-            get { return (Touch[])s_Touches.Clone(); }
+            get { return multiTouchEnabled ? (Touch[])s_Touches.Clone() : s_Touches.Take(touchCount).ToArray(); }
         }
 
         public static Touch GetTouch(int index)

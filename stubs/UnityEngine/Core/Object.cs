@@ -132,6 +132,12 @@ namespace UnityEngine
             Destroy(obj, 0f);
         }
 
+        /// The old name of Destroy.
+        public static void DestroyObject(Object obj)
+        {
+            Destroy(obj, 0f);
+        }
+
         /// Destroys the object at the end of the first frame at least t (scaled) seconds from now.
         public static void Destroy(Object obj, float t)
         {

@@ -1,0 +1,8 @@
+namespace TabTale
+{
+    public enum IModalMaskType
+    {
+        Masked,
+        NonMasked
+    }
+}
