@@ -70,11 +70,12 @@ namespace Player
         {
             string[] parts = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
             string arg = parts.Length > 1 ? parts[1] : null;
+            string rest = parts.Length > 1 ? line.Substring(line.IndexOf(' ') + 1).Trim() : null;
             switch (parts[0])
             {
                 case "wait": EngineLoop.RunSeconds(float.Parse(arg)); break;
-                case "tap": Tap(arg); break;
-                case "drag": Drag(arg, parts[3], parts.Length > 4 ? ParsePoint(parts[4]) : new Vector2(0.5f, 0.5f)); break;
+                case "tap": Tap(rest); break;
+                case "drag": Drag(arg, parts[3], parts.Length > 4 ? ParsePoint(parts[4]) : new Vector2(0.5f, 0.5f), parts.Length > 5 ? float.Parse(parts[5]) : 0f); break;
                 case "swipe": Swipe(ParsePoint(parts[1]), ParsePoint(parts[2])); break;
                 case "pinch": Pinch(float.Parse(arg)); break;
                 case "key":
@@ -82,7 +83,7 @@ namespace Player
                     EngineLoop.Frame();
                     break;
                 case "scene": EnterScene(arg); break;
-                case "dump": Dump(arg); break;
+                case "dump": Dump(rest); break;
                 case "prefs":
                     foreach (KeyValuePair<string, string> pair in PlayerPrefs.All)
                         Console.WriteLine(pair.Key + " = " + pair.Value);
@@ -175,7 +176,8 @@ namespace Player
             EngineLoop.Frame();
         }
 
-        public static void Drag(string name, string targetName, Vector2 uv)
+        /// <summary>Drags name onto targetName (at uv of its collider) and holds it there hold seconds before letting go.</summary>
+        public static void Drag(string name, string targetName, Vector2 uv, float hold = 0f)
         {
             GameObject item = Find(name);
             GameObject target = Find(targetName);
@@ -203,6 +205,7 @@ namespace Player
                 Send<IDragHandler>(item, data, (h, d) => h.OnDrag(d));
                 EngineLoop.Frame();
             }
+            EngineLoop.RunSeconds(hold);
             data.dragging = false;
             Input.SetMouse(to, false);
             Send<IEndDragHandler>(item, data, (h, d) => h.OnEndDrag(d));
@@ -281,8 +284,19 @@ namespace Player
             if (module != null)
                 return name + " bound: " + string.Join(" ", module.injectionBinder.BoundTypes.Select(t => t.Name));
             Renderer renderer = component as Renderer;
-            if (renderer != null && renderer.sharedMaterial != null && renderer.sharedMaterial.mainTexture != null)
-                return name + " tex=" + renderer.sharedMaterial.mainTexture.name;
+            if (renderer != null && renderer.sharedMaterial != null)
+            {
+                Material material = renderer.sharedMaterial;
+                foreach (string property in material.GetTexturePropertyNames())
+                {
+                    Texture texture = material.GetTexture(property);
+                    if (texture != null)
+                        name += " " + property + "=" + (string.IsNullOrEmpty(texture.name) ? "painted " + texture.width + "x" + texture.height : texture.name);
+                }
+                if (material.HasProperty("_Color"))
+                    name += " _Color=" + material.color;
+                return name;
+            }
             if (component is Camera)
                 return name + " at " + component.transform.position;
             return name;

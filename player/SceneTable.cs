@@ -23,6 +23,8 @@ namespace Player
             { "Makeup", new[] { typeof(GameMakeupSceneModule), typeof(GameMakeupFaceAndEyeSceneManage), typeof(MakeupNewControl), typeof(GameMakeupUIControl) } },
             { "Dressup", new[] { typeof(GameDressupSceneModule), typeof(GameDressupSceneManage), typeof(CocoDressupUIControl) } },
             { "NailSalon", new[] { typeof(NailSceneModule), typeof(NailSceneManager), typeof(NailUIControl) } },
+            { "Hairsalon", new[] { typeof(HairSalonSceneModule), typeof(HairSalonRoleControl), typeof(GameHairSalonScenceManager) } },
+            { "CoverShoot", new[] { typeof(CoverShootSceneModule), typeof(CoverShootSceneManager) } },
         };
 
         /// <summary>
@@ -33,10 +35,10 @@ namespace Player
         {
             { "Spa", new List<Action<Transform>> { StarBar, Spa } },
             { "NailSalon", new List<Action<Transform>> { StarBar, NailSalon } },
-            { "Hairsalon", new List<Action<Transform>> { StarBar } },
+            { "Hairsalon", new List<Action<Transform>> { StarBar, HairSalon } },
             { "Makeup", new List<Action<Transform>> { StarBar, Makeup } },
             { "Dressup", new List<Action<Transform>> { StarBar } },
-            { "CoverShoot", new List<Action<Transform>> { StarBar } },
+            { "CoverShoot", new List<Action<Transform>> { StarBar, CoverShoot } },
             { "Contest", new List<Action<Transform>> { StarBar } },
         };
 
@@ -76,13 +78,27 @@ namespace Player
             { "Popup/FinalScorePopup", p => Popup<CocoGenericPopupBase>(p, "FinalScore") },
             { "Popup/SaveVideoPopup", p => Popup<CocoGenericPopupBase>(p, "SaveVideo") },
             { "Panel_RateUSPop", p => Popup<CocoGenericPopupBase>(p, "Rateus") },
-            { "UI/button/NailShapeButton", p => p.AddComponent<NailShapeButton>() },
-            { "UI/button/NailPolishButton", p => p.AddComponent<NailPolishButton>() },
-            { "UI/button/NailPatternButton", p => p.AddComponent<NailPatternButton>() },
-            { "UI/button/NailRhinestoneButton", p => p.AddComponent<NailRhinestoneButton>() },
-            { "UI/button/NailringButton", p => p.AddComponent<NailRingButton>() },
-            { "UI/button/NailAccessoryButton", p => p.AddComponent<NailAccessoryButton>() },
-            { "UI/button/NailClearButton", p => p.AddComponent<NailClearButton>() },
+            { "ModulObject/recordViedoModule", RecordVideo },
+            { "Popup/Panel_VotePop", VotePop },
+            { "cover_start", p => Popup<CocoGenericPopupBase>(p, "cover_start") },
+            { "cover_result", CoverResult },
+            { "UI/button/NailShapeButton", NailButton<NailShapeButton> },
+            { "UI/button/NailPolishButton", p =>
+                {
+                    // The brush (m_Tool, its tip m_PaintTrans) sits in a holder shown while dragging.
+                    NailPolishButton button = p.AddComponent<NailPolishButton>();
+                    Wire(button, "m_DragTrans", p.transform);
+                    Transform holder = new GameObject("Brush").transform;
+                    holder.SetParent(p.transform, false);
+                    ((Component)Serialized(button, "m_Tool")).transform.SetParent(holder, false);
+                    ((Transform)Serialized(button, "m_PaintTrans")).SetParent(holder, false);
+                }
+            },
+            { "UI/button/NailPatternButton", NailButton<NailPatternButton> },
+            { "UI/button/NailRhinestoneButton", NailButton<NailRhinestoneButton> },
+            { "UI/button/NailringButton", NailButton<NailRingButton> },
+            { "UI/button/NailAccessoryButton", NailButton<NailAccessoryButton> },
+            { "UI/button/NailClearButton", NailButton<NailClearButton> },
         };
 
         /// <summary>Gives the prefabs their scripts, and has each scene's UI built as it loads.</summary>
@@ -124,6 +140,36 @@ namespace Player
             spawner.starRange = Enumerable.Range(0, 5).Select(i => new Vector2(i * 0.2f - 0.5f, i * 0.2f - 0.4f)).ToArray();
         }
 
+        /// <summary>The cover shoot root: three photo views and the camera control, shooting with the main camera.</summary>
+        static void CoverShoot(Transform ui)
+        {
+            Transform root = ui.parent;
+            for (int i = 0; i < 3; i++)
+            {
+                CoverShootPhotoView view = root.Find("PhotoView0" + (i + 1)).gameObject.AddComponent<CoverShootPhotoView>();
+                view.PhotoID = (CoverPhotoID)i;
+                view.SetSelectedEnable(false);
+                Wire(view, "m_Camera", Camera.main);
+            }
+            Wire(root.Find("CameraControl").gameObject.AddComponent<CoverShootCameraControl>(), "m_Camera", Camera.main);
+        }
+
+        /// <summary>The cover result popup: photos "Photo01".."Photo03" and its buttons named by their keys.</summary>
+        static void CoverResult(GameObject p)
+        {
+            for (int i = 0; i < 3; i++)
+                p.transform.Find("Photo0" + (i + 1)).gameObject.AddComponent<CSResultItem>().PhotoID = (CoverPhotoID)i;
+            CoverShootResultPopup popup = p.AddComponent<CoverShootResultPopup>();
+            popup.popupKey = "cover_result";
+            string[] buttons = { "mBtnOk", "SureSelect", "mBtnSave", "SaveImage", "mNextButton", "nextScene", "mRetryButton", "covershootRetry" };
+            for (int i = 0; i < buttons.Length; i += 2)
+            {
+                GameObject button = (GameObject)Serialized(popup, buttons[i]);
+                button.name = buttons[i + 1];
+                button.AddComponent<CocoUINormalButton>();
+            }
+        }
+
         /// <summary>
         /// The makeup root's wiring: the makeup control and its list know each other and share the
         /// manager's effect control; the face's makeup layers start clear; the item list sits right
@@ -150,6 +196,12 @@ namespace Player
             Wire(guide, "m_FarPos", Enumerable.Range(0, 4).Select(i => guide.transform.Find("FarPos" + i)).ToArray());
         }
 
+        /// <summary>A nail item button: the whole button leaves the list when dragged.</summary>
+        static void NailButton<T>(GameObject p) where T : NailItemButton
+        {
+            Wire(p.AddComponent<T>(), "m_DragTrans", p.transform);
+        }
+
         /// <summary>Where the role's nail_0N bone is (role space; see CocoRoleEntity.Create).</summary>
         static Vector3 NailAt(int finger)
         {
@@ -169,7 +221,7 @@ namespace Player
 
         /// <summary>
         /// The nail camera's poses: the hand 30 cm ahead (near, work), the wrist (far), each finger
-        /// close up; the item list at the right edge of the near view.
+        /// close up; the item list at the lower right of the near view.
         /// </summary>
         static void NailSalon(Transform ui)
         {
@@ -178,7 +230,7 @@ namespace Player
             ((Transform)Serialized(control, "m_CameraNear")).position = near;
             ((Transform)Serialized(control, "m_CameraWork")).position = near;
             ((Transform)Serialized(control, "m_CameraFar")).position = new Vector3(0.06f, 1.47f, 0.13f);
-            ((Component)Serialized(control, "m_ItemScroll")).transform.position = new Vector3(0.26f, 1.5f, 0.63f);
+            ((Component)Serialized(control, "m_ItemScroll")).transform.position = new Vector3(0.26f, 1.38f, 0.63f);
             Wire(control, "m_FingerNearTrans", Enumerable.Range(1, 5).Select(f =>
             {
                 Transform t = new GameObject("FingerNear" + f).transform;
@@ -236,6 +288,41 @@ namespace Player
                     EngineLoop.BeforeUpdate -= naming;
             };
             EngineLoop.BeforeUpdate += naming;
+        }
+
+        /// <summary>
+        /// The hair salon, for the main camera at (0,1,-10): the wash area ("HairArea") a unit quad at
+        /// the origin, over the role's hair (see CocoRoleEntity.Create); on the UI canvas (as the
+        /// spa's) the shampoo and the shower on the right, the styling panel off screen on the left
+        /// with its tabs (Tab_HairDress first, Tab_HairColor, Tab_HairColorAuto), and the rotate
+        /// area below the hair, its collider sized by the tabs.
+        /// </summary>
+        static void HairSalon(Transform ui)
+        {
+            Transform root = ui.parent;
+            Transform canvas = SpaPart(ui, "Canvas", new Vector3(0f, 0f, 100f), 0.1504f);
+            HairsalonWaterControl water = SpaPart(root, "Water", Vector3.zero, 1f).gameObject.AddComponent<HairsalonWaterControl>();
+            ((Component)Serialized(water, "m_HairArea")).name = "HairArea";
+            HairPaintColorControl paint = SpaPart(root, "PaintColor", Vector3.zero, 1f).gameObject.AddComponent<HairPaintColorControl>();
+            foreach (string tool in new[] { "Shampoo", "Shower" })
+            {
+                Transform t = SpaPart(canvas, tool, new Vector3(400f, tool == "Shampoo" ? 100f : -100f, 0f), 1f);
+                Component view = tool == "Shampoo" ? t.gameObject.AddComponent<HairSalonShampooView>() : (Component)t.gameObject.AddComponent<HairSalonShowerView>();
+                Wire(view, "m_WaterControl", water);
+            }
+            HairSalonRotateControl rotate = SpaPart(canvas, "RotateArea", new Vector3(0f, -300f, 0f), 1f).gameObject.AddComponent<HairSalonRotateControl>();
+            HairSalonUIControl panel = SpaPart(canvas, "StylePanel", new Vector3(-700f, 0f, 0f), 1f).gameObject.AddComponent<HairSalonUIControl>();
+            foreach (HairsalonCategory category in new[] { HairsalonCategory.HairDress, HairsalonCategory.HairColor, HairsalonCategory.HairColorAuto })
+                SpaPart(panel.transform, "Tab_" + category, Vector3.zero, 1f).gameObject.AddComponent<HairSalonCategoryButton>().category = category;
+            HairSalonRoleControl role = root.GetComponent<HairSalonRoleControl>();
+            foreach (Component c in new Component[] { panel, rotate })
+            {
+                Wire(c, "m_RoleControl", role);
+                Wire(c, c == panel ? "m_PaintColorControl" : "m_PaintControl", paint);
+            }
+            Wire(paint, "m_RoleControl", role);
+            Wire(panel, "m_RotateControl", rotate);
+            Wire(rotate, "m_UIControl", panel);
         }
 
         static Transform SpaPart(Transform parent, string name, Vector3 position, float scale, bool active = true)
@@ -300,6 +387,23 @@ namespace Player
             view.levelTexts = Parts(p, "LevelText", 3).Select(g => g.GetComponent<Text>()).ToArray();
             view.profileParticles = Parts(p, "ProfileParticle", 2).Select(g => g.GetComponent<ParticleSystem>()).ToArray();
             view.progressBarUI.AddComponent<ProgressBarControl>();
+        }
+
+        /// <summary>The video player: its flags panel sits in a "Flags" group (the contest removes the group).</summary>
+        static void RecordVideo(GameObject p)
+        {
+            Wire(p.AddComponent<GameRecordManage>(), "m_FlagsPanel", p.transform.Find("Flags").Find("FlagsPanel").gameObject);
+        }
+
+        /// <summary>The vote popup ("recordVideo"): the vote buttons, the three stars they light, the replay button.</summary>
+        static void VotePop(GameObject p)
+        {
+            GameDanceVideoPopup popup = p.AddComponent<GameDanceVideoPopup>();
+            popup.popupKey = "recordVideo";
+            Wire(popup, "m_Vote", Parts(p, "Star", 3));
+            foreach (string name in new[] { "DanceVote01", "DanceVote02", "DanceVote03", "VideoRePlay" })
+                p.transform.Find(name).gameObject.AddComponent<CocoUINormalButton>();
+            Wire(popup, "m_ReplayBtn", p.transform.Find("VideoRePlay").gameObject);
         }
 
         static GameObject[] Parts(GameObject p, string name, int count)

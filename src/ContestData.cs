@@ -58,6 +58,15 @@ public class ContestData
 
     public ContestStep curDanceStep;
 
+    /// <summary>The event danced; this contest is the floor routine.</summary>
+    public ContestType CurContestType = ContestType.Floor;
+
+    /// <summary>The number of slots the show dances (three before any are chosen).</summary>
+    public int GetSlot()
+    {
+        return SelectSkills == null ? 3 : SelectSkills.Count;
+    }
+
     /// <summary>
     /// Maps a skill animation index from 0 to 15 onto its clip. It is filled once in the
     /// constructor.
@@ -150,4 +159,81 @@ public class ContestData
     public bool havePickedSong = false;
     public MusicSongInfo pickedSongInfo;
     public string currMusicModelName;
+
+    #region 视频
+    /// <summary>Values a core logic picks during a show (the uneven-bars landing); a video keeps them so its replay repeats them.</summary>
+    public Dictionary<string, object> videoParamsDict = new Dictionary<string, object>();
+    /// <summary>The animator of the stage's prop (the bars, the beam, the vault), set when the stage is built.</summary>
+    public Animator PropAnimator;
+    /// <summary>The contest scene's stage root; a replay in the contest dances on it.</summary>
+    public GameObject StageParent;
+
+    /// <summary>A floor move's clip, by move index (the sixteen dance clips).</summary>
+    public CCAnimationData GetFloorAnim(int index)
+    {
+        return GetDanceAnim(index);
+    }
+
+    static bool IsHighBar(UnevenBarAnimType type)
+    {
+        return type >= UnevenBarAnimType.Higher01 && type <= UnevenBarAnimType.Higher03 || type >= UnevenBarAnimType.Turn01 && type <= UnevenBarAnimType.Turn04;
+    }
+
+    /// <summary>
+    /// The uneven-bars clip of a type: state and prop state "unevenbar_" and the type in lower case
+    /// (Over01/Over02 are the dismount falls "end_fall01/02"); the entry, the start and the
+    /// dismounts have a camera clip. Moves on a bar squeak it; a swing to the other bar whooshes and
+    /// puffs chalk on the bar caught.
+    /// </summary>
+    public UnevenBarsCCAnimationData GetUnevenBarsAnimationData(UnevenBarAnimType type)
+    {
+        string name = "unevenbar_" + (type == UnevenBarAnimType.Over01 ? "end_fall01" : type == UnevenBarAnimType.Over02 ? "end_fall02" : type.ToString().ToLower());
+        bool camera = type == UnevenBarAnimType.In || type == UnevenBarAnimType.Start || type == UnevenBarAnimType.Over01 || type == UnevenBarAnimType.Over02;
+        var data = new UnevenBarsCCAnimationData(name, camera ? "CameraAnim/camera@" + name : string.Empty, name) { CheerTime = 0.5f };
+        if (type >= UnevenBarAnimType.Change01 && type <= UnevenBarAnimType.Change04)
+        {
+            data.ChangeSoundNormalizeds = new[] { 0.4f };
+            data.PlayPowderEffectNormalizeds = new[] { new Vector2(0.6f, type == UnevenBarAnimType.Change01 || type == UnevenBarAnimType.Change03 ? 1f : 0f) };
+        }
+        else if (type >= UnevenBarAnimType.Lower01 && type <= UnevenBarAnimType.Turn04)
+        {
+            data.PropSoundNormalizeds = new[] { 0.3f, 0.7f };
+        }
+        return data;
+    }
+
+    /// <summary>The swing between two moves: up (Change01) or down (Change02) when they are on different bars, else none.</summary>
+    public List<UnevenBarsCCAnimationData> GetUnevenbarsTransitionAnim(UnevenBarAnimType from, UnevenBarAnimType to)
+    {
+        var list = new List<UnevenBarsCCAnimationData>();
+        if (IsHighBar(from) != IsHighBar(to))
+            list.Add(GetUnevenBarsAnimationData(IsHighBar(to) ? UnevenBarAnimType.Change01 : UnevenBarAnimType.Change02));
+        return list;
+    }
+
+    /// <summary>The dismount after the last move: up to the high bar first if needed, then the landing (Over01) or the fall (Over02).</summary>
+    public List<UnevenBarsCCAnimationData> GetUnevenbarsTransitionEndAnim(UnevenBarAnimType last, bool landing)
+    {
+        var list = GetUnevenbarsTransitionAnim(last, UnevenBarAnimType.Higher01);
+        list.Add(GetUnevenBarsAnimationData(landing ? UnevenBarAnimType.Over01 : UnevenBarAnimType.Over02));
+        return list;
+    }
+
+    /// <summary>Plays a sound on the target's own audio source.</summary>
+    public void PlaySoundOnTarget(GameObject target, string path)
+    {
+        CocoAudio.PlayOnTarget(target, path, false);
+    }
+
+    /// <summary>The crowd cheers on the target after delay seconds (path empty: the stock cheer).</summary>
+    public static void PlayCheerSound(GameObject target, float delay, string path)
+    {
+        LeanTween.delayedCall(delay, () => CocoAudio.PlayOnTarget(target, string.IsNullOrEmpty(path) ? "sound_effect/contest_09_cheer" : path, false));
+    }
+
+    public static void StopCheerSound(GameObject target)
+    {
+        CocoAudio.StopOnTarget(target);
+    }
+    #endregion
 }

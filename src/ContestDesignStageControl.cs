@@ -31,10 +31,10 @@ public class ContestDesignStageControl : GameView
     private GameObject m_SceneRoof;
     public GameObject m_Scene_music;
 
-    private ContestCategoryButton m_SelectedCategoryButton;
+    private Game.ContestCategoryButton m_SelectedCategoryButton;
     private ContestItemButton m_SelectedItemButton;
 
-    public System.Action<ContestCategoryButton> OnSelectCategory;
+    public System.Action<Game.ContestCategoryButton> OnSelectCategory;
     public Action<ContestItemButton> onItemClick = (t) =>
     {
 
@@ -122,6 +122,7 @@ public class ContestDesignStageControl : GameView
         m_PartyDict.Add(ContestCategory.Music, 1);
 
         contestData.m_CurDanceStageData = SaveSceneData();
+        contestData.StageParent = m_SceneRoot.gameObject;
     }
 
     private void InitCategories()
@@ -136,7 +137,7 @@ public class ContestDesignStageControl : GameView
 
         foreach (ContestCategory item in categorys)
         {
-            ContestCategoryButton ccb = ContestCategoryButton.Create(item, m_ScrollCategory.GridGroup.transform);
+            Game.ContestCategoryButton ccb = Game.ContestCategoryButton.Create(item, m_ScrollCategory.GridGroup.transform);
             ccb.onCategoryClick = this.OnCategoryClick;
             ccb.flurryKey = item.ToString();
             // Music is selected on start, so its item list shows first.
@@ -193,7 +194,7 @@ public class ContestDesignStageControl : GameView
             cib.name = RVKey;
             cib.flurryKey = RVKey;
             // Items 2 and 4 carry the two lock types, and every other item is unlocked.
-            CocoLockType cocoLockType = index == 2 ? CocoLockType.LockType1 : index == 4 ? CocoLockType.LockType2 : CocoLockType.Non;
+            CocoLockType cocoLockType = index == 2 ? CocoLockType.RV : index == 4 ? CocoLockType.IAP : CocoLockType.Non;
             cib.SetLockState(cocoLockType, RVKey);
 
 
@@ -210,7 +211,7 @@ public class ContestDesignStageControl : GameView
         m_ScrollItem.SetGridEnable(true);
     }
 
-    private void OnCategoryClick(ContestCategoryButton button)
+    private void OnCategoryClick(Game.ContestCategoryButton button)
     {
         if (button == m_SelectedCategoryButton)
             return;
@@ -230,7 +231,7 @@ public class ContestDesignStageControl : GameView
     /// <summary>
     /// Does the same as OnCategoryClick. It is used for the automatic Music selection on start.
     /// </summary>
-    private void OnAutoCategoryClick(ContestCategoryButton button)
+    private void OnAutoCategoryClick(Game.ContestCategoryButton button)
     {
         if (button == m_SelectedCategoryButton)
             return;
@@ -276,7 +277,7 @@ public class ContestDesignStageControl : GameView
         {
             globalData.floorRvUse[0] = true;
         }
-        if(button.m_index != 3)
+        if(button.m_index == 4)
         {
             globalData.floorRvUse[1] = true;
         }

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using ZenmeNia;
 using TabTale;
+using Game;
 
 /// <summary>
 /// Swaps which effect layer (body, scene, light, interactive) is shown. Keeps every spawned effect
@@ -31,7 +32,7 @@ public class ContestEffectControl : GameView
     public CocoRoleControl roleControl { get; set; }
 
     GameObject m_SelectedLayer;
-    ContestCategoryButton m_SelectedCategoryButton;
+    Game.ContestCategoryButton m_SelectedCategoryButton;
 
     private Dictionary<string, GameObject> showEffectDic;
 
@@ -45,7 +46,7 @@ public class ContestEffectControl : GameView
     [SerializeField]
     private GameObject GuideHand;
 
-    ContestCategoryButton danceeffectButton;
+    Game.ContestCategoryButton danceeffectButton;
     #endregion
 
     private Coroutine m_MoveCoroutine;
@@ -89,7 +90,7 @@ public class ContestEffectControl : GameView
 
     private void InitCategories()
     {
-        var buttons = m_CategoryRoot.GetComponentsInChildren<ContestCategoryButton>();
+        var buttons = m_CategoryRoot.GetComponentsInChildren<Game.ContestCategoryButton>();
         foreach (var btn in buttons)
         {
             btn.onCategoryClick = OnCategoryClick;
@@ -124,7 +125,7 @@ public class ContestEffectControl : GameView
     /// Clicking the already-selected category does nothing. This keeps a layer from sliding out and
     /// back in again.
     /// </summary>
-    private void OnCategoryClick(ContestCategoryButton button)
+    private void OnCategoryClick(Game.ContestCategoryButton button)
     {
         if (button == m_SelectedCategoryButton)
         {

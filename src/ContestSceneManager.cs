@@ -366,7 +366,7 @@ public class ContestSceneManager : GameGenericSceneBase
 		PrideRoles[1].gameObject.SetActive(false);
 	}
 
-	void OnSelectCategory(ContestCategoryButton button)
+	void OnSelectCategory(Game.ContestCategoryButton button)
 	{
 		// Category camera moves apply only while the stage is being designed.
 		if(contestData.curDanceStep != ContestStep.DesignStage)
@@ -679,7 +679,6 @@ public class ContestSceneManager : GameGenericSceneBase
 		// Resets the counters that track scenes after reaching 3 stars.
 		recordStateModel.SetData("Scenes_entered_after_3stars_reached",0);
 		recordStateModel.SetData("Scenes_completed_after_3stars_reached",0);
-		eventTip.UpdateLabel(recordStateModel.ShowCompleteTimes);
 		StartCoroutine(CreateTempRole());
 
 	}
@@ -725,7 +724,7 @@ public class ContestSceneManager : GameGenericSceneBase
 					// The dancer stays in the centre when the next move is also Stay, or when this
 					// is the last move. The i < data.Count-1 check comes first so that data[i+1]
 					// is never read past the end.
-					if((i<data.Count-1 &&data[i+1].m_moveType == SkillMoveType.Stay) || i == data.Count-1)// next move is stay, current sill pos still keep center
+					if((i<data.Count-1 && data[i+1] != null && data[i+1].m_moveType == SkillMoveType.Stay) || i == data.Count-1)// next move is stay, current sill pos still keep center
 					{
 						targetPoint = poseControl.GetTargetPoint(SkillMoveType.Center,ref targetIndex); 
 						UpdateCameraPos(targetPoint,targetIndex);
@@ -767,7 +766,7 @@ public class ContestSceneManager : GameGenericSceneBase
 					// Coming back from a corner, a Center move holds the centre when it is last or
 					// when the next move is Center or Stay. Otherwise a link animation carries the
 					// dancer out to a diagonal point again.
-					if((i<data.Count-1 &&(data[i+1].m_moveType == SkillMoveType.Center || data[i+1].m_moveType == SkillMoveType.Stay)) || i == data.Count-1)
+					if((i<data.Count-1 && data[i+1] != null && (data[i+1].m_moveType == SkillMoveType.Center || data[i+1].m_moveType == SkillMoveType.Stay)) || i == data.Count-1)
 					{
 						UpdateCameraPos(targetPoint,targetIndex);
 						poseControl.isCenter = true;
@@ -1095,8 +1094,8 @@ public class ContestSceneManager : GameGenericSceneBase
 			EndSceneDuration(curSendKey + "_duration_unlocked");
 		}
 		// The previous duration is ended before the new entry and duration events are sent.
-		SceneEntryEvent(sendKey + "_duration_unlocked");
-		StartSceneDuration(sendKey + "_entry_unlocked");
+		SceneEntryEvent(sendKey + "_entry_unlocked");
+		StartSceneDuration(sendKey + "_duration_unlocked");
 		SendSceneEntry(sendKey + "_unlocked");
 		curSendKey = sendKey;
 	}

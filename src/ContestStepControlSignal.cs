@@ -1,5 +1,6 @@
 using UnityEngine;
 using strange.extensions.signal.impl;
+using Game;
 
 /// <summary>
 /// Contest步骤控制流程

@@ -57,7 +57,7 @@ public class CountryScoreData
 	
 	public void Init()
 	{
-		if(countryScoreState.CountryDataList.Count == 0 || countryScoreState.CountryDataList == null)
+		if(countryScoreState.CountryDataList == null || countryScoreState.CountryDataList.Count == 0)
 		{
 			List<string> tempUseCountryImage = new List<string>();
 			List<string> tempGameCountryName = new List<string>();

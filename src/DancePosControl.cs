@@ -14,14 +14,14 @@ public class DancePosControl : MonoBehaviour {
     public bool isCenter = false;
 
     /// <summary>
-    /// Picks the next stage point for a move: Corner jumps two points ahead, wrapping past the end,
+    /// Picks the next stage point for a move: Diagonaphal jumps two points ahead, wrapping past the end,
     /// and Sideline steps one back, wrapping to the last point. Any other type keeps the current
     /// point. The chosen index is always written to targetIndex.
     /// </summary>
     public Vector3 GetTargetPoint(SkillMoveType type, ref int targetIndex)
     {
         var index = CurPointIndex;
-        if(type == SkillMoveType.Corner)
+        if(type == SkillMoveType.Diagonaphal)
         {
             index += 2;
             if(index >= PointTransform.Count)

@@ -37,8 +37,7 @@ public class GameCountryScoreData : IStateData
 
 		public IStateData Clone ()
 		{
-				GameRankVideoData data = new GameRankVideoData ();
-				return data;
+				return new GameCountryScoreData { countryDataList = new List<CountryData> (countryDataList) };
 		}
 }
 

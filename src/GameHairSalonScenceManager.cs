@@ -43,6 +43,7 @@ public class GameHairSalonScenceManager : GameGenericSceneBase
     void OnNextStep(HairsalonCategory category)
     {
         HairSalonData.Instance.AddFinishedCategory(category);
+        Debug.Log("[hairsalon] step done: " + category);
         if (category == HairsalonCategory.Shampoo)
         {
             GetComponentInChildren<HairSalonShampooView>().enableDrag = false;

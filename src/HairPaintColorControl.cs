@@ -12,15 +12,26 @@ public class HairPaintColorControl : MonoBehaviour
     public const string MaskProperty = "_MaskTex";
     private const int c_MaskSize = 512;
 
+    [SerializeField]
+    private HairSalonRoleControl m_RoleControl;
+
     private readonly CocoMakeupBrush m_Brush = new CocoMakeupBrush(Texture2D.whiteTexture, new Vector2(100, 100), Color.white);
     private CocoMakeupPaintKit m_PaintKit;
     private SkinnedMeshRenderer m_HairRenderer;
     private Collider m_HairCollider;
     private HairPaintingData m_PaintData;
 
+    /// <summary>The kit of the hair set by Init, else of the hair the role wears now.</summary>
     public CocoMakeupPaintKit PaintKit
     {
-        get { return m_PaintKit; }
+        get
+        {
+            if (m_PaintKit == null)
+            {
+                Init(m_RoleControl.HairRenderer, 0);
+            }
+            return m_PaintKit;
+        }
     }
 
     /// <summary>The brush's width in mask pixels; the mask is 512 wide, so 2048 covers it all.</summary>
@@ -64,16 +75,13 @@ public class HairPaintColorControl : MonoBehaviour
     /// <summary>Paints at the hair's point under the screen position; false when it misses the hair.</summary>
     public bool Paint(Vector3 screenPos)
     {
-        if (m_PaintKit == null)
-        {
-            return false;
-        }
+        CocoMakeupPaintKit kit = PaintKit;
         RaycastHit hit = m_HairCollider.GetColliderHit(screenPos);
         if (hit.collider == null)
         {
             return false;
         }
-        m_PaintKit.Paint(hit.textureCoord);
+        kit.Paint(hit.textureCoord);
         return true;
     }
 

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Game;
 
 /// <summary>
 /// Maps each stage category onto its resource paths, item counts, reward keys and grid layout. Item
@@ -67,6 +68,17 @@ public static class PartyCategoryExtensions
 		return path;
 	}
 
+	/// <summary>
+	/// The item's icon in an event: another event's apparatus (its Floor item) has its own icon,
+	/// e.g. "sprite/stage/ico_vault_002"; everything else is the floor routine's.
+	/// </summary>
+	public static string GetItemSpritePath(this ContestCategory category, int index, ContestType type)
+	{
+		if (category == ContestCategory.Floor && type != ContestType.Floor)
+			return string.Format("sprite/stage/ico_{0}_{1:D3}", type.ToString().ToLower(), index);
+		return category.GetItemSpritePath(index);
+	}
+
 	public static string GetTexturePath(this ContestCategory category, int pIndex)
 	{
 		return string.Empty;
@@ -107,6 +119,17 @@ public static class PartyCategoryExtensions
 		default:
 			return string.Empty;
 		}
+	}
+
+	/// <summary>
+	/// The item's prefab in an event: another event's apparatus (its Floor item) is its own, e.g.
+	/// "Contest_Scene/vault_002"; everything else is the floor routine's.
+	/// </summary>
+	public static string GetItemScenePrefabsName(this ContestCategory category, int index, ContestType type)
+	{
+		if (category == ContestCategory.Floor && type != ContestType.Floor)
+			return string.Format("Contest_Scene/{0}_{1:D3}", type.ToString().ToLower(), index);
+		return category.GetItemScenePrefabsName(index);
 	}
 
 	/// <summary>

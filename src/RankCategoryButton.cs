@@ -3,6 +3,7 @@ using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using System;
 using ZenmeNia;
+using Game;
 
 /// <summary>
 /// Rank界面个人或国家按钮

@@ -66,13 +66,13 @@ public class RankItemButton : CocoUINormalButton
 		if (!m_ItemData.isMy)
 			{
 					// An empty serialisation result is not stored.
-					var _neweststr = JsonMapper.ToJson (m_SelfVideoData, false);
+					var _neweststr = JsonMapper.ToJson (m_SelfVideoData);
 					if (!string.IsNullOrEmpty (_neweststr)) {
 							recordModel.UpDateRankVideo (_neweststr, videoDataIndex);
 					}
 			} else
 			{
-					var _str = JsonMapper.ToJson (m_SelfVideoData, false);
+					var _str = JsonMapper.ToJson (m_SelfVideoData);
 					if (!string.IsNullOrEmpty (_str)) {
 							recordModel.MyNewestVideo = _str;
 					}
@@ -102,14 +102,8 @@ public class RankItemButton : CocoUINormalButton
 			//因为进入界面之后我们的视频数据有可能已经过期，所以需要更新一次
 			m_SelfVideoData = JsonMapper.ToObject<GameVideoData>(recordModel.MyNewestVideo);
 			
-			GameMapSceneManager gameMapManagerScript = GameObject.FindObjectOfType<GameMapSceneManager>();
-			// Without a map scene manager this returns early. The head icon, flag and new marker
-			// keep whatever they showed before.
-			if(gameMapManagerScript == null)
-			{
-				return;
-			}
-			gameMapManagerScript.SetSmallAvatarImage(headIcon);
+			// The head icon keeps what it shows: the map scene's manager, which set the player's
+			// small avatar here, is not in the files.
 			CocoSprite.SetSprite(flagImage, CountryJsonData.Instance.GetRecordCountryIcon(), false);
 		}
 		else

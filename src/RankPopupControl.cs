@@ -163,7 +163,7 @@ public class RankPopupControl : GameView,IBackButtonListener
         }
         switch (button.m_category)
         {
-            case RankCategoryType.Gym:
+            case RankButtonCategory.Gymnast:
                 // Gym resets the scroll to the top before animating; Country keeps whatever offset
                 // its content already has.
                 m_GymContent.SetLocal_Y(0);
@@ -174,7 +174,7 @@ public class RankPopupControl : GameView,IBackButtonListener
                 m_CountryParent.SetActive(false);
                 InitAction();
                 break;
-            case RankCategoryType.Country:
+            case RankButtonCategory.Country:
                 m_ScrollRect = m_CountryContent.parent.parent.GetComponent<ScrollRect>();
                 m_GymParent.SetActive(false);
                 content = m_CountryContent;

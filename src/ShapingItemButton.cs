@@ -121,7 +121,7 @@ public class ShapingItemButton : CocoScrollDragButton
                 stateData.lockType = CocoLockType.IAP;
                 break;
         }
-        stateData.flurryKey = string.Format("{0}_{1}", gameGlobalData.CurSceneID.GetFlurrySceneName(), stateData.itemId);
+        stateData.flurryKey = string.Format("{0}_{1}", GameFlurry.GetSceneFlurryName(gameGlobalData.CurSceneID), stateData.itemId);
         this.m_LockType = stateData.lockType;
 
         return stateData;

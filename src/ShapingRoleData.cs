@@ -108,10 +108,53 @@ public class ShapingRoleData
         }
     }
 
+    /// <summary>
+    /// Puts on a recorded makeup (item index by category name, from the makeup catalogue): the
+    /// item's texture on the eyebrow, eye or eyelash, or on the head's paint layer.
+    /// </summary>
+    public void SetAllMakeupData(CocoRoleEntity role, Dictionary<string, int> makeup)
+    {
+        GameMakeupFaceData catalogue = new GameMakeupFaceData();
+        foreach (KeyValuePair<string, int> item in makeup)
+        {
+            CocoMakeupCategory category = (CocoMakeupCategory)Enum.Parse(typeof(CocoMakeupCategory), item.Key);
+            CocoMakeupPaintLayer layer = catalogue.GetCategoryData(category).PaintData.paintLayer;
+            CocoRoleRendererID part = layer == CocoMakeupPaintLayer.EyeBrow ? CocoRoleRendererID.EyeBrow : layer == CocoMakeupPaintLayer.Eye ? CocoRoleRendererID.EyeBall
+                : layer == CocoMakeupPaintLayer.EyeLash ? CocoRoleRendererID.Eyelash : CocoRoleRendererID.Head;
+            role.Body.GetRenderer(part).material.SetTexture(catalogue.GetMaterialProperty(layer), Resources.Load<Texture>(catalogue.GetItemList(category)[item.Value].m_TexturePath));
+        }
+    }
+
     /// <summary>Takes the flag icon off the worn tops.</summary>
     public void HideFlag(CocoRoleEntity role)
     {
         SetCountryFlag(role, null);
+    }
+
+    /// <summary>The current role's saved index for a shaping category.</summary>
+    public int GetTextureIndex(ShapingCategory category)
+    {
+        GameRoleDB db = gameGlobalData.curRoleInfos;
+        switch (category)
+        {
+            case ShapingCategory.Skin: return db.skincolor;
+            case ShapingCategory.Face: return db.facesize;
+            case ShapingCategory.Eye: return db.eyesize;
+            case ShapingCategory.Nose: return db.nosesie;
+            case ShapingCategory.Mouth: return db.mouthsize;
+            case ShapingCategory.Eyebrow: return db.eyebrow;
+            default: return db.eyeball;
+        }
+    }
+
+    public bool ContainsData(ShapingItemData data)
+    {
+        return GetTextureIndex(data.Category) == data.m_Index;
+    }
+
+    /// <summary>Nothing to keep here: the Set* call that follows, with save on, records the index.</summary>
+    public void SetData(ShapingItemData data)
+    {
     }
 
     static void SetMorph(CocoRoleEntity role, CocoRoleRendererID part, int startIndex, int index)

@@ -19,6 +19,12 @@ namespace Game
         [Inject]
         public CSRetrySingal csRetrySingal { get; set; }
 
+        [Inject]
+        public CSCreateStarSignal createStarSignal { get; set; }
+
+        [Inject]
+        public GenerateStarSingal generateStarSingal { get; set; }
+
         /// <summary>
         /// Ensures the start popup opens once, whether loading finishing or a purchase unlocks the
         /// scene first.
@@ -56,6 +62,7 @@ namespace Game
             base.AddListeners();
             m_SavePhotoSingal.AddListener(SetSavePath);
             csRetrySingal.AddListener(RetryGame);
+            createStarSignal.AddListener(CreateStar);
         }
 
         protected override void RemoveListeners()
@@ -63,11 +70,20 @@ namespace Game
             base.RemoveListeners();
             m_SavePhotoSingal.RemoveListener(SetSavePath);
             csRetrySingal.RemoveListener(RetryGame);
+            createStarSignal.RemoveListener(CreateStar);
+        }
+
+        /// <summary>The result's score: the coins fly as in the other scenes, the fans are kept.</summary>
+        private void CreateStar(int count, int fans, Action<int> callback)
+        {
+            generateStarSingal.Dispatch(count, fans);
+            recordStateModel.CharacterFans += fans;
+            callback(fans);
         }
 
         /// <summary>
         /// Reopens the start popup, restores the shot button, returns the camera to position 0 and
-        /// clears all three photos.
+        /// clears all three photos; frame 01 is on again.
         /// </summary>
         private void RetryGame()
         {
@@ -80,6 +96,7 @@ namespace Game
                 _shootPhoto.ClearImage();
                 _shootPhoto.SetSelectedEnable(false);
             }
+            m_ShotViewDict[CoverPhotoID.CS_Cover_01].SetSelectedEnable(true);
         }
 
         protected override void Start()

@@ -20,7 +20,7 @@ namespace Game
         {
             int targetPosIndex = CurPointIndex;
             
-            if (type == SkillMoveType.Straight)
+            if (type == SkillMoveType.Diagonaphal)
             {
                 targetPosIndex += 2;
 

@@ -241,7 +241,7 @@ namespace Game
                 // The direction is settled once on the first move. It then decides whether the
                 // whole gesture scrolls or drags the item.
                 CurMoveType = GetMoveType(DragStartPos, pEventData.position);
-                if (CurMoveType == m_ScrollView.DragType)
+                if (m_ScrollView != null && CurMoveType == m_ScrollView.DragType)
                 {
                     OnButtonPress(false);
                     if (m_ScrollView != null)

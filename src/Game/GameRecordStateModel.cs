@@ -28,6 +28,15 @@ namespace Game
         public int FlowStep { get { return GetInt("FlowStep"); } set { SetData("FlowStep", value); } }
         /// <summary>Contest shows completed.</summary>
         public int ShowCompleteTimes { get { return GetInt("ShowCompleteTimes"); } set { SetData("ShowCompleteTimes", value); } }
+        /// <summary>The player's country's points in the world ranking (3, 2 or 1 per contest by rank).</summary>
+        public int CountryScore { get { return GetInt("CountryScore"); } set { SetData("CountryScore", value); } }
+        /// <summary>Fans won (the cover shoot adds them).</summary>
+        public int CharacterFans { get { return GetInt("CharacterFans"); } set { SetData("CharacterFans", value); } }
+        /// <summary>The rank the ranking lists showed last (fans: 100, countries: 8, until first shown).</summary>
+        public int CharacterLastIndex { get { return HasKey("CharacterLastIndex") ? GetInt("CharacterLastIndex") : 100; } set { SetData("CharacterLastIndex", value); } }
+        public int CountryLastIndex { get { return HasKey("CountryLastIndex") ? GetInt("CountryLastIndex") : 8; } set { SetData("CountryLastIndex", value); } }
+        /// <summary>Whether the fan list's one change after the fourth show was made.</summary>
+        public bool ChangeRankForDance { get { return GetInt("ChangeRankForDance") == 1; } set { SetData("ChangeRankForDance", value ? 1 : 0); } }
 
         /// <summary>Skill levels start at 1; progress within a level is 0..1.</summary>
         public int styleLevel { get { return Level("styleLevel"); } set { SetData("styleLevel", value); } }

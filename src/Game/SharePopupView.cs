@@ -211,7 +211,7 @@ namespace Game
             m_RankSuffix.gameObject.SetActive(false);
             // Ranks 1 to 3 use medal sprites. Any other rank shows the number plus an ordinal
             // suffix sprite, e.g. 22 gives "ico_n_nd".
-            int i = VideoData.Instance.CharacterGymnastCurIndex;
+            int i = VideoData.Instance.CharacterCurIndex;
             if (i == 1)
             {
                 m_Rank.gameObject.SetActive(true);

@@ -17,6 +17,12 @@ namespace ZenmeNia
         public CocoPopupClosedSignal popupClosedSignal { get; set; }
         [Inject]
         public BackButtonService backButtonService { get; set; }
+        [Inject]
+        public CocoMainController m_MainController { get; set; }
+
+        /// <summary>The part that scales in and out (set on the prefab).</summary>
+        [SerializeField]
+        protected Transform m_ScaleParent;
 
         /// <summary>The key reported when the popup closes.</summary>
         public string popupKey;

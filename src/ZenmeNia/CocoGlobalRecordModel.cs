@@ -6,5 +6,9 @@ namespace ZenmeNia
     /// </summary>
     public class CocoGlobalRecordModel
     {
+        /// <summary>Seconds played since the start.</summary>
+        public float GameDuration { get { return UnityEngine.Time.realtimeSinceStartup; } }
+        /// <summary>Times the game was started.</summary>
+        public int SessionNumber { get; set; }
     }
 }

@@ -20,7 +20,7 @@ namespace ZenmeNia
         /// </summary>
         public static GameObject Instantiate(string path, Transform parent = null, TransStayOption option = TransStayOption.Local)
         {
-            GameObject prefab = Resources.Load<GameObject>(path);
+            GameObject prefab = path == null ? null : Resources.Load<GameObject>(path);
             if (prefab == null)
             {
                 Debug.LogError("[load] no prefab at " + path);

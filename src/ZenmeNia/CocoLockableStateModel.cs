@@ -12,7 +12,7 @@ namespace ZenmeNia
 
         public abstract CocoLockableStateData Create();
 
-        public IStateData Clone()
+        public virtual IStateData Clone()
         {
             CocoLockableStateData data = Create();
             data.unlockedItems = new List<string>(unlockedItems);

@@ -74,12 +74,17 @@ namespace ZenmeNia
             GlobalBinder.Bind<CocoRoleControl>();
             GlobalBinder.Bind<CocoStoreControl>();
             GlobalBinder.Bind<CocoStoreUpdateStateSignal>();
+            GlobalBinder.Bind<IRateUsService>(new RateUsService());
             GlobalBinder.Bind<NailStateModel>();
             GlobalBinder.Bind<CocoUIButtonClickSignal>();
             GlobalBinder.Bind<CocoPopupClosedSignal>();
             GlobalBinder.Bind<StoreClickSignal>();
             GlobalBinder.Bind<TabTale.BackButtonService>();
             GlobalBinder.Bind<TabTale.SoundManager>();
+            GlobalBinder.Bind<Game.GameVideoRecordModel>();
+            GlobalBinder.Bind<GameCountryScoreStateModel>();
+            GlobalBinder.Bind<MusicManager>();
+            GlobalBinder.Bind<NetworkCheck>();
 
             var audioData = new GameAudioData();
             audioData.InitAudioDatas();

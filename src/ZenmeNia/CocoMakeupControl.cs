@@ -70,7 +70,7 @@ namespace ZenmeNia
                         : new CocoMakeupPaintKit(material, property, 256, 256, Color.clear);
                     kits.Add(layer, kit);
                 }
-                m_Executors[data.Category] = new CocoMakeupBrushExecutor(kit, (int)data.Category, data.PaintData);
+                m_Executors[data.Category] = new CocoMakeupBrushExecutor(kit, material.name + "." + property, (int)data.Category, data.PaintData);
             }
             if (m_CurrCategoryData != null)
                 SetCategoryData(m_CurrCategoryData);

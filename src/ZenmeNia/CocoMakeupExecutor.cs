@@ -34,8 +34,10 @@ namespace ZenmeNia
 
         public override void PaintDirectly()
         {
-            if (m_ItemTexture != null)
-                m_Material.SetTexture(m_Property, m_ItemTexture);
+            if (m_ItemTexture == null || m_Material.GetTexture(m_Property) == m_ItemTexture)
+                return;
+            m_Material.SetTexture(m_Property, m_ItemTexture);
+            Debug.Log("[makeup] " + m_ItemTexture.name + " set as " + m_Material.name + "." + m_Property);
         }
 
         public override void Paint(Vector2 uv)
@@ -56,12 +58,14 @@ namespace ZenmeNia
     public class CocoMakeupBrushExecutor : CocoMakeupExecutor
     {
         private readonly CocoMakeupPaintKit m_Kit;
+        private readonly string m_Target;
         private readonly int m_Layer;
         private readonly CocoMakeupPaintData m_Data;
         private bool m_InStroke;
 
-        public CocoMakeupBrushExecutor(CocoMakeupPaintKit kit, int layer, CocoMakeupPaintData data)
+        public CocoMakeupBrushExecutor(CocoMakeupPaintKit kit, string target, int layer, CocoMakeupPaintData data)
         {
+            m_Target = target;
             m_Kit = kit;
             m_Layer = layer;
             m_Data = data;
@@ -83,15 +87,16 @@ namespace ZenmeNia
             m_Kit.ResetCurrentLayer();
             m_Kit.Paint(new Vector2(0.5f, 0.5f));
             m_Kit.PaintEnd();
+            Debug.Log("[makeup] " + m_ItemTexture.name + " painted over " + m_Target);
         }
 
         public override void Paint(Vector2 uv)
         {
             if (!m_InStroke)
             {
-                Texture2D shape = string.IsNullOrEmpty(m_Data.brushPath) ? null : Resources.Load<Texture2D>(m_Data.brushPath);
-                Use(new CocoMakeupBrush(shape, new Vector2(m_Data.brushSize, m_Data.brushSize), Color.white));
+                Use(new CocoMakeupBrush(Resources.Load<Texture2D>(m_Data.brushPath), new Vector2(m_Data.brushSize, m_Data.brushSize), Color.white));
                 m_InStroke = true;
+                Debug.Log("[makeup] " + m_ItemTexture.name + " painted on " + m_Target + " at " + uv);
             }
             m_Kit.Paint(uv);
         }

@@ -18,7 +18,7 @@ namespace ZenmeNia
         [SerializeField] protected DragMoveType m_DefaultDragType = DragMoveType.Horizontal;
         [SerializeField] protected bool m_EnableMove = true;
         [SerializeField] protected bool m_EnableSetPos = true;
-        [SerializeField] protected Transform m_DragTrans;
+        protected Transform m_DragTrans;
 
         protected CocoScrollControl m_ScrollView;
         protected int startSiblingIndex;

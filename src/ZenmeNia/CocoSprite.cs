@@ -6,7 +6,7 @@ namespace ZenmeNia
     public static class CocoSprite
     {
         /// <summary>Shows the sprite at path (under Resources) on image, sized to it when nativeSize.</summary>
-        public static void SetSprite(Image image, string path, bool nativeSize = false)
+        public static void SetSprite(this Image image, string path, bool nativeSize = false)
         {
             if (image == null)
             {

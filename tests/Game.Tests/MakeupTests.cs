@@ -46,13 +46,21 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheSceneOpensOnItsFirstCategoryAndPaintsADraggedItemWhereItIsDragged()
+        public void TheSceneOpensShowsItsHintTurnsAndPaintsADraggedItemWhereItIsDragged()
         {
             Boot();
             Assert.NotNull(Player.Program.Find("Eyelash_0"));
             Assert.Null(Player.Program.Find("Eyebrow"));
             Assert.NotNull(Player.Program.Find("Grease"));
             Assert.Equal(0f, Painted(Layer(Role, "_LayerTex1")));
+
+            // The idle hint shows 1.5 s after the first category; a scene drag turns the role.
+            EngineLoop.RunSeconds(1f);
+            Assert.NotNull(Player.Program.Find("m_Finger"));
+            float yaw = Role.transform.eulerAngles.y;
+            Player.Program.Swipe(new Vector2(400f, 600f), new Vector2(600f, 600f));
+            Assert.InRange(Mathf.DeltaAngle(yaw, Role.transform.eulerAngles.y), -100.5f, -80f);
+            Assert.Null(Player.Program.Find("m_Finger"));
 
             Open("Eyeshadow");
             Player.Program.Drag("Eyeshadow_1", "Head", new Vector2(0.5f, 0.6f));

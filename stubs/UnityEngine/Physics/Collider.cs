@@ -32,6 +32,8 @@ namespace UnityEngine
         public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
         {
             hitInfo = new RaycastHit();
+            // A disabled collider (or one on an inactive object) is out of the physics scene.
+            if (!enabled || !gameObject.activeInHierarchy) return false;
             Vector3 o = transform.InverseTransformPoint(ray.origin);
             Vector3 d = transform.InverseTransformPoint(ray.origin + ray.direction) - o;
             float z = LocalZ;

@@ -119,6 +119,7 @@ namespace UnityEngine
         public void SetVector(string name, Vector4 value) { m_Vectors[name] = value; }
         public Texture GetTexture(string name) { Texture t; return m_Textures.TryGetValue(name, out t) ? t : null; }
         public void SetTexture(string name, Texture value) { m_Textures[name] = value; }
+        public string[] GetTexturePropertyNames() { return new List<string>(m_Textures.Keys).ToArray(); }
         public Vector2 GetTextureOffset(string name) { Vector2 v; return m_Offsets.TryGetValue(name, out v) ? v : Vector2.zero; }
         public void SetTextureOffset(string name, Vector2 value) { m_Offsets[name] = value; }
         public Vector2 GetTextureScale(string name) { Vector2 v; return m_Scales.TryGetValue(name, out v) ? v : Vector2.one; }

@@ -1,0 +1,34 @@
+using UnityEngine;
+
+/// <summary>
+/// An effect of the contest show that can follow a dancer (its Flower): each frame it takes the
+/// dancer's place on the floor, and the height too when flowY is set. flowerObject are the parts
+/// it watches (feet emitters, say).
+/// </summary>
+public class ContestEffect : MonoBehaviour
+{
+    public bool flowCharacter;
+    public bool flowY;
+    [SerializeField]
+    protected Transform[] flowerObject = new Transform[0];
+
+    public Transform Flower { get; set; }
+
+    protected virtual void Start()
+    {
+    }
+
+    protected virtual void LateUpdate()
+    {
+        if (Flower == null)
+        {
+            return;
+        }
+        Vector3 pos = Flower.position;
+        if (!flowY)
+        {
+            pos.y = transform.position.y;
+        }
+        transform.position = pos;
+    }
+}

@@ -1,0 +1,97 @@
+using System.Collections.Generic;
+using System.Linq;
+using LitJson;
+using UnityEngine;
+using Xunit;
+using ZenmeNia;
+
+namespace Game.Tests
+{
+    public class VideoTests
+    {
+        static T Get<T>()
+        {
+            return CocoMainController.Instance.GlobalBinder.GetInstance<T>();
+        }
+
+        static GameRecordManage Manager
+        {
+            get { return Get<GameRecordManage>(); }
+        }
+
+        /// <summary>Runs frames until the video ends (at most seconds), returning the clips the rival's role played in turn.</summary>
+        static List<string> Watch(float seconds)
+        {
+            List<string> clips = new List<string>();
+            for (int i = 0; i < seconds * 30 && Manager.m_IsVideoing; i++)
+            {
+                EngineLoop.Frame();
+                GameObject role = GameObject.Find("RecordCharacter");
+                CCAnimationData clip = role != null ? role.GetComponent<CocoRoleEntity>().Animation.CurrAnimData : null;
+                if (clip != null && (clips.Count == 0 || clips[clips.Count - 1] != clip.AnimName))
+                    clips.Add(clip.AnimName);
+            }
+            return clips;
+        }
+
+        /// <summary>A rival's video of that event, replayed outside the contest (on the video's own stage) as the rank list would host it.</summary>
+        static GameVideoData Video(ContestType type)
+        {
+            TestBoot.Boot("Spa");
+            CocoMainController.Instance.GlobalBinder.Bind<ContestData>();
+            CocoMainController.Instance.AddModule<GameVideoModule>();
+            EngineLoop.RunSeconds(1f);
+            GameVideoData video = Get<GameGlobalData>().RandomVideoData();
+            video.ContestType = type;
+            return video;
+        }
+
+        [Fact]
+        public void AVideoWrittenWithLitJsonAndReadBackReplaysTheSameMoves()
+        {
+            GameVideoData video = Video(ContestType.Floor);
+            string json = JsonMapper.ToJson(video);
+            GameVideoData back = JsonMapper.ToObject<GameVideoData>(json);
+            Assert.Equal(json, JsonMapper.ToJson(back));
+
+            Manager.ShowVideo(json, "Emma");
+            Assert.Equal("Emma", Manager.ClipName);
+            List<string> clips = Watch(120f);
+            Assert.False(Manager.m_IsVideoing);
+            ContestData contest = new ContestData();
+            List<string> moves = video.m_CurSceneData.m_CurPlayerSkillData.Select(s => contest.GetFloorAnim(s.m_Index).AnimName).ToList();
+            Assert.Equal(moves, clips.Where(c => moves.Contains(c)).ToList());
+        }
+
+        [Theory]
+        [InlineData(ContestType.Floor, "dance_")]
+        [InlineData(ContestType.UnevenBars, "unevenbar_end_fall01")]
+        [InlineData(ContestType.BalanceBeam, "balance_landing01")]
+        [InlineData(ContestType.Vault, "vault_landing")]
+        public void EachContestTypesRoutineReachesItsEndAndCleansUp(ContestType type, string lastClip)
+        {
+            GameVideoData video = Video(type);
+            video.m_CurSceneData.m_CurPlayerSkillData.ForEach(s => s.UnevenBarAnimType = UnevenBarAnimType.Lower01 + s.m_Index % 6);
+            video.videoParamsDict["animation_landing"] = true;
+            Manager.ShowVideo(video, "Mia");
+            List<string> clips = Watch(120f);
+            Assert.False(Manager.m_IsVideoing);
+            Assert.StartsWith(lastClip, clips.Last());
+            Assert.Null(GameObject.Find("RecordCharacter"));
+            Assert.Equal(1f, Time.timeScale);
+        }
+
+        [Fact]
+        public void BackWhileThePlaybackIsPausedEndsItAndUnfreezesTheGame()
+        {
+            Manager.ShowVideo(Video(ContestType.Floor), "Zoe");
+            EngineLoop.RunSeconds(1f);
+            Player.Program.Tap("RecordPause");
+            Assert.Equal(0f, Time.timeScale);
+            Player.Program.Run("key Escape");
+            EngineLoop.Frame();
+            Assert.False(Manager.m_IsVideoing);
+            Assert.Equal(1f, Time.timeScale);
+        }
+    }
+}
