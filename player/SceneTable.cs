@@ -25,6 +25,7 @@ namespace Player
             { "NailSalon", new[] { typeof(NailSceneModule), typeof(NailSceneManager), typeof(NailUIControl) } },
             { "Hairsalon", new[] { typeof(HairSalonSceneModule), typeof(HairSalonRoleControl), typeof(GameHairSalonScenceManager) } },
             { "CoverShoot", new[] { typeof(CoverShootSceneModule), typeof(CoverShootSceneManager) } },
+            { "Contest", new[] { typeof(ContestSceneModul) } },
         };
 
         /// <summary>
@@ -39,7 +40,7 @@ namespace Player
             { "Makeup", new List<Action<Transform>> { StarBar, Makeup } },
             { "Dressup", new List<Action<Transform>> { StarBar } },
             { "CoverShoot", new List<Action<Transform>> { StarBar, CoverShoot } },
-            { "Contest", new List<Action<Transform>> { StarBar } },
+            { "Contest", new List<Action<Transform>> { StarBar, Contest } },
         };
 
         /// <summary>Prefab path: the scripts its root carries, and the serialized values a job needs.</summary>
@@ -80,6 +81,7 @@ namespace Player
             { "Panel_RateUSPop", p => Popup<CocoGenericPopupBase>(p, "Rateus") },
             { "ModulObject/recordViedoModule", RecordVideo },
             { "Popup/Panel_VotePop", VotePop },
+            { "prop/FloorPosFummy", FloorPoints },
             { "cover_start", p => Popup<CocoGenericPopupBase>(p, "cover_start") },
             { "cover_result", CoverResult },
             { "UI/button/NailShapeButton", NailButton<NailShapeButton> },
@@ -253,7 +255,7 @@ namespace Player
             Transform canvas = SpaPart(ui, "Canvas", new Vector3(0f, 0f, 100f), 0.1504f);
             SpaPlantControl plant = SpaPart(canvas, "Plant", new Vector3(300f, -500f, 0f), 1f, false).gameObject.AddComponent<SpaPlantControl>();
             Wire(plant, "m_ShowOffset", new Vector3(0f, 200f, 0f));
-            GameSpaNozzleItemView nozzle = SpaPart(SpaPart(root, "NozzleRoot", new Vector3(-0.07f, -3.232f, -9.988f), 4f), "Nozzle", Vector3.zero, 0.05f).gameObject.AddComponent<GameSpaNozzleItemView>();
+            GameSpaNozzleItemView nozzle = SpaPart(SpaPart(root, "NozzleRoot", new Vector3(0.311f, -7.363f, -10.776f), 8f), "Nozzle", Vector3.zero, 0.025f).gameObject.AddComponent<GameSpaNozzleItemView>();
             nozzle.transform.localPosition = nozzle.showPos;
             Wire(plant, "nozzle", nozzle);
             plant.gameObject.SetActive(true);
@@ -325,6 +327,64 @@ namespace Player
             Wire(rotate, "m_UIControl", panel);
         }
 
+        /// <summary>
+        /// The contest root's parts, then its manager (start step DesignStage) so the parts start
+        /// first: the stage design (its next button in a panel of its own); the move list with five
+        /// slots ("Slot1".."Slot5", the last locked) and its play buttons ("ToDance", "ShowCurSkill"); the play-dance UI with five
+        /// progress icons; the effect panel with its four tabs ("dance_BodyEffect", ...) and their
+        /// items ("effect_BodyEffect_1", ...); the prize panel on the UI (an orthographic camera,
+        /// a pixel a unit) with its plate and the medal ("Medal") to drag to its centre point; the judge's talk ("Talk"); the
+        /// stage's four points around its centre; the two podium name labels.
+        /// </summary>
+        static void Contest(Transform ui)
+        {
+            Transform root = ui.parent;
+            ContestDesignStageControl design = SpaPart(root, "DesignStage", Vector3.zero, 1f).gameObject.AddComponent<ContestDesignStageControl>();
+            ((GameObject)Serialized(design, "nextStepButton")).transform.SetParent(SpaPart(design.transform, "NextStepPanel", Vector3.zero, 1f), false);
+            GameDanceSelectDanceUIControl moves = SpaPart(root, "SelectMoves", Vector3.zero, 1f).gameObject.AddComponent<GameDanceSelectDanceUIControl>();
+            Wire(moves, "m_SelectSkillItems", Enumerable.Range(1, 5).Select(i =>
+            {
+                GameDanceSelectSkillItemButton slot = SpaPart(moves.transform, "Slot" + i, new Vector3(i * 120f, -300f, 0f), 1f).gameObject.AddComponent<GameDanceSelectSkillItemButton>();
+                Wire(slot, "m_IsLock", i == 5);
+                Wire(slot, "m_SkillListItemBtn", null);
+                return slot;
+            }).ToArray());
+            Wire(moves, "m_PlayButtons", new[] { "ToDance", "ShowCurSkill" }.Select(n => SpaPart(moves.transform, n, Vector3.zero, 1f).gameObject.AddComponent<GameDanceShowSkillButton>()).ToArray());
+            ContestPlayDanceUIControl play = SpaPart(root, "PlayDanceUI", Vector3.zero, 1f).gameObject.AddComponent<ContestPlayDanceUIControl>();
+            Transform progress = ((GameObject)Serialized(play, "DanceProgress")).transform;
+            for (int i = 0; i < 5; i++)
+                SpaPart(progress, "Icon" + i, Vector3.zero, 1f).gameObject.AddComponent<Image>();
+            ContestEffectControl effects = SpaPart(root, "EffectControl", Vector3.zero, 1f).gameObject.AddComponent<ContestEffectControl>();
+            Wire(play, "effectControl", effects);
+            foreach (ContestCategory category in new[] { ContestCategory.BodyEffect, ContestCategory.SceneEffect, ContestCategory.SceneLight, ContestCategory.Interactive })
+            {
+                Game.ContestCategoryButton tab = SpaPart(((GameObject)Serialized(effects, "m_CategoryRoot")).transform, category.GetName(), Vector3.zero, 1f).gameObject.AddComponent<Game.ContestCategoryButton>();
+                Wire(tab, "m_Category", category);
+                Transform layer = ((GameObject)Serialized(effects, "m_" + category)).transform;
+                for (int i = 1; i <= category.GetCount(); i++)
+                {
+                    ContestEffectButton item = SpaPart(layer, "effect_" + category + "_" + i, Vector3.zero, 1f).gameObject.AddComponent<ContestEffectButton>();
+                    item.m_Category = category;
+                    item.m_Index = i;
+                }
+            }
+            ui.GetComponent<Camera>().orthographic = true;
+            ui.GetComponent<Camera>().orthographicSize = 384f;
+            PrizePanelControl prize = SpaPart(ui, "PrizePanel", new Vector3(0f, 0f, 100f), 1f).gameObject.AddComponent<PrizePanelControl>();
+            ((GameObject)Serialized(prize, "medalPanel")).transform.Find("Plate");
+            Component medal = (Component)Serialized(prize, "medalDrag");
+            medal.name = "Medal";
+            medal.gameObject.AddComponent<Image>();
+            ((Component)Serialized(prize, "medalImage")).transform.SetParent(medal.transform, false);
+            Wire(medal, "targetPoint", ((GameObject)Serialized(prize, "centerPoint")).transform);
+            ContestSceneManager manager = root.gameObject.AddComponent<ContestSceneManager>();
+            Wire(manager, "startStep", ContestStep.DesignStage);
+            ((Component)Serialized(manager, "talkControl")).name = "Talk";
+            Component pose = (Component)Serialized(manager, "poseControl");
+            Wire(pose, "PointTransform", Enumerable.Range(0, 4).Select(i => SpaPart(pose.transform, "Point" + i, Quaternion.Euler(0f, -90f * i, 0f) * new Vector3(0f, 0f, 2f), 1f)).ToList());
+            Wire(manager, "gameFollowName", Enumerable.Range(0, 2).Select(i => SpaPart(root, "Name" + i, Vector3.zero, 1f).gameObject.AddComponent<GameFollowName>()).ToArray());
+        }
+
         static Transform SpaPart(Transform parent, string name, Vector3 position, float scale, bool active = true)
         {
             GameObject go = new GameObject(name) { IsPlaceholder = true };
@@ -389,10 +449,26 @@ namespace Player
             view.progressBarUI.AddComponent<ProgressBarControl>();
         }
 
-        /// <summary>The video player: its flags panel sits in a "Flags" group (the contest removes the group).</summary>
+        /// <summary>The video player: its flags panel sits in a "Flags" group (the contest removes the group); the flag has a renderer.</summary>
         static void RecordVideo(GameObject p)
         {
-            Wire(p.AddComponent<GameRecordManage>(), "m_FlagsPanel", p.transform.Find("Flags").Find("FlagsPanel").gameObject);
+            GameRecordManage manage = p.AddComponent<GameRecordManage>();
+            Wire(manage, "m_FlagsPanel", p.transform.Find("Flags").Find("FlagsPanel").gameObject);
+            Wire(manage, "m_Flag", p.transform.Find("Flag").gameObject);
+            manage.transform.Find("Flag").gameObject.AddComponent<MeshRenderer>();
+        }
+
+        /// <summary>The floor routine's stage points: four corners of a 3 m square ("Point0..3", in turn round it) and its centre.</summary>
+        static void FloorPoints(GameObject p)
+        {
+            Game.DancePosControl points = p.AddComponent<Game.DancePosControl>();
+            Wire(points, "PointTransform", Enumerable.Range(0, 4).Select(i =>
+            {
+                Transform t = p.transform.Find("Point" + i);
+                t.localPosition = new Vector3(i == 1 || i == 2 ? 1.5f : -1.5f, 0f, i < 2 ? 1.5f : -1.5f);
+                return t;
+            }).ToList());
+            Wire(points, "CenterPoint", p.transform.Find("Center"));
         }
 
         /// <summary>The vote popup ("recordVideo"): the vote buttons, the three stars they light, the replay button.</summary>

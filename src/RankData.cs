@@ -14,6 +14,8 @@ public class RankData
     }
 
     public string[] GamePlayersName = { "Emma", "Olivia", "Mia", "Sophia", "Lily", "Chloe", "Zoe", "Ella" };
+    /// <summary>The players' starting fans, one per name, highest first.</summary>
+    public int[] GameFansLevelsNum = { 2400, 2100, 1800, 1500, 1200, 900, 600, 300 };
     public List<string> GameCountrySimpleNames = new List<string> { "flag_us", "flag_cn", "flag_br", "flag_fr", "flag_jp" };
     public List<string> GameCountryName = new List<string> { "United States", "China", "Brazil", "France", "Japan" };
     public List<int> GameCountryScores = new List<int>();

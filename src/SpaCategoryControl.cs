@@ -140,7 +140,7 @@ public class SpaCategoryControl : GameView
     /// </summary>
     public void SetNext(SpaCategory category)
     {
-        StarScore(category); System.Console.WriteLine("NEXT " + category + " " + System.Environment.StackTrace);
+        StarScore(category);
         if (!SpaData.CharacterControl.finishList.Contains(category))
         {
             SpaData.CharacterControl.finishList.Add(category);

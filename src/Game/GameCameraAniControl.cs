@@ -6,7 +6,7 @@ namespace Game
     /// <summary>
     /// A camera clip of the contest ("CameraAnim/camera@dance_link", say): made under a camera
     /// root, it carries the main camera while its clip (the part of the path after '@') plays.
-    /// One plays at a time; the next one, or ClearCameraAnim, ends it and frees the camera.
+    /// One plays at a time; the next one, or ClearCameraAnim, ends it and frees the cameras it carries.
     /// </summary>
     public class GameCameraAniControl : MonoBehaviour
     {
@@ -50,9 +50,10 @@ namespace Game
             {
                 return;
             }
-            if (mainCamera != null && mainCamera.transform.parent == s_Current.transform)
+            // Every camera it carries is freed (the video player swaps mainCamera while a clip plays).
+            foreach (Camera camera in s_Current.GetComponentsInChildren<Camera>(true))
             {
-                mainCamera.transform.SetParent(null, true);
+                camera.transform.SetParent(null, true);
             }
             Destroy(s_Current.gameObject);
             s_Current = null;

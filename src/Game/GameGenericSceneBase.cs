@@ -7,7 +7,7 @@ namespace Game
 {
     /// <summary>
     /// The scene manager on a scene's root. On register it sets the scene up (initScene,
-    /// initCharacter, initUI, OnLoadingFinished, AddSceneLock, PlayStart); it turns scene button
+    /// initCharacter, initUI, AddSceneLock, PlayStart, then OnLoadingFinished a frame later); it turns scene button
     /// clicks, closed popups, the finished-star popup's end and back into the virtual calls below;
     /// on leaving the scene it runs PlayEnd, cleanCharacter, then OnUnRegister.
     /// </summary>
@@ -55,9 +55,16 @@ namespace Game
             initScene();
             initCharacter();
             initUI();
-            OnLoadingFinished();
             AddSceneLock();
             PlayStart();
+            StartCoroutine(WaitLoadingFinished());
+        }
+
+        /// <summary>Loading ends once every script of the scene has started and listens.</summary>
+        IEnumerator WaitLoadingFinished()
+        {
+            yield return null;
+            OnLoadingFinished();
         }
 
         protected override void OnUnRegister()

@@ -11,6 +11,8 @@ namespace Game
         public GameCharacterVideoData m_CurCharacterData = new GameCharacterVideoData();
         public GameSceneVideoData m_CurSceneData = new GameSceneVideoData();
         public string countryFlagImage = string.Empty;
+        /// <summary>Not yet watched in the rank list.</summary>
+        public bool m_NewVideo;
         public ContestType ContestType = ContestType.Floor;
         public Dictionary<string, object> videoParamsDict = new Dictionary<string, object>();
     }

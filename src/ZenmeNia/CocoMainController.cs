@@ -133,6 +133,8 @@ namespace ZenmeNia
             if (module != null)
             {
                 module.Clean();
+                // Off the controller at once, so an AddModule before the end of the frame makes a new one.
+                module.transform.SetParent(null, false);
                 Destroy(module.gameObject);
             }
         }

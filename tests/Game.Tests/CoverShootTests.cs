@@ -71,6 +71,7 @@ namespace Game.Tests
             Assert.True(Player.Program.Find("Photo02").transform.Find("m_Selected").gameObject.activeSelf);
             Assert.False(Player.Program.Find("Photo03").transform.Find("m_Selected").gameObject.activeSelf);
             Tap("SureSelect");
+            EngineLoop.RunSeconds(0.5f);
             Assert.True(Player.Program.Find("Photo02").GetComponentInChildren<ParticleSystem>().isPlaying);
             EngineLoop.RunSeconds(8f);
             int fans = Get<GameRecordStateModel>().CharacterFans;

@@ -77,7 +77,7 @@ namespace Game.Tests
         {
             List<SpaCategory> sent = BootAndListen();
 
-            Run("drag Cleanser to statesIcon", "wait 1");
+            Run("drag Cleanser to Face 1.3,0.05", "wait 1");
 
             Assert.Equal(8, SpaData.Instance.m_PaintPosList.Count);
             Assert.Empty(sent);
@@ -89,11 +89,13 @@ namespace Game.Tests
             List<SpaCategory> sent = BootAndListen();
 
             Run("tap Tab_Pouch", "wait 1.5");
-            Assert.NotNull(GameObject.Find("Plant/pouch"));
+            SpaPouchButton pouch = Object.FindObjectOfType<SpaPouchButton>();
             Run("tap Tab_Pouch", "wait 1.5");
 
             Assert.Equal(SpaCategory.Pouch, Object.FindObjectOfType<SpaCategoryControl>().m_SelectedButton.Category);
-            Assert.NotNull(GameObject.Find("Plant/pouch"));
+            Assert.NotNull(pouch);
+            Assert.Same(pouch, Object.FindObjectOfType<SpaPouchButton>());
+            Assert.Null(Object.FindObjectOfType<SpaCleanserButton>());
             Assert.Empty(sent);
         }
 

@@ -47,6 +47,32 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheJudgesLineLeadsToARivalsVideoVotedTwoStarsThenTheFinalScore()
+        {
+            TestBoot.Boot("Contest");
+            Get<GameRecordStateModel>().currentStar = 3;
+            Player.Program.EnterScene("Contest");
+            EngineLoop.RunSeconds(2f);
+            CocoSceneModuleBase.GetContextBinder(null).GetInstance<ContestStepControlSignal>().Dispatch(ContestStep.ViewVideo);
+            EngineLoop.RunSeconds(1f);
+            Player.Program.Tap("Talk");
+            EngineLoop.RunSeconds(1f);
+            Assert.True(Manager.m_IsVideoing);
+            Assert.NotNull(GameObject.Find("RecordCharacter"));
+            GameDanceVideoPopup popup = Object.FindObjectOfType<GameDanceVideoPopup>();
+            Assert.Contains(Object.FindObjectsOfType<Camera>(), c => c.targetTexture == Manager.RenderTexture);
+            Player.Program.Tap("DanceVote02");
+            Assert.True(popup.transform.Find("Star1").gameObject.activeSelf);
+            Assert.False(popup.transform.Find("Star2").gameObject.activeSelf);
+            EngineLoop.RunSeconds(10f);
+            Assert.True(popup != null && Manager.m_IsVideoing);
+            EngineLoop.RunSeconds(7f);
+            Assert.True(popup == null);
+            Assert.False(Manager.m_IsVideoing);
+            Assert.Equal(ContestStep.ShowFinalScore, CocoSceneModuleBase.GetContextBinder(null).GetInstance<ContestData>().curDanceStep);
+        }
+
+        [Fact]
         public void AVideoWrittenWithLitJsonAndReadBackReplaysTheSameMoves()
         {
             GameVideoData video = Video(ContestType.Floor);
@@ -84,7 +110,8 @@ namespace Game.Tests
         [Fact]
         public void BackWhileThePlaybackIsPausedEndsItAndUnfreezesTheGame()
         {
-            Manager.ShowVideo(Video(ContestType.Floor), "Zoe");
+            GameVideoData video = Video(ContestType.Floor);
+            Manager.ShowVideo(video, "Zoe");
             EngineLoop.RunSeconds(1f);
             Player.Program.Tap("RecordPause");
             Assert.Equal(0f, Time.timeScale);
