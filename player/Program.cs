@@ -297,6 +297,9 @@ namespace Player
                     name += " _Color=" + material.color;
                 return name;
             }
+            UnityEngine.UI.Image image = component as UnityEngine.UI.Image;
+            if (image != null && image.sprite != null)
+                return name + " sprite=" + (string.IsNullOrEmpty(image.sprite.name) ? "made " + image.sprite.texture.width + "x" + image.sprite.texture.height : image.sprite.name);
             if (component is Camera)
                 return name + " at " + component.transform.position;
             return name;
