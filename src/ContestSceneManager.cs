@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using ZenmeNia;
 using TabTale;
 using Game;
-using TabTale.Plugins.GameAnalyticsSDK;
 
 public class ContestSceneManager : GameGenericSceneBase
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using TabTale;
 using TabTale.Plugins.Ads;
-using TabTale.UI;
 using Object = UnityEngine.Object;
 
 /// <summary>

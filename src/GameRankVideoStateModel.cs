@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Game;
 using TabTale;
 using TabTale.Plugins.Ads;
-using TabTale.UI;
 using Object = UnityEngine.Object;
 
 /// <summary>

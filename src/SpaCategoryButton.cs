@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using UnityEngine.Scripting;
 using UnityEngine.UI;
 using ZenmeNia;
 

@@ -47,6 +47,7 @@ namespace Game.Tests
         {
             ShowDragMedalUIView medal = Object.FindObjectOfType<ShowDragMedalUIView>();
             Camera ui = medal.GetComponentInParent<Camera>();
+            System.Console.WriteLine("DBG " + (ui == null) + " " + (Player.Program.Find("centerPoint") == null) + " " + medal.transform.parent.name);
             PointerEventData data = new PointerEventData(EventSystem.current);
             data.position = ui.WorldToScreenPoint(Player.Program.Find("centerPoint").transform.position);
             medal.OnPointerDown(data);
@@ -120,6 +121,7 @@ namespace Game.Tests
                 Data.AddSelectSkill(move < 0 ? null : catalogue[move]);
             GameObject.Find("/Contest").GetComponent<ContestSceneModul>().injectionBinder.GetInstance<ContestStepControlSignal>().Dispatch(ContestStep.PlayDance);
             EngineLoop.RunSeconds(20f);
+            System.Console.WriteLine("DBG " + Data.curDanceStep + " " + Data.SelectSkills.Count);
             return Player.Program.Find("poseControl").GetComponent<DancePosControl>();
         }
 
