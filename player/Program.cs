@@ -127,7 +127,7 @@ namespace Player
             Vector3 world = target.GetComponent<Collider>() != null
                 ? target.transform.TransformPoint(new Vector3(uv.x - 0.5f, uv.y - 0.5f, 0f))
                 : target.transform.position;
-            Camera camera = Camera.main;
+            Camera camera = target.GetComponentInParent<Camera>() ?? Camera.main;
             return camera != null ? (Vector2)camera.WorldToScreenPoint(world) : new Vector2(Screen.width / 2f, Screen.height / 2f);
         }
 

@@ -52,7 +52,11 @@ public class ContestSceneModul : CocoSceneModuleBase
 
     protected override void CleanSubModules()
     {
-        CocoMainController.Instance.RemoveModule<GameVideoModule>();
+        // The main controller may already be gone when the whole game shuts down.
+        if (CocoMainController.Instance != null)
+        {
+            CocoMainController.Instance.RemoveModule<GameVideoModule>();
+        }
         base.CleanSubModules();
     }
     #endregion

@@ -45,9 +45,8 @@ namespace Game.Tests
         /// <summary>Drags the medal onto the prize panel's centre, as its UI camera sees it.</summary>
         static void DragMedal()
         {
-            ShowDragMedalUIView medal = Object.FindObjectOfType<ShowDragMedalUIView>();
+            global::ShowDragMedalUIView medal = Player.Program.Find("Medal").GetComponent<global::ShowDragMedalUIView>();
             Camera ui = medal.GetComponentInParent<Camera>();
-            System.Console.WriteLine("DBG " + (ui == null) + " " + (Player.Program.Find("centerPoint") == null) + " " + medal.transform.parent.name);
             PointerEventData data = new PointerEventData(EventSystem.current);
             data.position = ui.WorldToScreenPoint(Player.Program.Find("centerPoint").transform.position);
             medal.OnPointerDown(data);
@@ -87,7 +86,9 @@ namespace Game.Tests
             Assert.Equal(13, countries.Sum(c => c.score));
 
             DragMedal();
-            Run("wait 6", "tap Close", "wait 1");
+            Run("wait 6");
+            Assert.NotNull(Player.Program.Find("Panel_RateUSPop"));
+            Run("tap Close", "wait 1");
             Assert.Equal("Map", SceneManager.GetActiveScene().name);
         }
 
@@ -112,7 +113,7 @@ namespace Game.Tests
         }
 
         /// <summary>Runs the show with those moves (catalogue indices, -1 an empty slot) at that many stars; returns the pose control.</summary>
-        static DancePosControl Show(int stars, int shows, params int[] moves)
+        static global::DancePosControl Show(int stars, int shows, params int[] moves)
         {
             Enter(3, shows);
             Record.currentStar = stars;
@@ -121,14 +122,13 @@ namespace Game.Tests
                 Data.AddSelectSkill(move < 0 ? null : catalogue[move]);
             GameObject.Find("/Contest").GetComponent<ContestSceneModul>().injectionBinder.GetInstance<ContestStepControlSignal>().Dispatch(ContestStep.PlayDance);
             EngineLoop.RunSeconds(20f);
-            System.Console.WriteLine("DBG " + Data.curDanceStep + " " + Data.SelectSkills.Count);
-            return Player.Program.Find("poseControl").GetComponent<DancePosControl>();
+            return GameObject.Find("/Contest").transform.Find("poseControl").GetComponent<global::DancePosControl>();
         }
 
         [Fact]
         public void ACentreMoveLastHoldsTheCentreAndBeforeAnEmptySlotCrossesOnFromIt()
         {
-            DancePosControl pose = Show(3, 0, 0, 12);
+            global::DancePosControl pose = Show(3, 0, 0, 12);
             Assert.True(pose.isCenter);
 
             pose = Show(3, 0, 0, 12, -1);
