@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// An effect of the contest show that can follow a dancer (its Flower): each frame it takes the
+/// An effect of the contest show that can follow a dancer (its Follower): each frame it takes the
 /// dancer's place on the floor, and the height too when flowY is set. flowerObject are the parts
 /// it watches (feet emitters, say).
 /// </summary>
@@ -12,7 +12,7 @@ public class ContestEffect : MonoBehaviour
     [SerializeField]
     protected Transform[] flowerObject = new Transform[0];
 
-    public Transform Flower { get; set; }
+    public Transform Follower { get; set; }
 
     protected virtual void Start()
     {
@@ -20,11 +20,11 @@ public class ContestEffect : MonoBehaviour
 
     protected virtual void LateUpdate()
     {
-        if (Flower == null)
+        if (Follower == null)
         {
             return;
         }
-        Vector3 pos = Flower.position;
+        Vector3 pos = Follower.position;
         if (!flowY)
         {
             pos.y = transform.position.y;

@@ -269,7 +269,7 @@ public class ContestEffectControl : GameView
         if (contestEffect != null && contestEffect.flowCharacter)
         {
             // Body effects marked flowCharacter follow the role that is current at spawn time.
-            contestEffect.Flower = roleControl.CurRole.transform;
+            contestEffect.Follower = roleControl.CurRole.transform;
         }
         if (OnSelectEffect != null)
         {

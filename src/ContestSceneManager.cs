@@ -225,7 +225,7 @@ public class ContestSceneManager : GameGenericSceneBase
 			}
 		}
 		soundControl = CocoLoad.Instantiate("DanceEffect/jumpSoundControl", transform, CocoLoad.TransStayOption.Non).GetComponent<FootSoundControl>();
-		soundControl.Flower = m_CurRole.transform;
+		soundControl.Follower = m_CurRole.transform;
 		m_CurRole.Animation.SetSoundEnable(false);
 	}
 

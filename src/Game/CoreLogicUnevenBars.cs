@@ -297,8 +297,8 @@ namespace Game
 					if(pAnimData.AnimName.Equals("unevenbar_in"))
 					{
 						m_UnevenHandEffect.gameObject.SetActive(true);
-						if(m_UnevenHandEffect.Flower == null)
-							m_UnevenHandEffect.Flower = m_CurRole.transform;
+						if(m_UnevenHandEffect.Follower == null)
+							m_UnevenHandEffect.Follower = m_CurRole.transform;
 
 						// Hand effect marks are given as frame numbers out of 245 frames, e.g. 111
 						// / 245 is about 0.453.

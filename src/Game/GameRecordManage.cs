@@ -336,7 +336,7 @@ namespace Game
             {
                 m_SoundControl = CocoLoad.Instantiate("DanceEffect/jumpSoundControl", transform).
                     GetComponent<FootSoundControl>();
-                m_SoundControl.Flower = m_RecordRole.transform;
+                m_SoundControl.Follower = m_RecordRole.transform;
             }
         }
         #endregion
@@ -843,7 +843,7 @@ namespace Game
 
             if(effectComponent != null && effectComponent.flowCharacter)
             {
-                effectComponent.Flower = m_RecordRole.transform;
+                effectComponent.Follower = m_RecordRole.transform;
             }
         }
 

@@ -69,8 +69,10 @@ namespace UnityEngine.SceneManagement
 
         internal static void DoLoad(string name)
         {
-            foreach (GameObject go in EngineLoop.s_Roots.ToArray())
-                if (!go.m_DontDestroy)
+            // Objects that leave the hierarchy while the old scene is destroyed still belong to it.
+            GameObject[] old;
+            while ((old = EngineLoop.s_Roots.FindAll(g => !g.m_DontDestroy && !g.m_Destroyed).ToArray()).Length > 0)
+                foreach (GameObject go in old)
                     EngineLoop.DestroyNow(go);
             if (!BuildScenes.Contains(name))
                 BuildScenes.Add(name);
