@@ -169,9 +169,11 @@ namespace Player
             PointerEventData data = Pointer(target, position);
             Input.SetMouse(position, true);
             Send<IPointerDownHandler>(target, data, (h, d) => h.OnPointerDown(d));
+            EventSystem.current.PointerDown(data.pointerId, target);
             EngineLoop.Frame();
             Input.SetMouse(position, false);
             Send<IPointerUpHandler>(target, data, (h, d) => h.OnPointerUp(d));
+            EventSystem.current.PointerUp(data.pointerId);
             Send<IPointerClickHandler>(target, data, (h, d) => h.OnPointerClick(d));
             EngineLoop.Frame();
         }
@@ -192,6 +194,7 @@ namespace Player
             data.pointerDrag = item;
             Input.SetMouse(from, true);
             Send<IPointerDownHandler>(item, data, (h, d) => h.OnPointerDown(d));
+            EventSystem.current.PointerDown(data.pointerId, item);
             EngineLoop.Frame();
             data.dragging = true;
             Send<IBeginDragHandler>(item, data, (h, d) => h.OnBeginDrag(d));
@@ -210,6 +213,7 @@ namespace Player
             Input.SetMouse(to, false);
             Send<IEndDragHandler>(item, data, (h, d) => h.OnEndDrag(d));
             Send<IPointerUpHandler>(item, data, (h, d) => h.OnPointerUp(d));
+            EventSystem.current.PointerUp(data.pointerId);
             EngineLoop.Frame();
         }
 

@@ -56,11 +56,6 @@ public static class CCExtensions
         return rectTransform.rect.height;
     }
 
-    public static void SetHeight(this RectTransform rectTransform, float height)
-    {
-        rectTransform.SetSize(new Vector2(rectTransform.rect.width, height));
-    }
-
     public static bool IsNullOrEmpty(this string value)
     {
         return string.IsNullOrEmpty(value);

@@ -2,15 +2,14 @@ using UnityEngine;
 using ZenmeNia;
 
 /// <summary>
-/// The hint hands: a finger that slides from one point to another (Drag, ShowFinger) and a hand
-/// that taps on a point (ShowHandClick). Parts missing from the prefab are made as empty children.
+/// The hint hand: a finger that slides from one point to another (Drag, ShowFinger). Parts missing
+/// from the prefab are made as empty children.
 /// </summary>
 public class CCGuideManager : MonoBehaviour
 {
     public const string PrefabPath = "guide/CCGuideManager";
 
     [SerializeField] GameObject m_Finger;
-    [SerializeField] GameObject m_HandClick;
     CCGuideDrag m_Drag;
 
     public CCGuideDrag Drag
@@ -33,28 +32,9 @@ public class CCGuideManager : MonoBehaviour
         Drag.Play(start, end, loop);
     }
 
-    /// <summary>Shows the tapping hand at the world position, pulsing until hidden.</summary>
-    public void ShowHandClick(Vector3 position)
-    {
-        GameObject hand = Part(transform, ref m_HandClick, "hand_click");
-        LeanTween.cancel(hand);
-        hand.SetActive(true);
-        hand.transform.position = position;
-        hand.transform.localScale = Vector3.one;
-        LeanTween.scale(hand, Vector3.one * 0.8f, 0.4f).setLoopPingPong();
-    }
-
-    public void HideHandClick()
-    {
-        GameObject hand = Part(transform, ref m_HandClick, "hand_click");
-        LeanTween.cancel(hand);
-        hand.SetActive(false);
-    }
-
     public void Stop()
     {
         Drag.Stop();
-        HideHandClick();
     }
 
     internal static GameObject Part(Transform parent, ref GameObject part, string name)

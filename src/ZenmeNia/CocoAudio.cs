@@ -101,14 +101,6 @@ namespace ZenmeNia
             Pause(s_BgMusic, pause);
         }
 
-        public static void StopBgMusic()
-        {
-            if (s_BgMusic != null)
-            {
-                s_BgMusic.Stop();
-            }
-        }
-
         public static void PlayOnTarget(GameObject target, string path, bool loop)
         {
             if (target != null)
@@ -144,15 +136,6 @@ namespace ZenmeNia
             {
                 source.loop = loop;
                 source.Play();
-            }
-        }
-
-        public static void StopTargetSound(GameObject target)
-        {
-            AudioSource source = target != null ? target.GetComponentInChildren<AudioSource>() : null;
-            if (source != null)
-            {
-                source.Stop();
             }
         }
 

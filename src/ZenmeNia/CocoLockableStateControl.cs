@@ -12,7 +12,7 @@ namespace ZenmeNia
     /// lock, was unlocked before (kept in its state model), or its store product is owned. Work
     /// runs the unlock flow: an RV item asks for a rewarded video, an IAP item opens the mini
     /// store; only a watched video or a paid product unlocks it, and then OnReleased runs.
-    /// A tap on the lock itself also goes to OnReleased (or Work when none is set).
+    /// A tap on the lock itself runs Work too.
     /// </summary>
     public class CocoLockableStateControl : GameView, ICocoLockableStateControl, IPointerClickHandler
     {
@@ -125,14 +125,7 @@ namespace ZenmeNia
 
         public void OnPointerClick(PointerEventData eventData)
         {
-            if (OnReleased != null)
-            {
-                OnReleased();
-            }
-            else
-            {
-                Work();
-            }
+            Work();
         }
     }
 }

@@ -41,13 +41,6 @@ namespace UnityEngine
             get { return true; }
         }
 
-        public static bool isEditor
-        {
-            get { return false; }
-        }
-
-        public static int targetFrameRate { get; set; } = -1;
-
         public static event Action quitting;
 
         /// Set once Quit() was called; the player stops on it.
@@ -79,11 +72,6 @@ namespace UnityEngine
             Log(message);
         }
 
-        public static void LogFormat(string format, params object[] args)
-        {
-            Log(string.Format(format, args));
-        }
-
         public static void LogWarning(object message)
         {
             Console.WriteLine("Warning: " + message);
@@ -92,11 +80,6 @@ namespace UnityEngine
         public static void LogWarning(object message, Object context)
         {
             LogWarning(message);
-        }
-
-        public static void LogWarningFormat(string format, params object[] args)
-        {
-            LogWarning(string.Format(format, args));
         }
 
         public static void LogError(object message)
@@ -246,12 +229,6 @@ namespace UnityEngine
         {
             if (Values.Remove(key))
                 Save();
-        }
-
-        public static void DeleteAll()
-        {
-            Values.Clear();
-            Save();
         }
     }
 }

@@ -151,12 +151,7 @@ namespace UnityEngine
 
         public void Invoke(string methodName, float time)
         {
-            EngineLoop.s_Invokes.Add(new EngineLoop.PendingInvoke { target = this, method = methodName, due = Time.s_Time + time, repeat = -1f });
-        }
-
-        public void InvokeRepeating(string methodName, float time, float repeatRate)
-        {
-            EngineLoop.s_Invokes.Add(new EngineLoop.PendingInvoke { target = this, method = methodName, due = Time.s_Time + time, repeat = repeatRate });
+            EngineLoop.s_Invokes.Add(new EngineLoop.PendingInvoke { target = this, method = methodName, due = Time.s_Time + time });
         }
 
         public void CancelInvoke()

@@ -197,16 +197,9 @@ namespace UnityEngine
     /// Loads and unloads here finish at once.
     public class AsyncOperation : YieldInstruction
     {
-        public bool isDone
-        {
-            get { return true; }
-        }
-
         public float progress
         {
             get { return 1f; }
         }
-
-        public bool allowSceneActivation { get; set; } = true;
     }
 }

@@ -19,21 +19,10 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get; internal set; }
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; internal set; }
-        public static float fixedDeltaTime { get; set; } = 0.02f;
-
-        public static float unscaledTime
-        {
-            get { return (float)s_Unscaled; }
-        }
 
         public static float realtimeSinceStartup
         {
             get { return (float)s_Unscaled; }
-        }
-
-        public static float timeSinceLevelLoad
-        {
-            get { return (float)(s_Time - EngineLoop.s_LevelLoadTime); }
         }
     }
 
@@ -56,26 +45,18 @@ namespace UnityEngine
         static readonly List<KeyValuePair<Object, double>> s_DestroyQueue = new List<KeyValuePair<Object, double>>();
         internal static bool s_InFrame;
         internal static string s_PendingScene;
-        internal static double s_LevelLoadTime;
 
         internal class PendingInvoke
         {
             public MonoBehaviour target;
             public string method;
             public double due;
-            public float repeat;
         }
 
         /// All live root objects of the scene, DontDestroyOnLoad ones included, in order.
         public static GameObject[] Roots
         {
             get { return s_Roots.FindAll(g => !g.m_Destroyed).ToArray(); }
-        }
-
-        /// True while Frame() runs.
-        public static bool InFrame
-        {
-            get { return s_InFrame; }
         }
 
         public static void RunSeconds(float seconds)
@@ -153,10 +134,7 @@ namespace UnityEngine
                     s_Invokes.Remove(inv);
                     continue;
                 }
-                if (inv.repeat > 0f)
-                    inv.due += inv.repeat;
-                else
-                    s_Invokes.Remove(inv);
+                s_Invokes.Remove(inv);
                 Call(inv.target, inv.target.GetType().GetMethod(inv.method, AnyInstance, null, Type.EmptyTypes, null));
             }
         }
@@ -174,7 +152,7 @@ namespace UnityEngine
             s_DestroyQueue.Clear();
             s_PendingScene = null;
             s_InFrame = false;
-            Time.s_Time = Time.s_Unscaled = s_LevelLoadTime = 0;
+            Time.s_Time = Time.s_Unscaled = 0;
             Time.frameCount = 0;
             Time.deltaTime = Time.unscaledDeltaTime = 0f;
             Time.timeScale = 1f;

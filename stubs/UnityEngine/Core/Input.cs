@@ -17,7 +17,6 @@ namespace UnityEngine
         public Vector2 position { get; set; }
         public Vector2 deltaPosition { get; set; }
         public float deltaTime { get; set; }
-        public int tapCount { get; set; }
         public TouchPhase phase { get; set; }
     }
 
@@ -40,20 +39,19 @@ namespace UnityEngine
     }
 
     /// Input as the player sets it between frames:
-    /// - SetMouse(pos, down): mouse position and left button (button 0). GetMouseButtonDown/Up are true
-    ///   for the one frame after the change (a press and release between two frames gives both).
+    /// - SetMouse(pos, down): mouse position and left button (button 0); a press between two frames
+    ///   counts as down for the next frame.
     /// - SetTouches(touches): the touches seen from now on. In each later frame Began/Moved touches
     ///   turn Stationary (delta zero) and Ended/Canceled ones go away, unless set again.
     /// - PressKey(key): the key is down during the next frame only (GetKeyDown and GetKey true), then up.
     public static class Input
     {
         static Vector3 s_MousePos;
-        static bool s_Mouse, s_PrevMouse, s_ClickedSince, s_MouseDownEdge, s_MouseUpEdge;
+        static bool s_Mouse, s_PrevMouse, s_ClickedSince, s_MouseDownEdge;
         static Touch[] s_Touches = new Touch[0];
         static bool s_TouchesFresh;
         static readonly System.Collections.Generic.HashSet<KeyCode> s_Pending = new System.Collections.Generic.HashSet<KeyCode>();
         static readonly System.Collections.Generic.HashSet<KeyCode> s_Held = new System.Collections.Generic.HashSet<KeyCode>();
-        static readonly System.Collections.Generic.HashSet<KeyCode> s_Up = new System.Collections.Generic.HashSet<KeyCode>();
 
         public static bool multiTouchEnabled { get; set; } = true;
 
@@ -79,7 +77,6 @@ namespace UnityEngine
         internal static void BeginFrame()
         {
             s_MouseDownEdge = s_ClickedSince && !s_PrevMouse;
-            s_MouseUpEdge = !s_Mouse && (s_PrevMouse || s_ClickedSince);
             s_PrevMouse = s_Mouse;
             s_ClickedSince = false;
 
@@ -99,22 +96,18 @@ namespace UnityEngine
             }
             s_TouchesFresh = false;
 
-            s_Up.Clear();
-            s_Up.UnionWith(s_Held);
             s_Held.Clear();
             s_Held.UnionWith(s_Pending);
             s_Pending.Clear();
-            s_Up.ExceptWith(s_Held);
         }
 
         internal static void ResetState()
         {
             s_MousePos = Vector3.zero;
-            s_Mouse = s_PrevMouse = s_ClickedSince = s_MouseDownEdge = s_MouseUpEdge = false;
+            s_Mouse = s_PrevMouse = s_ClickedSince = s_MouseDownEdge = false;
             s_Touches = new Touch[0];
             s_Pending.Clear();
             s_Held.Clear();
-            s_Up.Clear();
             multiTouchEnabled = true;
         }
 
@@ -126,16 +119,6 @@ namespace UnityEngine
         public static bool GetMouseButton(int button)
         {
             return button == 0 && (s_Mouse || s_MouseDownEdge);
-        }
-
-        public static bool GetMouseButtonDown(int button)
-        {
-            return button == 0 && s_MouseDownEdge;
-        }
-
-        public static bool GetMouseButtonUp(int button)
-        {
-            return button == 0 && s_MouseUpEdge;
         }
 
         public static int touchCount
@@ -163,11 +146,6 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode key)
         {
             return s_Held.Contains(key) || (key == KeyCode.Mouse0 && s_MouseDownEdge);
-        }
-
-        public static bool GetKeyUp(KeyCode key)
-        {
-            return s_Up.Contains(key) || (key == KeyCode.Mouse0 && s_MouseUpEdge);
         }
     }
 }

@@ -14,22 +14,6 @@ namespace UnityEngine.SceneManagement
     {
         public string name { get; internal set; }
         public int buildIndex { get; internal set; }
-
-        public bool IsValid()
-        {
-            return name != null;
-        }
-
-        public bool isLoaded
-        {
-            get { return name != null; }
-        }
-
-        /// The live root objects, DontDestroyOnLoad ones excepted.
-        public GameObject[] GetRootGameObjects()
-        {
-            return EngineLoop.s_Roots.FindAll(g => !g.m_Destroyed && !g.m_DontDestroy).ToArray();
-        }
     }
 
     /// LoadScene clears the scene (DontDestroyOnLoad objects stay) and builds a blank one: "Main Camera"
@@ -77,7 +61,6 @@ namespace UnityEngine.SceneManagement
             if (!BuildScenes.Contains(name))
                 BuildScenes.Add(name);
             s_Active = new Scene { name = name, buildIndex = BuildScenes.IndexOf(name) };
-            EngineLoop.s_LevelLoadTime = Time.s_Time;
 
             GameObject cam = new GameObject("Main Camera");
             cam.tag = "MainCamera";

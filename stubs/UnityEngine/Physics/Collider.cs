@@ -10,7 +10,6 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool enabled { get; set; } = true;
-        public bool isTrigger { get; set; }
 
         internal virtual Rect LocalRect { get { return new Rect(-0.5f, -0.5f, 1f, 1f); } }
         internal virtual float LocalZ { get { return 0f; } }
@@ -105,13 +104,11 @@ namespace UnityEngine
     public class MeshCollider : Collider
     {
         public Mesh sharedMesh { get; set; }
-        public bool convex { get; set; }
     }
 
     public static class Physics
     {
         public const int DefaultRaycastLayers = -5;
-        public const int AllLayers = -1;
 
         static List<RaycastHit> Cast(Ray ray, float maxDistance)
         {

@@ -10,9 +10,6 @@ namespace UnityEngine
     {
         public float length { get; set; } = 1f;
         public WrapMode wrapMode { get; set; }
-        public float frameRate { get; set; } = 30f;
-        public bool legacy { get; set; }
-        public bool isLooping { get { return wrapMode == WrapMode.Loop || wrapMode == WrapMode.PingPong; } }
     }
 
     public class RuntimeAnimatorController : Object
@@ -48,9 +45,6 @@ namespace UnityEngine
         public float length { get { return m_Length; } }
         public float speed { get { return m_Speed; } }
         public bool loop { get { return m_Loop; } }
-        public int shortNameHash { get { return Animator.StringToHash(m_Name ?? ""); } }
-        public int fullPathHash { get { return Animator.StringToHash("Base Layer." + (m_Name ?? "")); } }
-        public int nameHash { get { return fullPathHash; } }
     }
 
     // Plays nothing; keeps the state asked per layer, its start time and the parameters set.
@@ -68,8 +62,6 @@ namespace UnityEngine
         float m_Speed = 1f;
 
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
-        public bool applyRootMotion { get; set; }
-        public bool isInitialized { get { return runtimeAnimatorController != null; } }
 
         public float speed
         {
@@ -85,8 +77,6 @@ namespace UnityEngine
                 m_Speed = value;
             }
         }
-
-        public static int StringToHash(string name) { return name == null ? 0 : name.GetHashCode(); }
 
         float Length(string state) { return runtimeAnimatorController != null ? runtimeAnimatorController.ClipLength(state) : 1f; }
 
@@ -127,18 +117,13 @@ namespace UnityEngine
             return info;
         }
 
-        public void SetTrigger(string name) { m_Params[name] = true; }
-        public void ResetTrigger(string name) { m_Params[name] = false; }
         public void SetBool(string name, bool value) { m_Params[name] = value; }
         public bool GetBool(string name) { object v; return m_Params.TryGetValue(name, out v) && v is bool && (bool)v; }
         public void SetFloat(string name, float value) { m_Params[name] = value; }
         public float GetFloat(string name) { object v; return m_Params.TryGetValue(name, out v) && v is float ? (float)v : 0f; }
-        public void SetInteger(string name, int value) { m_Params[name] = value; }
-        public int GetInteger(string name) { object v; return m_Params.TryGetValue(name, out v) && v is int ? (int)v : 0; }
 
         public void StartPlayback() { }
         public void StopPlayback() { }
-        public void Rebind() { m_Layers.Clear(); }
         public void Update(float deltaTime) { }
     }
 
@@ -151,7 +136,6 @@ namespace UnityEngine
         public AnimationClip clip { get; set; }
         public float length { get { return clip != null ? clip.length : 1f; } }
         public float speed { get; set; } = 1f;
-        public float weight { get; set; } = 1f;
         public bool enabled { get { return m_Playing; } set { m_Playing = value; } }
         public WrapMode wrapMode { get; set; }
 
@@ -170,7 +154,6 @@ namespace UnityEngine
         readonly List<AnimationState> m_States = new List<AnimationState>();
 
         public AnimationClip clip { get; set; }
-        public bool playAutomatically { get; set; } = true;
         public WrapMode wrapMode { get; set; }
 
         public AnimationState this[string name]
@@ -228,16 +211,7 @@ namespace UnityEngine
         public void Stop() { foreach (AnimationState s in m_States) s.m_Playing = false; }
         public void Stop(string name) { AnimationState s = Find(name); if (s != null) s.m_Playing = false; }
 
-        public void AddClip(AnimationClip c, string newName)
-        {
-            AnimationState s = Find(newName);
-            if (s != null) m_States.Remove(s);
-            m_States.Add(new AnimationState { name = newName, clip = c, wrapMode = c.wrapMode });
-        }
-
         public AnimationClip GetClip(string name) { AnimationState s = Find(name); return s != null ? s.clip : null; }
-
-        public int GetClipCount() { return m_States.Count; }
 
         public IEnumerator GetEnumerator() { return new List<AnimationState>(m_States).GetEnumerator(); }
     }

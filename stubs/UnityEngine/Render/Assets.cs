@@ -7,7 +7,6 @@ namespace UnityEngine
     {
         public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
-        public Rect textureRect { get { return rect; } }
         public Vector2 pivot { get; private set; }
         public float pixelsPerUnit { get; private set; } = 100f;
 
@@ -43,8 +42,6 @@ namespace UnityEngine
     {
         static readonly Dictionary<string, Shader> s_Shaders = new Dictionary<string, Shader>();
 
-        public int maximumLOD { get; set; } = -1;
-
         public static Shader Find(string name)
         {
             Shader s;
@@ -56,8 +53,6 @@ namespace UnityEngine
             }
             return s;
         }
-
-        public static int PropertyToID(string name) { return name == null ? 0 : name.GetHashCode(); }
     }
 
     // Keeps every property set on it; HasProperty is true only for a property that was set.
@@ -69,7 +64,6 @@ namespace UnityEngine
         Dictionary<string, Texture> m_Textures = new Dictionary<string, Texture>();
         Dictionary<string, Vector2> m_Offsets = new Dictionary<string, Vector2>();
         Dictionary<string, Vector2> m_Scales = new Dictionary<string, Vector2>();
-        List<string> m_Keywords = new List<string>();
 
         public Shader shader { get; set; }
         public int renderQueue { get; set; } = -1;
@@ -94,13 +88,10 @@ namespace UnityEngine
             m_Textures = new Dictionary<string, Texture>(m.m_Textures);
             m_Offsets = new Dictionary<string, Vector2>(m.m_Offsets);
             m_Scales = new Dictionary<string, Vector2>(m.m_Scales);
-            m_Keywords = new List<string>(m.m_Keywords);
         }
 
         public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
         public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
-        public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
-        public Vector2 mainTextureScale { get { return GetTextureScale("_MainTex"); } set { SetTextureScale("_MainTex", value); } }
 
         public bool HasProperty(string name)
         {
@@ -115,19 +106,9 @@ namespace UnityEngine
         public void SetFloat(string name, float value) { m_Floats[name] = value; }
         public int GetInt(string name) { return (int)GetFloat(name); }
         public void SetInt(string name, int value) { SetFloat(name, value); }
-        public Vector4 GetVector(string name) { Vector4 v; return m_Vectors.TryGetValue(name, out v) ? v : Vector4.zero; }
-        public void SetVector(string name, Vector4 value) { m_Vectors[name] = value; }
         public Texture GetTexture(string name) { Texture t; return m_Textures.TryGetValue(name, out t) ? t : null; }
         public void SetTexture(string name, Texture value) { m_Textures[name] = value; }
         public string[] GetTexturePropertyNames() { return new List<string>(m_Textures.Keys).ToArray(); }
-        public Vector2 GetTextureOffset(string name) { Vector2 v; return m_Offsets.TryGetValue(name, out v) ? v : Vector2.zero; }
-        public void SetTextureOffset(string name, Vector2 value) { m_Offsets[name] = value; }
-        public Vector2 GetTextureScale(string name) { Vector2 v; return m_Scales.TryGetValue(name, out v) ? v : Vector2.one; }
-        public void SetTextureScale(string name, Vector2 value) { m_Scales[name] = value; }
-
-        public void EnableKeyword(string keyword) { if (!m_Keywords.Contains(keyword)) m_Keywords.Add(keyword); }
-        public void DisableKeyword(string keyword) { m_Keywords.Remove(keyword); }
-        public bool IsKeywordEnabled(string keyword) { return m_Keywords.Contains(keyword); }
     }
 
     public class Mesh : Object
@@ -137,18 +118,7 @@ namespace UnityEngine
         public Vector2[] uv { get; set; } = new Vector2[0];
         public int[] triangles { get; set; } = new int[0];
         public Bounds bounds { get; set; }
-        public int vertexCount { get { return vertices.Length; } }
 
         public void Clear() { vertices = new Vector3[0]; normals = new Vector3[0]; uv = new Vector2[0]; triangles = new int[0]; }
-
-        public void RecalculateBounds()
-        {
-            if (vertices.Length == 0) { bounds = new Bounds(); return; }
-            Bounds b = new Bounds(vertices[0], Vector3.zero);
-            foreach (Vector3 v in vertices) b.Encapsulate(v);
-            bounds = b;
-        }
-
-        public void RecalculateNormals() { }
     }
 }

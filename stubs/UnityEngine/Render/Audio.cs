@@ -5,8 +5,6 @@ namespace UnityEngine
     {
         // A clip of unknown length is one second long.
         public float length { get; set; } = 1f;
-        public int frequency { get { return 44100; } }
-        public int samples { get { return (int)(length * 44100); } }
         public int channels { get { return 2; } }
     }
 
@@ -19,11 +17,8 @@ namespace UnityEngine
 
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
-        public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
-        public bool mute { get; set; }
         public bool playOnAwake { get; set; } = true;
-        public float spatialBlend { get; set; }
 
         float Elapsed { get { return m_Paused ? m_PausedAt : Time.time - m_Start; } }
 

@@ -5,17 +5,12 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
     public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
-    public enum ScreenOrientation { Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5, Landscape = 3 }
-    public enum RenderMode { ScreenSpaceOverlay = 0, ScreenSpaceCamera = 1, WorldSpace = 2 }
 
     // The screen is 1024x768.
     public static class Screen
     {
         public static int width { get { return 1024; } }
         public static int height { get { return 768; } }
-        public static float dpi { get { return 160f; } }
-        public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
-        public static int sleepTimeout { get; set; }
     }
 
     // Projects with real perspective (or orthographic) math from its transform; draws only its background.
@@ -27,9 +22,7 @@ namespace UnityEngine
         public bool orthographic { get; set; }
         public float orthographicSize { get; set; } = 5f;
         public float nearClipPlane { get; set; } = 0.3f;
-        public float farClipPlane { get; set; } = 1000f;
         public float depth { get; set; }
-        public int cullingMask { get; set; } = -1;
         public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
         public Color backgroundColor { get; set; } = new Color(0.192f, 0.302f, 0.475f, 0f);
         public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
@@ -46,19 +39,6 @@ namespace UnityEngine
             }
         }
 
-        public static Camera[] allCameras
-        {
-            get
-            {
-                List<Camera> list = new List<Camera>();
-                foreach (Camera c in Object.FindObjectsOfType<Camera>())
-                    if (c.enabled && c.gameObject.activeInHierarchy) list.Add(c);
-                return list.ToArray();
-            }
-        }
-
-        public static int allCamerasCount { get { return allCameras.Length; } }
-
         int TargetWidth { get { return targetTexture != null ? targetTexture.width : Screen.width; } }
         int TargetHeight { get { return targetTexture != null ? targetTexture.height : Screen.height; } }
 
@@ -71,16 +51,11 @@ namespace UnityEngine
             }
         }
 
-        public int pixelWidth { get { return (int)pixelRect.width; } }
-        public int pixelHeight { get { return (int)pixelRect.height; } }
-
         public float aspect
         {
             get { return m_Aspect > 0f ? m_Aspect : pixelRect.height > 0f ? pixelRect.width / pixelRect.height : 1f; }
             set { m_Aspect = value; }
         }
-
-        public void ResetAspect() { m_Aspect = -1f; }
 
         Vector3 ToLocal(Vector3 world) { return Quaternion.Inverse(transform.rotation) * (world - transform.position); }
         Vector3 ToWorld(Vector3 local) { return transform.position + transform.rotation * local; }
@@ -135,27 +110,6 @@ namespace UnityEngine
 
         public Ray ScreenPointToRay(Vector3 position) { return ViewportPointToRay(ScreenToViewportPoint(position)); }
 
-        public Matrix4x4 worldToCameraMatrix
-        {
-            get
-            {
-                Matrix4x4 flip = Matrix4x4.Scale(new Vector3(1f, 1f, -1f));
-                return flip * Matrix4x4.TRS(transform.position, transform.rotation, Vector3.one).inverse;
-            }
-        }
-
-        public Matrix4x4 cameraToWorldMatrix { get { return worldToCameraMatrix.inverse; } }
-
-        public Matrix4x4 projectionMatrix
-        {
-            get
-            {
-                if (!orthographic) return Matrix4x4.Perspective(fieldOfView, aspect, nearClipPlane, farClipPlane);
-                Vector2 e = HalfExtents;
-                return Matrix4x4.Ortho(-e.x, e.x, -e.y, e.y, nearClipPlane, farClipPlane);
-            }
-        }
-
         // Fills the target texture (if any) with the background colour.
         public void Render()
         {
@@ -166,20 +120,13 @@ namespace UnityEngine
 
     public class Canvas : Behaviour
     {
-        public RenderMode renderMode { get; set; }
-        public Camera worldCamera { get; set; }
-        public float planeDistance { get; set; } = 100f;
         public int sortingOrder { get; set; }
-        public bool overrideSorting { get; set; }
-        public float scaleFactor { get; set; } = 1f;
-        public bool isRootCanvas { get { return transform.parent == null || transform.parent.GetComponentInParent<Canvas>() == null; } }
     }
 
     public class CanvasGroup : Component
     {
         public float alpha { get; set; } = 1f;
         public bool interactable { get; set; } = true;
-        public bool blocksRaycasts { get; set; } = true;
         public bool ignoreParentGroups { get; set; }
     }
 }

@@ -26,8 +26,6 @@ namespace UnityEngine
             internal MainModule(ParticleSystem system) { m_System = system; }
             public float duration { get { return m_System.m_Duration; } set { m_System.m_Duration = value; } }
             public bool loop { get { return m_System.m_Loop; } set { m_System.m_Loop = value; } }
-            public float startLifetime { get { return m_System.m_Lifetime; } set { m_System.m_Lifetime = value; } }
-            public float simulationSpeed { get { return m_System.m_SimulationSpeed; } set { m_System.m_SimulationSpeed = value; } }
             public bool playOnAwake { get { return m_System.m_PlayOnAwake; } set { m_System.m_PlayOnAwake = value; } }
         }
 
@@ -46,7 +44,6 @@ namespace UnityEngine
         internal bool m_Emission = true;
 
         public MainModule main { get { return new MainModule(this); } }
-        public EmissionModule emission { get { return new EmissionModule(this); } }
 
         public float time { get { return m_Playing ? (Time.time - m_Start) * m_SimulationSpeed : 0f; } }
 
@@ -61,9 +58,6 @@ namespace UnityEngine
         }
 
         public bool isPaused { get { return m_Playing && m_Paused; } }
-        public bool isStopped { get { return !isPlaying && !m_Paused; } }
-        public bool isEmitting { get { return isPlaying && m_Emission && (m_Loop || time < m_Duration); } }
-        public int particleCount { get { return isEmitting ? 1 : 0; } }
 
         ParticleSystem[] Targets(bool withChildren)
         {
@@ -153,6 +147,5 @@ namespace UnityEngine
 
         public void Clear() { }
         public void Clear(bool withChildren) { }
-        public void Emit(int count) { }
     }
 }

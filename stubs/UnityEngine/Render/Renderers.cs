@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's Renderer, MeshRenderer, SkinnedMeshRenderer, SpriteRenderer and MeshFilter (engine stand-in; not Unity).
+// Stand-in for UnityEngine's Renderer, MeshRenderer, SkinnedMeshRenderer and MeshFilter (engine stand-in; not Unity).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -12,10 +12,6 @@ namespace UnityEngine
 
         public bool enabled { get; set; } = true;
         public int sortingOrder { get; set; }
-        public string sortingLayerName { get; set; } = "Default";
-        public bool receiveShadows { get; set; } = true;
-
-        public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
 
         void EnsureSlot()
         {
@@ -110,22 +106,11 @@ namespace UnityEngine
         public Mesh sharedMesh { get; set; }
         public Transform[] bones { get; set; } = new Transform[0];
         public Transform rootBone { get; set; }
-        public bool updateWhenOffscreen { get; set; }
         public Bounds localBounds { get; set; }
 
         protected override Bounds LocalBounds { get { return sharedMesh != null ? sharedMesh.bounds : localBounds; } }
 
         public float GetBlendShapeWeight(int index) { float w; return m_BlendShapes.TryGetValue(index, out w) ? w : 0f; }
         public void SetBlendShapeWeight(int index, float value) { m_BlendShapes[index] = value; }
-    }
-
-    public class SpriteRenderer : Renderer
-    {
-        public Sprite sprite { get; set; }
-        public Color color { get; set; } = Color.white;
-        public bool flipX { get; set; }
-        public bool flipY { get; set; }
-
-        protected override Bounds LocalBounds { get { return sprite != null ? sprite.bounds : base.LocalBounds; } }
     }
 }

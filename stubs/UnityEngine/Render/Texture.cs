@@ -7,7 +7,6 @@ namespace UnityEngine
     public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7, RGBA4444 = 13, BGRA32 = 14, RGBAHalf = 17, RGBAFloat = 20 }
     public enum RenderTextureFormat { ARGB32 = 0, Depth = 1, ARGBHalf = 2, Default = 7 }
     public enum TextureWrapMode { Repeat = 0, Clamp = 1, Mirror = 2 }
-    public enum FilterMode { Point = 0, Bilinear = 1, Trilinear = 2 }
 
     // Pixels are kept bottom row first, as Unity addresses them.
     public class Texture : Object
@@ -19,8 +18,6 @@ namespace UnityEngine
         public virtual int width { get { return m_Width; } set { Resize(value, m_Height); } }
         public virtual int height { get { return m_Height; } set { Resize(m_Width, value); } }
         public TextureWrapMode wrapMode { get; set; }
-        public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
-        public int anisoLevel { get; set; } = 1;
 
         internal void Resize(int w, int h)
         {
@@ -60,12 +57,9 @@ namespace UnityEngine
     public class Texture2D : Texture
     {
         static Texture2D s_White;
-        static Texture2D s_Black;
 
         public TextureFormat format { get; private set; }
         public bool mipmap { get; private set; }
-        public bool isReadable { get { return true; } }
-        public int mipmapCount { get { return 1; } }
 
         public Texture2D() : this(4, 4) { }
 
@@ -91,15 +85,6 @@ namespace UnityEngine
             }
         }
 
-        public static Texture2D blackTexture
-        {
-            get
-            {
-                if (s_Black == null) { s_Black = new Texture2D(4, 4); s_Black.Fill(new Color32(0, 0, 0, 255)); s_Black.name = "UnityBlack"; }
-                return s_Black;
-            }
-        }
-
         Color32 Store(Color32 c)
         {
             if (format == TextureFormat.RGB24 || format == TextureFormat.RGB565) c.a = 255;
@@ -107,17 +92,6 @@ namespace UnityEngine
         }
 
         public Color GetPixel(int x, int y) { return Texel(x, y); }
-
-        public Color GetPixelBilinear(float u, float v)
-        {
-            if (m_Width == 0 || m_Height == 0) return Color.clear;
-            float fx = u * m_Width - 0.5f, fy = v * m_Height - 0.5f;
-            int x0 = (int)Math.Floor(fx), y0 = (int)Math.Floor(fy);
-            float tx = fx - x0, ty = fy - y0;
-            Color a = Color.LerpUnclamped(Texel(x0, y0), Texel(x0 + 1, y0), tx);
-            Color b = Color.LerpUnclamped(Texel(x0, y0 + 1), Texel(x0 + 1, y0 + 1), tx);
-            return Color.LerpUnclamped(a, b, ty);
-        }
 
         public Color[] GetPixels() { return GetPixels(0, 0, m_Width, m_Height); }
         public Color[] GetPixels(int miplevel) { return GetPixels(); }
@@ -179,8 +153,6 @@ namespace UnityEngine
             return true;
         }
 
-        public bool Reinitialize(int width, int height) { base.Resize(width, height); return true; }
-
         // Copies from RenderTexture.active, or from the screen (the main camera's background) when none.
         public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps)
         {
@@ -220,7 +192,6 @@ namespace UnityEngine
     public class RenderTexture : Texture
     {
         static readonly List<RenderTexture> s_Temporary = new List<RenderTexture>();
-        bool m_Created;
 
         public static RenderTexture active { get; set; }
 
@@ -238,10 +209,8 @@ namespace UnityEngine
             Resize(width, height);
         }
 
-        public bool Create() { m_Created = true; return true; }
-        public bool IsCreated() { return m_Created; }
-        public void Release() { m_Created = false; Fill(new Color32(0, 0, 0, 0)); }
-        public void DiscardContents() { }
+        public bool Create() { return true; }
+        public void Release() { Fill(new Color32(0, 0, 0, 0)); }
 
         public static RenderTexture GetTemporary(int width, int height) { return GetTemporary(width, height, 0, RenderTextureFormat.Default); }
         public static RenderTexture GetTemporary(int width, int height, int depthBuffer) { return GetTemporary(width, height, depthBuffer, RenderTextureFormat.Default); }

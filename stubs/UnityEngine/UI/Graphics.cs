@@ -1,17 +1,6 @@
 // Stand-in for UnityEngine.UI's Graphic, MaskableGraphic, Image, RawImage and Text (engine stand-in; not Unity). They keep their values; nothing is drawn.
 using UnityEngine.EventSystems;
 
-namespace UnityEngine
-{
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-    public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
-
-    public class Font : Object
-    {
-        public int fontSize { get; set; } = 14;
-    }
-}
-
 namespace UnityEngine.UI
 {
     public class Graphic : UIBehaviour
@@ -36,22 +25,6 @@ namespace UnityEngine.UI
         public Canvas canvas { get { return GetComponentInParent<Canvas>(); } }
 
         public virtual void SetNativeSize() { }
-        public virtual void SetAllDirty() { }
-        public virtual void SetVerticesDirty() { }
-        public virtual void SetMaterialDirty() { }
-
-        // Fades complete at once: nothing is drawn, so only the final value is kept.
-        public virtual void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale)
-        {
-            Color c = color;
-            c.a = alpha;
-            color = c;
-        }
-
-        public virtual void CrossFadeColor(Color targetColor, float duration, bool ignoreTimeScale, bool useAlpha)
-        {
-            color = useAlpha ? targetColor : new Color(targetColor.r, targetColor.g, targetColor.b, color.a);
-        }
 
         protected void SetSize(Vector2 size)
         {
@@ -64,13 +37,11 @@ namespace UnityEngine.UI
 
     public class MaskableGraphic : Graphic
     {
-        public bool maskable { get; set; } = true;
     }
 
     public class Image : MaskableGraphic
     {
         public enum Type { Simple, Sliced, Tiled, Filled }
-        public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
 
         float m_FillAmount = 1f;
 
@@ -78,11 +49,6 @@ namespace UnityEngine.UI
         public Sprite overrideSprite { get { return m_Override != null ? m_Override : sprite; } set { m_Override = value; } }
         Sprite m_Override;
         public Type type { get; set; }
-        public FillMethod fillMethod { get; set; } = FillMethod.Radial360;
-        public int fillOrigin { get; set; }
-        public bool fillClockwise { get; set; } = true;
-        public bool fillCenter { get; set; } = true;
-        public bool preserveAspect { get; set; }
         public float fillAmount { get { return m_FillAmount; } set { m_FillAmount = Mathf.Clamp01(value); } }
 
         public override Texture mainTexture { get { return overrideSprite != null ? overrideSprite.texture : null; } }
@@ -112,12 +78,7 @@ namespace UnityEngine.UI
         string m_Text = "";
 
         public string text { get { return m_Text; } set { m_Text = value ?? ""; } }
-        public Font font { get; set; }
         public int fontSize { get; set; } = 14;
-        public FontStyle fontStyle { get; set; }
-        public TextAnchor alignment { get; set; }
-        public bool supportRichText { get; set; } = true;
-        public bool resizeTextForBestFit { get; set; }
         public float lineSpacing { get; set; } = 1f;
 
         // A rough measure: each character half the font size wide, one line per line break.

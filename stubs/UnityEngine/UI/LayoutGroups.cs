@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.UI's LayoutGroup, GridLayoutGroup, HorizontalLayoutGroup and VerticalLayoutGroup (engine stand-in; not Unity).
+// Stand-in for UnityEngine.UI's LayoutGroup and GridLayoutGroup (engine stand-in; not Unity).
 using System.Collections.Generic;
 using UnityEngine.EventSystems;
 
@@ -10,7 +10,6 @@ namespace UnityEngine.UI
         [SerializeField] protected RectOffset m_Padding = new RectOffset();
 
         public RectOffset padding { get { return m_Padding; } set { m_Padding = value ?? new RectOffset(); } }
-        public TextAnchor childAlignment { get; set; }
 
         public float preferredWidth { get; protected set; }
         public float preferredHeight { get; protected set; }
@@ -33,8 +32,6 @@ namespace UnityEngine.UI
 
         public void SetLayoutHorizontal() { Arrange(); }
         public void SetLayoutVertical() { Arrange(); }
-        public void CalculateLayoutInputHorizontal() { Arrange(); }
-        public void CalculateLayoutInputVertical() { Arrange(); }
 
         protected abstract void Arrange();
 
@@ -90,41 +87,5 @@ namespace UnityEngine.UI
                 Place(kids[i], padding.left + col * (cellSize.x + spacing.x), padding.top + row * (cellSize.y + spacing.y), cellSize);
             }
         }
-    }
-
-    public abstract class HorizontalOrVerticalLayoutGroup : LayoutGroup
-    {
-        public float spacing { get; set; }
-        public bool childForceExpandWidth { get; set; } = true;
-        public bool childForceExpandHeight { get; set; } = true;
-        public bool childControlWidth { get; set; }
-        public bool childControlHeight { get; set; }
-
-        // Children keep their own sizes and follow each other along the axis.
-        protected void Arrange(bool vertical)
-        {
-            float pos = vertical ? padding.top : padding.left, across = 0f;
-            foreach (RectTransform c in rectChildren)
-            {
-                Vector2 size = c.rect.size;
-                if (vertical) Place(c, padding.left, pos, size);
-                else Place(c, pos, padding.top, size);
-                pos += (vertical ? size.y : size.x) + spacing;
-                across = System.Math.Max(across, vertical ? size.x : size.y);
-            }
-            float along = pos - spacing + (vertical ? padding.bottom : padding.right);
-            if (vertical) { preferredHeight = along; preferredWidth = across + padding.horizontal; }
-            else { preferredWidth = along; preferredHeight = across + padding.vertical; }
-        }
-    }
-
-    public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup
-    {
-        protected override void Arrange() { Arrange(false); }
-    }
-
-    public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup
-    {
-        protected override void Arrange() { Arrange(true); }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.UI's Selectable, Button, Toggle, Slider and InputField (engine stand-in; not Unity). They keep their values and answer pointer events.
+// Stand-in for UnityEngine.UI's Selectable, Button and InputField (engine stand-in; not Unity). They keep their values and answer pointer events.
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
@@ -39,8 +39,6 @@ namespace UnityEngine.UI
 
         [SerializeField] ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
 
-        public ButtonClickedEvent onClick { get { return m_OnClick; } set { m_OnClick = value; } }
-
         public virtual void OnPointerClick(PointerEventData eventData)
         {
             if (eventData != null && eventData.button != PointerEventData.InputButton.Left) return;
@@ -48,71 +46,14 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Toggle : Selectable, IPointerClickHandler
-    {
-        public class ToggleEvent : UnityEvent<bool> { }
-
-        bool m_IsOn;
-        public ToggleEvent onValueChanged = new ToggleEvent();
-        public Graphic graphic;
-
-        public bool isOn
-        {
-            get { return m_IsOn; }
-            set { if (m_IsOn == value) return; m_IsOn = value; onValueChanged.Invoke(value); }
-        }
-
-        public void SetIsOnWithoutNotify(bool value) { m_IsOn = value; }
-
-        public virtual void OnPointerClick(PointerEventData eventData)
-        {
-            if (IsActive() && IsInteractable()) isOn = !isOn;
-        }
-    }
-
-    public class Slider : Selectable
-    {
-        public class SliderEvent : UnityEvent<float> { }
-
-        float m_Value;
-        public SliderEvent onValueChanged = new SliderEvent();
-
-        public float minValue { get; set; }
-        public float maxValue { get; set; } = 1f;
-        public bool wholeNumbers { get; set; }
-
-        float Clamp(float v)
-        {
-            v = Mathf.Clamp(v, minValue, maxValue);
-            return wholeNumbers ? Mathf.Round(v) : v;
-        }
-
-        public float value
-        {
-            get { return m_Value; }
-            set { float v = Clamp(value); if (v == m_Value) return; m_Value = v; onValueChanged.Invoke(v); }
-        }
-
-        public float normalizedValue
-        {
-            get { return minValue == maxValue ? 0f : Mathf.InverseLerp(minValue, maxValue, m_Value); }
-            set { this.value = Mathf.Lerp(minValue, maxValue, value); }
-        }
-
-        public void SetValueWithoutNotify(float input) { m_Value = Clamp(input); }
-    }
-
     public class InputField : Selectable
     {
-        public class SubmitEvent : UnityEvent<string> { }
         public class OnChangeEvent : UnityEvent<string> { }
 
         string m_Text = "";
-        public SubmitEvent onEndEdit = new SubmitEvent();
         public OnChangeEvent onValueChanged = new OnChangeEvent();
 
         public Text textComponent { get; set; }
-        public Graphic placeholder { get; set; }
         public int characterLimit { get; set; }
         public bool isFocused { get; private set; }
 
@@ -128,15 +69,6 @@ namespace UnityEngine.UI
                 if (textComponent != null) textComponent.text = v;
                 onValueChanged.Invoke(v);
             }
-        }
-
-        public void ActivateInputField() { isFocused = true; }
-
-        public void DeactivateInputField()
-        {
-            if (!isFocused) return;
-            isFocused = false;
-            onEndEdit.Invoke(m_Text);
         }
     }
 }

@@ -22,7 +22,6 @@ namespace UnityEngine.Events
         protected void Add(Delegate call) { Calls.Add(call); }
         protected void Remove(Delegate call) { Calls.Remove(call); }
         public void RemoveAllListeners() { Calls.Clear(); }
-        public int GetPersistentEventCount() { return 0; }
     }
 
     [Serializable]

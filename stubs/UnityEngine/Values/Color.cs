@@ -18,11 +18,7 @@ namespace UnityEngine
         public static Color black { get { return new Color(0f, 0f, 0f, 1f); } }
         public static Color clear { get { return new Color(0f, 0f, 0f, 0f); } }
         public static Color red { get { return new Color(1f, 0f, 0f, 1f); } }
-        public static Color green { get { return new Color(0f, 1f, 0f, 1f); } }
         public static Color blue { get { return new Color(0f, 0f, 1f, 1f); } }
-        public static Color yellow { get { return new Color(1f, 0.921568632f, 0.0156862754f, 1f); } }
-        public static Color cyan { get { return new Color(0f, 1f, 1f, 1f); } }
-        public static Color magenta { get { return new Color(1f, 0f, 1f, 1f); } }
         public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
         public static Color grey { get { return gray; } }
 
@@ -31,9 +27,6 @@ namespace UnityEngine
             get { return i == 0 ? r : i == 1 ? g : i == 2 ? b : a; }
             set { if (i == 0) r = value; else if (i == 1) g = value; else if (i == 2) b = value; else a = value; }
         }
-
-        public float grayscale { get { return 0.299f * r + 0.587f * g + 0.114f * b; } }
-        public float maxColorComponent { get { return Math.Max(r, Math.Max(g, b)); } }
 
         public static Color Lerp(Color x, Color y, float t) { t = Mathf.Clamp01(t); return LerpUnclamped(x, y, t); }
         public static Color LerpUnclamped(Color x, Color y, float t)
@@ -62,20 +55,6 @@ namespace UnityEngine
             }
             if (!hdr) { c.r = Mathf.Clamp01(c.r); c.g = Mathf.Clamp01(c.g); c.b = Mathf.Clamp01(c.b); }
             return c;
-        }
-
-        public static void RGBToHSV(Color c, out float h, out float s, out float v)
-        {
-            float max = Math.Max(c.r, Math.Max(c.g, c.b)), min = Math.Min(c.r, Math.Min(c.g, c.b));
-            float d = max - min;
-            v = max;
-            s = max > 0f ? d / max : 0f;
-            if (d == 0f) { h = 0f; return; }
-            if (max == c.r) h = (c.g - c.b) / d;
-            else if (max == c.g) h = 2f + (c.b - c.r) / d;
-            else h = 4f + (c.r - c.g) / d;
-            h /= 6f;
-            if (h < 0f) h += 1f;
         }
 
         public static Color operator +(Color x, Color y) { return new Color(x.r + y.r, x.g + y.g, x.b + y.b, x.a + y.a); }

@@ -50,11 +50,6 @@ namespace UnityEngine
             }
         }
 
-        public Vector4 GetColumn(int c) { return new Vector4(this[0, c], this[1, c], this[2, c], this[3, c]); }
-        public Vector4 GetRow(int r) { return new Vector4(this[r, 0], this[r, 1], this[r, 2], this[r, 3]); }
-        public void SetColumn(int c, Vector4 v) { this[0, c] = v.x; this[1, c] = v.y; this[2, c] = v.z; this[3, c] = v.w; }
-        public void SetRow(int r, Vector4 v) { this[r, 0] = v.x; this[r, 1] = v.y; this[r, 2] = v.z; this[r, 3] = v.w; }
-
         public static Matrix4x4 Translate(Vector3 v) { Matrix4x4 m = identity; m.m03 = v.x; m.m13 = v.y; m.m23 = v.z; return m; }
         public static Matrix4x4 Scale(Vector3 v) { Matrix4x4 m = identity; m.m00 = v.x; m.m11 = v.y; m.m22 = v.z; return m; }
 
@@ -65,36 +60,6 @@ namespace UnityEngine
             m.m00 = r.x; m.m10 = r.y; m.m20 = r.z;
             m.m01 = u.x; m.m11 = u.y; m.m21 = u.z;
             m.m02 = f.x; m.m12 = f.y; m.m22 = f.z;
-            return m;
-        }
-
-        public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s)
-        {
-            Matrix4x4 m = Rotate(q);
-            m.m00 *= s.x; m.m10 *= s.x; m.m20 *= s.x;
-            m.m01 *= s.y; m.m11 *= s.y; m.m21 *= s.y;
-            m.m02 *= s.z; m.m12 *= s.z; m.m22 *= s.z;
-            m.m03 = pos.x; m.m13 = pos.y; m.m23 = pos.z;
-            return m;
-        }
-
-        public void SetTRS(Vector3 pos, Quaternion q, Vector3 s) { this = TRS(pos, q, s); }
-
-        public static Matrix4x4 Perspective(float fov, float aspect, float near, float far)
-        {
-            float f = 1f / (float)Math.Tan(fov * Mathf.Deg2Rad * 0.5f);
-            Matrix4x4 m = zero;
-            m.m00 = f / aspect; m.m11 = f;
-            m.m22 = -(far + near) / (far - near); m.m23 = -2f * far * near / (far - near);
-            m.m32 = -1f;
-            return m;
-        }
-
-        public static Matrix4x4 Ortho(float left, float right, float bottom, float top, float near, float far)
-        {
-            Matrix4x4 m = identity;
-            m.m00 = 2f / (right - left); m.m11 = 2f / (top - bottom); m.m22 = -2f / (far - near);
-            m.m03 = -(right + left) / (right - left); m.m13 = -(top + bottom) / (top - bottom); m.m23 = -(far + near) / (far - near);
             return m;
         }
 
@@ -114,41 +79,6 @@ namespace UnityEngine
                 a.m10 * v.x + a.m11 * v.y + a.m12 * v.z + a.m13 * v.w,
                 a.m20 * v.x + a.m21 * v.y + a.m22 * v.z + a.m23 * v.w,
                 a.m30 * v.x + a.m31 * v.y + a.m32 * v.z + a.m33 * v.w);
-        }
-
-        public Vector3 MultiplyPoint(Vector3 p)
-        {
-            Vector4 r = this * new Vector4(p.x, p.y, p.z, 1f);
-            float w = r.w == 0f ? 1f : r.w;
-            return new Vector3(r.x / w, r.y / w, r.z / w);
-        }
-
-        public Vector3 MultiplyPoint3x4(Vector3 p)
-        {
-            return new Vector3(
-                m00 * p.x + m01 * p.y + m02 * p.z + m03,
-                m10 * p.x + m11 * p.y + m12 * p.z + m13,
-                m20 * p.x + m21 * p.y + m22 * p.z + m23);
-        }
-
-        public Vector3 MultiplyVector(Vector3 v)
-        {
-            return new Vector3(
-                m00 * v.x + m01 * v.y + m02 * v.z,
-                m10 * v.x + m11 * v.y + m12 * v.z,
-                m20 * v.x + m21 * v.y + m22 * v.z);
-        }
-
-        public Matrix4x4 transpose
-        {
-            get
-            {
-                Matrix4x4 r = new Matrix4x4();
-                for (int i = 0; i < 4; i++)
-                    for (int j = 0; j < 4; j++)
-                        r[i, j] = this[j, i];
-                return r;
-            }
         }
 
         public static Matrix4x4 Inverse(Matrix4x4 m) { return m.inverse; }

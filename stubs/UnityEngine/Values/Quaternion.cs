@@ -131,18 +131,6 @@ namespace UnityEngine
             return q.normalized;
         }
 
-        public static Quaternion FromToRotation(Vector3 from, Vector3 to)
-        {
-            Vector3 axis = Vector3.Cross(from, to);
-            float ang = Vector3.Angle(from, to);
-            if (axis.sqrMagnitude < 1e-12f)
-            {
-                if (ang < 90f) return identity;
-                axis = Vector3.Cross(from, Math.Abs(from.x) < 0.9f ? Vector3.right : Vector3.up);
-            }
-            return AngleAxis(ang, axis);
-        }
-
         public static Quaternion SlerpUnclamped(Quaternion a, Quaternion b, float t)
         {
             float d = Dot(a, b);
@@ -160,12 +148,6 @@ namespace UnityEngine
 
         public static Quaternion Slerp(Quaternion a, Quaternion b, float t) { return SlerpUnclamped(a, b, Mathf.Clamp01(t)); }
         public static Quaternion Lerp(Quaternion a, Quaternion b, float t) { return SlerpUnclamped(a, b, Mathf.Clamp01(t)); }
-
-        public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegrees)
-        {
-            float a = Angle(from, to);
-            return a == 0f ? to : SlerpUnclamped(from, to, Math.Min(1f, maxDegrees / a));
-        }
 
         public static Quaternion operator *(Quaternion a, Quaternion b)
         {

@@ -12,30 +12,5 @@ namespace UnityEngine
         public static float Range(float min, float max) { return min + (max - min) * value; }
 
         public static int Range(int min, int max) { return max <= min ? min : s_Rng.Next(min, max); }
-
-        public static Vector2 insideUnitCircle
-        {
-            get
-            {
-                float a = value * 2f * Mathf.PI, r = Mathf.Sqrt(value);
-                return new Vector2(Mathf.Cos(a) * r, Mathf.Sin(a) * r);
-            }
-        }
-
-        public static Vector3 insideUnitSphere
-        {
-            get { return onUnitSphere * Mathf.Pow(value, 1f / 3f); }
-        }
-
-        public static Vector3 onUnitSphere
-        {
-            get
-            {
-                float z = Range(-1f, 1f), a = value * 2f * Mathf.PI, r = Mathf.Sqrt(1f - z * z);
-                return new Vector3(Mathf.Cos(a) * r, Mathf.Sin(a) * r, z);
-            }
-        }
-
-        public static Color ColorHSV() { return Color.HSVToRGB(value, value, value); }
     }
 }
