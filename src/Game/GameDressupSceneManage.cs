@@ -53,11 +53,10 @@ namespace Game
             if (!gameGlobalData.isSkipStory)
             {
                 // FlowStep 0 to 1 happens once and awards the scene-finish star once.
-                // OnLoadingFinished shows the tutorial dialog on that first visit only.
+                // OnLoadingFinished shows the tutorial dialog whenever FlowStep is 1.
                 if (recordStateModel.FlowStep == 0)
                 {
                     recordStateModel.FlowStep = 1;
-                    m_FirstVisit = true;
                     progressData.AddSceneFinishStar(CocoSceneID.Dressup);
                 }
                 if (!gameGlobalData.FirstTimeFlowFinished)
@@ -94,7 +93,6 @@ namespace Game
             m_CharOriAngle = m_CurRole.transform.eulerAngles;
         }
         Vector3 recordScale;
-        bool m_FirstVisit;
         protected override void AddListeners()
         {
             base.AddListeners();
@@ -121,7 +119,7 @@ namespace Game
         protected override void OnLoadingFinished()
         {
             base.OnLoadingFinished();
-            if (!gameGlobalData.isSkipStory && m_FirstVisit)
+            if (!gameGlobalData.isSkipStory&&recordStateModel.FlowStep == 1)    
             StartCoroutine(StartStoryFirst());
             if (!gameGlobalData.FirstTimeFlowFinished)
             {

@@ -25,7 +25,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void DressupPathDressesTheRoleMovesTheCameraAndShowsTheTutorialOnce()
+        public void DressupPathDressesTheRoleMovesTheCameraAndShowsTheTutorialWhileFlowStepIsOne()
         {
             TestBoot.Boot("Dressup");
             EngineLoop.RunSeconds(1f);
@@ -61,9 +61,11 @@ namespace Game.Tests
             Assert.Equal(Vector3.one, role.transform.localScale);
             Assert.False(Input.multiTouchEnabled);
 
+            // A new boot keeps the outfit, and the tutorial shows again while FlowStep is 1.
             TestBoot.Boot("Dressup", keepSaves: true);
             EngineLoop.RunSeconds(1f);
-            Assert.Null(Player.Program.Find("StoryDialog"));
+            Assert.Equal(1, Record.FlowStep);
+            Assert.NotNull(Player.Program.Find("StoryDialog"));
             Assert.Contains("accessories_002", Worn());
         }
 
