@@ -304,6 +304,9 @@ namespace Player
             UnityEngine.UI.Image image = component as UnityEngine.UI.Image;
             if (image != null && image.sprite != null)
                 return name + " sprite=" + (string.IsNullOrEmpty(image.sprite.name) ? "made " + image.sprite.texture.width + "x" + image.sprite.texture.height : image.sprite.name);
+            UnityEngine.UI.Text label = component as UnityEngine.UI.Text;
+            if (label != null && !string.IsNullOrEmpty(label.text))
+                return name + " \"" + label.text + "\"";
             if (component is Camera)
                 return name + " at " + component.transform.position;
             return name;

@@ -13,6 +13,7 @@ public class ContestSceneManager : GameGenericSceneBase
 	[SerializeField] GameTalkControl talkControl;
 	[SerializeField] GameObject podium;
 	[SerializeField] ContestStep startStep;
+	[SerializeField] ContestEventTip eventTip;
 
 	[SerializeField] ParticleSystem effect1;
 	[SerializeField] ParticleSystem effect2;
@@ -678,6 +679,7 @@ public class ContestSceneManager : GameGenericSceneBase
 		// Resets the counters that track scenes after reaching 3 stars.
 		recordStateModel.SetData("Scenes_entered_after_3stars_reached",0);
 		recordStateModel.SetData("Scenes_completed_after_3stars_reached",0);
+		eventTip.UpdateLabel(recordStateModel.ShowCompleteTimes);
 		StartCoroutine(CreateTempRole());
 
 	}
