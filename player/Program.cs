@@ -98,28 +98,33 @@ namespace Player
             return new Vector2(float.Parse(xy[0]), float.Parse(xy[1]));
         }
 
+        /// <summary>The first active object of that name; "name#n" the n-th of that name in hierarchy order, if active.</summary>
         public static GameObject Find(string name)
         {
-            foreach (GameObject root in EngineLoop.Roots)
+            int hash = name.LastIndexOf('#');
+            if (hash > 0)
             {
-                Transform found = FindIn(root.transform, name);
-                if (found != null)
-                    return found.gameObject;
+                GameObject nth = All(name.Substring(0, hash)).ElementAtOrDefault(int.Parse(name.Substring(hash + 1)) - 1);
+                return nth != null && nth.activeInHierarchy ? nth : null;
             }
-            return null;
+            return All(name).FirstOrDefault(o => o.activeInHierarchy);
         }
 
-        static Transform FindIn(Transform parent, string name)
+        /// <summary>Every object of that name, active or not, in hierarchy order.</summary>
+        static List<GameObject> All(string name)
         {
-            if (parent.name == name && parent.gameObject.activeInHierarchy)
-                return parent;
+            List<GameObject> found = new List<GameObject>();
+            foreach (GameObject root in EngineLoop.Roots)
+                FindIn(root.transform, name, found);
+            return found;
+        }
+
+        static void FindIn(Transform parent, string name, List<GameObject> found)
+        {
+            if (parent.name == name)
+                found.Add(parent.gameObject);
             for (int i = 0; i < parent.childCount; i++)
-            {
-                Transform found = FindIn(parent.GetChild(i), name);
-                if (found != null)
-                    return found;
-            }
-            return null;
+                FindIn(parent.GetChild(i), name, found);
         }
 
         static Vector2 ScreenPoint(GameObject target, Vector2 uv)
@@ -159,7 +164,14 @@ namespace Player
 
         public static void Tap(string name)
         {
-            GameObject target = Find(name) ?? SceneTable.BlankButton(name);
+            string baseName = name.Contains('#') ? name.Substring(0, name.LastIndexOf('#')) : name;
+            GameObject target = Find(name);
+            if (target == null && All(baseName).Count > 0)
+            {
+                Console.WriteLine(name + " is hidden");
+                return;
+            }
+            target = target ?? SceneTable.BlankButton(baseName);
             if (target == null)
             {
                 Console.WriteLine("no object named " + name);

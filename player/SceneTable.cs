@@ -76,6 +76,7 @@ namespace Player
                 }
             },
             { "Popup/NoStarPopup", p => Popup<CocoGenericPopupBase>(p, "NoStarPopup") },
+            { "MiniStorePopup", p => Popup<CocoGenericPopupBase>(p, "MiniStorePopup") },
             { "Popup/FinalScorePopup", p => Popup<CocoGenericPopupBase>(p, "FinalScore") },
             { "Popup/SaveVideoPopup", p => Popup<CocoGenericPopupBase>(p, "SaveVideo") },
             { "Panel_RateUSPop", p => Popup<CocoGenericPopupBase>(p, "Rateus") },
@@ -118,7 +119,7 @@ namespace Player
 
         static Transform UIOf(string scene)
         {
-            GameObject root = GameObject.Find("/" + scene);
+            GameObject root = EngineLoop.Roots.FirstOrDefault(g => g.name == scene);
             if (root == null)
                 return null;
             Transform ui = root.transform.Find("Camera_UI");
@@ -142,7 +143,7 @@ namespace Player
             spawner.starRange = Enumerable.Range(0, 5).Select(i => new Vector2(i * 0.2f - 0.5f, i * 0.2f - 0.4f)).ToArray();
         }
 
-        /// <summary>The cover shoot root: three photo views and the camera control, shooting with the main camera.</summary>
+        /// <summary>The cover shoot root: three photo views and the camera control, shooting with the main camera; the shot button "takePhoto" on the UI.</summary>
         static void CoverShoot(Transform ui)
         {
             Transform root = ui.parent;
@@ -154,6 +155,10 @@ namespace Player
                 Wire(view, "m_Camera", Camera.main);
             }
             Wire(root.Find("CameraControl").gameObject.AddComponent<CoverShootCameraControl>(), "m_Camera", Camera.main);
+            GameObject shot = (GameObject)Serialized(root.GetComponent<CoverShootSceneManager>(), "m_ShotButton");
+            shot.name = "takePhoto";
+            shot.transform.SetParent(ui, false);
+            shot.AddComponent<CocoUINormalButton>();
         }
 
         /// <summary>The cover result popup: photos "Photo01".."Photo03" and its buttons named by their keys.</summary>
@@ -223,11 +228,13 @@ namespace Player
 
         /// <summary>
         /// The nail camera's poses: the hand 30 cm ahead (near, work), the wrist (far), each finger
-        /// close up; the item list at the lower right of the near view.
+        /// close up, with the near clip plane (1 cm) before the nails at each; the item list at the
+        /// lower right of the near view.
         /// </summary>
         static void NailSalon(Transform ui)
         {
             NailUIControl control = ui.parent.GetComponent<NailUIControl>();
+            Camera.main.nearClipPlane = 0.01f;
             Vector3 near = new Vector3(0.06f, 1.5f, 0.33f);
             ((Transform)Serialized(control, "m_CameraNear")).position = near;
             ((Transform)Serialized(control, "m_CameraWork")).position = near;
@@ -330,7 +337,8 @@ namespace Player
         /// <summary>
         /// The contest root's parts, then its manager (start step DesignStage) so the parts start
         /// first: the stage design (its next button in a panel of its own); the move list with five
-        /// slots ("Slot1".."Slot5", the last locked) and its play buttons ("ToDance", "ShowCurSkill"); the play-dance UI with five
+        /// slots ("Slot1".."Slot5", the last locked) and its play buttons ("ToDance", "ShowCurSkill"),
+        /// on a canvas (a pixel a unit) before a camera placed as the main controller's UI camera, which the slots' drop test projects through; the play-dance UI with five
         /// progress icons; the effect panel with its four tabs ("dance_BodyEffect", ...) and their
         /// items ("effect_BodyEffect_1", ...); the prize panel on the UI (an orthographic camera,
         /// a pixel a unit) with its plate and the medal ("Medal") to drag to its centre point; the judge's talk ("Talk"); the
@@ -341,10 +349,12 @@ namespace Player
             Transform root = ui.parent;
             ContestDesignStageControl design = SpaPart(root, "DesignStage", Vector3.zero, 1f).gameObject.AddComponent<ContestDesignStageControl>();
             ((GameObject)Serialized(design, "nextStepButton")).transform.SetParent(SpaPart(design.transform, "NextStepPanel", Vector3.zero, 1f), false);
-            GameDanceSelectDanceUIControl moves = SpaPart(root, "SelectMoves", Vector3.zero, 1f).gameObject.AddComponent<GameDanceSelectDanceUIControl>();
+            Transform movesCamera = SpaPart(root, "MovesCamera", Vector3.zero, 1f);
+            movesCamera.gameObject.AddComponent<Camera>();
+            GameDanceSelectDanceUIControl moves = SpaPart(movesCamera, "SelectMoves", new Vector3(0f, 0f, 100f), 0.1504f).gameObject.AddComponent<GameDanceSelectDanceUIControl>();
             Wire(moves, "m_SelectSkillItems", Enumerable.Range(1, 5).Select(i =>
             {
-                GameDanceSelectSkillItemButton slot = SpaPart(moves.transform, "Slot" + i, new Vector3(i * 120f, -300f, 0f), 1f).gameObject.AddComponent<GameDanceSelectSkillItemButton>();
+                GameDanceSelectSkillItemButton slot = SpaPart(moves.transform, "Slot" + i, new Vector3(i * 120f - 360f, -300f, 0f), 1f).gameObject.AddComponent<GameDanceSelectSkillItemButton>();
                 Wire(slot, "m_IsLock", i == 5);
                 Wire(slot, "m_SkillListItemBtn", null);
                 return slot;
@@ -499,10 +509,12 @@ namespace Player
             p.transform.Find(name).gameObject.AddComponent<CocoUINormalButton>().ButtonID = id;
         }
 
-        /// <summary>A blank button of that name in the current scene's UI, as a scene's button would be.</summary>
+        /// <summary>A blank button of that name in the top open popup, else in the current scene's UI, as a scene's button would be.</summary>
         public static GameObject BlankButton(string name)
         {
-            Transform ui = UIOf(SceneManager.GetActiveScene().name);
+            Transform dialogs = CocoMainController.Instance.transform.Find("DialogCanvas");
+            Transform ui = dialogs.Cast<Transform>().LastOrDefault(t => t.gameObject.activeInHierarchy && t.GetComponent<TabTale.AppModalView>() != null)
+                ?? UIOf(SceneManager.GetActiveScene().name);
             if (ui == null)
                 return null;
             GameObject button = new GameObject(name);

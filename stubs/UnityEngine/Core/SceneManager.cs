@@ -18,7 +18,7 @@ namespace UnityEngine.SceneManagement
 
     /// LoadScene clears the scene (DontDestroyOnLoad objects stay) and builds a blank one: "Main Camera"
     /// (tag MainCamera, at (0,1,-10), Camera with field of view 60) and a placeholder root named after
-    /// the scene holding EngineLoop.SceneScripts(name) in order. Inside a frame it happens at the frame's end.
+    /// the scene holding EngineLoop.SceneScripts(name) in order, woken after sceneLoaded. Inside a frame it happens at the frame's end.
     public static class SceneManager
     {
         internal static Scene s_Active;
@@ -67,12 +67,15 @@ namespace UnityEngine.SceneManagement
             cam.transform.position = new Vector3(0f, 1f, -10f);
             cam.AddComponent<Camera>().fieldOfView = 60f;
 
+            // The root wakes once the scene is loaded, so its saved values are set before any Awake.
             GameObject root = new GameObject(name) { IsPlaceholder = true };
+            root.SetActive(false);
             Type[] scripts = EngineLoop.SceneScripts == null ? null : EngineLoop.SceneScripts(name);
             if (scripts != null)
                 foreach (Type t in scripts)
                     root.AddComponent(t);
             sceneLoaded?.Invoke(s_Active, LoadSceneMode.Single);
+            root.SetActive(true);
         }
     }
 }
