@@ -179,8 +179,11 @@ namespace Player
 
         /// <summary>
         /// The makeup root's wiring: the makeup control and its list know each other and share the
-        /// manager's effect control; the face's makeup layers start clear; the item list sits right
-        /// of the face; the UI collider is out of the way; the guide has its four far anchors.
+        /// manager's effect control; the face's makeup layers start clear; the item list sits on the
+        /// right of the UI canvas (as the spa's; 768 up, as its grid slides 768 down when a
+        /// category opens) under the UI collider, so a drag from it leaves the role; the main camera at the manager's far spot looks
+        /// back along -z at the face, a 25 cm quad at head height where the role stands once it is
+        /// made; the guide has its four far anchors.
         /// </summary>
         static void Makeup(Transform ui)
         {
@@ -196,9 +199,26 @@ namespace Player
             Wire(manager, "m_HeadDetailLayer", clear);
             Wire(manager, "m_HeadUV2", clear);
             Transform items = ((Component)Serialized(list, "m_ItemScroll")).transform;
-            items.position = new Vector3(3f, 0f, 0f);
-            items.localScale = Vector3.one * 0.001f;
-            ((Component)Serialized(manager, "m_UICollider")).transform.position = new Vector3(0f, 0f, -100f);
+            Transform canvas = SpaPart(ui, "Canvas", new Vector3(0f, 0f, 100f), 0.1504f);
+            items.SetParent(canvas, false);
+            items.localPosition = new Vector3(400f, 768f, 0f);
+            Transform uiCollider = ((Component)Serialized(manager, "m_UICollider")).transform;
+            uiCollider.SetParent(canvas, false);
+            uiCollider.localPosition = new Vector3(400f, 0f, 0f);
+            uiCollider.localScale = new Vector3(240f, 768f, 1f);
+            Camera.main.transform.position = new Vector3(-0.06f, 1.092f, 0.81f);
+            Camera.main.transform.rotation = Quaternion.Euler(0f, 180f, 0f);
+            Action place = null;
+            place = () =>
+            {
+                CocoRoleEntity role = CocoMainController.Instance.GlobalBinder.GetInstance<CocoRoleControl>().CurRole;
+                if (role == null)
+                    return;
+                role.transform.position = new Vector3(0f, 1.092f, 0f);
+                role.Body.GetRenderer(CocoRoleRendererID.Head).transform.localScale = Vector3.one * 0.25f;
+                EngineLoop.BeforeUpdate -= place;
+            };
+            EngineLoop.BeforeUpdate += place;
             Component guide = (Component)Serialized(manager, "m_Controller");
             Wire(guide, "m_FarPos", Enumerable.Range(0, 4).Select(i => guide.transform.Find("FarPos" + i)).ToArray());
         }
