@@ -339,6 +339,7 @@ public class ContestSceneManager : GameGenericSceneBase
 	void RandomFlag()
 	{
 		countryName = new string[2]{string.Empty,string.Empty};
+		CountryScoreData.Instance.Init();
 		List<CountryData> dataLis = countryScoreModel.CountryDataList;
 		for (int i = 0; i < countryName.Length; i++) {
 			// Rival countries come from the saved score list. If that list is empty they come from

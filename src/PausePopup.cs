@@ -20,6 +20,8 @@ public class PausePopup : CocoGenericPopupBase
     protected override void Init()
     {
         base.Init();
+        // The game stands still while the popup is open, as with the pause button.
+        UnityEngine.Time.timeScale = 0;
         if (OnPopupOpen != null)
         {
             OnPopupOpen();
@@ -28,6 +30,7 @@ public class PausePopup : CocoGenericPopupBase
 
     protected override void Clean()
     {
+        UnityEngine.Time.timeScale = 1;
         if (OnPopupClose != null)
         {
             OnPopupClose();

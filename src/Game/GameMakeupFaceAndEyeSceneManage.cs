@@ -53,8 +53,8 @@ namespace Game
         {
             base.initCharacter();
             m_CurRole.gameObject.SetActive ( true );
-            // Resets the head and eyelash textures before MakeupNewControl is initialised, so
-            // painting starts from pooled default copies rather than shared assets.
+            // Resets the head and eyelash textures and the makeup record before MakeupNewControl is
+            // initialised, so painting starts from pooled default copies rather than shared assets.
             Clean();
             CurAniData = new MakeupAnimationData();
             m_CurRole.Animation.SetAnimatorController ( "Makeup_animator" );
@@ -428,6 +428,7 @@ namespace Game
         protected Texture2D m_EyelashTexture;
         public void Clean()
         {
+            MakeupRoleData.Instance.Clear();
             Renderer c_Render = m_CurRole.Body.GetRenderer(CocoRoleRendererID.Head);
             ResetTexture(m_HeadTexture, c_Render, "_MainTex");
             ResetTexture(m_HeadDetailLayer, c_Render, "_LayerTex1");

@@ -1,19 +1,22 @@
-using UnityEngine;
+using System.Collections.Generic;
 using ZenmeNia;
 
 namespace Game
 {
     /// <summary>
-    /// The role's makeup record: the item index chosen per category, kept in PlayerPrefs. Index 0
-    /// stands for a cleared category and is what a category reads before anything is chosen.
+    /// The role's makeup record for a visit: the item index chosen per category, -1 before anything
+    /// is chosen. The scene clears it on entry, as it clears the face.
     /// </summary>
     public class MakeupRoleData
     {
         public static readonly MakeupRoleData Instance = new MakeupRoleData();
 
+        private readonly Dictionary<CocoMakeupCategory, int> m_Indexes = new Dictionary<CocoMakeupCategory, int>();
+
         public int GetTextureIndex(CocoMakeupCategory category)
         {
-            return PlayerPrefs.GetInt("makeup_" + category, 0);
+            int index;
+            return m_Indexes.TryGetValue(category, out index) ? index : -1;
         }
 
         public bool ContainsData(CocoMakeupItemData data)
@@ -28,7 +31,12 @@ namespace Game
 
         public void SetData(CocoMakeupCategory category, int index)
         {
-            PlayerPrefs.SetInt("makeup_" + category, index);
+            m_Indexes[category] = index;
+        }
+
+        public void Clear()
+        {
+            m_Indexes.Clear();
         }
     }
 }

@@ -152,13 +152,19 @@ namespace ZenmeNia
             return null;
         }
 
-        /// <summary>Loads the scene named after sceneId and records it as the current scene.</summary>
+        /// <summary>Loads the scene named after sceneId and records it as the current scene once the old one is cleared.</summary>
         public static void EnterScene(CocoSceneID sceneId)
         {
-            if (Instance != null)
+            System.Action<Scene, LoadSceneMode> entered = null;
+            entered = (scene, mode) =>
             {
-                Instance.GlobalBinder.GetInstance<GameGlobalData>().CurSceneID = sceneId;
-            }
+                SceneManager.sceneLoaded -= entered;
+                if (Instance != null)
+                {
+                    Instance.GlobalBinder.GetInstance<GameGlobalData>().CurSceneID = sceneId;
+                }
+            };
+            SceneManager.sceneLoaded += entered;
             SceneManager.LoadScene(sceneId.ToString());
         }
 

@@ -138,6 +138,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ThePausePopupHoldsTheShowUntilItCloses()
+        {
+            Enter(3);
+            Data.AddSelectSkill(GameSkillsData.Catalogue()[0]);
+            GameObject.Find("/Contest").GetComponent<ContestSceneModul>().injectionBinder.GetInstance<ContestStepControlSignal>().Dispatch(ContestStep.PlayDance);
+            Run("wait 1", "tap Pause", "wait 30");
+            Assert.Equal(ContestStep.PlayDance, Data.curDanceStep);
+            Run("tap Play", "wait 20");
+            Assert.Equal(ContestStep.SaveVideo, Data.curDanceStep);
+        }
+
+        [Fact]
         public void TheShowCountRaisesTheScoreAndALowerPlaceGivesFewerCountryPoints()
         {
             Show(1, 2, 0);

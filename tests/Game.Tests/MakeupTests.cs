@@ -104,6 +104,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ANewVisitStartsWithAClearRecordSoATapAppliesAndPaysAgain()
+        {
+            Boot();
+            Open("Eyelash");
+            Player.Program.Tap("Eyelash_2");
+            Boot(keepSaves: true);
+            Assert.Equal(-1, MakeupRoleData.Instance.GetTextureIndex(CocoMakeupCategory.Eyelash));
+            Open("Eyelash");
+            Player.Program.Tap("Eyelash_2");
+            Assert.Equal(new List<int> { 35 }, s_Coins);
+        }
+
+        [Fact]
         public void LeavingSavesThePaintedFaceThatARoleMadeLaterWears()
         {
             Boot();

@@ -14,6 +14,7 @@ namespace Game.Tests
         class ProbeScene : GameGenericSceneBase
         {
             public readonly List<string> Calls = new List<string>();
+            public CocoSceneID EndedIn;
 
             protected override void OnButtonClickWithButtonName(CocoUINormalButton button, string pButtonName)
             {
@@ -29,6 +30,12 @@ namespace Game.Tests
             {
                 Calls.Add("complete");
                 base.SceneComplete();
+            }
+
+            protected override void PlayEnd()
+            {
+                EndedIn = gameGlobalData.CurSceneID;
+                base.PlayEnd();
             }
         }
 
@@ -132,6 +139,15 @@ namespace Game.Tests
             Player.Program.Tap("Close");
             Assert.Null(GameObject.Find("Popup/NoStarPopup") ?? GameObject.Find("NoStarPopup"));
             Assert.Equal(new[] { "button Next", "popup NoStarPopup" }, probe.Calls);
+        }
+
+        [Fact]
+        public void TheSceneBeingLeftStillNamesItselfInPlayEnd()
+        {
+            ProbeScene probe = Boot("Spa");
+            CocoMainController.EnterScene(CocoSceneID.Map);
+            Assert.Equal(CocoSceneID.Spa, probe.EndedIn);
+            Assert.Equal(CocoSceneID.Map, CocoMainController.Instance.GlobalBinder.GetInstance<GameGlobalData>().CurSceneID);
         }
 
         [Fact]

@@ -8,13 +8,13 @@ namespace UnityEngine
 
     public class AnimationClip : Object
     {
-        public float length { get; set; } = 1f;
-        public WrapMode wrapMode { get; set; }
+        public float length { get; } = 1f;
+        public WrapMode wrapMode { get; }
     }
 
     public class RuntimeAnimatorController : Object
     {
-        public AnimationClip[] animationClips { get; set; } = new AnimationClip[0];
+        public AnimationClip[] animationClips { get; } = new AnimationClip[0];
 
         // A clip of unknown length is one second long.
         internal float ClipLength(string state)
@@ -29,9 +29,6 @@ namespace UnityEngine
     {
         internal string m_Name;
         internal float m_NormalizedTime;
-        internal float m_Length;
-        internal float m_Speed;
-        internal bool m_Loop;
 
         public bool IsName(string name)
         {
@@ -42,9 +39,6 @@ namespace UnityEngine
         }
 
         public float normalizedTime { get { return m_NormalizedTime; } }
-        public float length { get { return m_Length; } }
-        public float speed { get { return m_Speed; } }
-        public bool loop { get { return m_Loop; } }
     }
 
     // Plays nothing; keeps the state asked per layer, its start time and the parameters set.
@@ -60,6 +54,7 @@ namespace UnityEngine
         readonly Dictionary<int, LayerState> m_Layers = new Dictionary<int, LayerState>();
         readonly Dictionary<string, object> m_Params = new Dictionary<string, object>();
         float m_Speed = 1f;
+        bool m_Playback;
 
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
 
@@ -80,10 +75,10 @@ namespace UnityEngine
 
         float Length(string state) { return runtimeAnimatorController != null ? runtimeAnimatorController.ClipLength(state) : 1f; }
 
-        float NormalizedTime(LayerState s) { return s.startNormalized + (Time.time - s.start) * m_Speed / Length(s.name); }
+        // In playback the states hold their normalized time.
+        float NormalizedTime(LayerState s) { return m_Playback ? s.startNormalized : s.startNormalized + (Time.time - s.start) * m_Speed / Length(s.name); }
 
         public void Play(string stateName) { Play(stateName, 0, 0f); }
-        public void Play(string stateName, int layer) { Play(stateName, layer, 0f); }
 
         public void Play(string stateName, int layer, float normalizedTime)
         {
@@ -99,32 +94,24 @@ namespace UnityEngine
         }
 
         public void CrossFade(string stateName, float transitionDuration) { Play(stateName, 0, 0f); }
-        public void CrossFade(string stateName, float transitionDuration, int layer) { Play(stateName, layer, 0f); }
-        public void CrossFade(string stateName, float transitionDuration, int layer, float normalizedTime) { Play(stateName, layer, normalizedTime); }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
             LayerState s;
             AnimatorStateInfo info = new AnimatorStateInfo();
-            info.m_Speed = 1f;
-            info.m_Length = 1f;
             if (m_Layers.TryGetValue(layerIndex, out s))
             {
                 info.m_Name = s.name;
-                info.m_Length = Length(s.name);
                 info.m_NormalizedTime = NormalizedTime(s);
             }
             return info;
         }
 
         public void SetBool(string name, bool value) { m_Params[name] = value; }
-        public bool GetBool(string name) { object v; return m_Params.TryGetValue(name, out v) && v is bool && (bool)v; }
-        public void SetFloat(string name, float value) { m_Params[name] = value; }
-        public float GetFloat(string name) { object v; return m_Params.TryGetValue(name, out v) && v is float ? (float)v : 0f; }
 
-        public void StartPlayback() { }
-        public void StopPlayback() { }
-        public void Update(float deltaTime) { }
+        // Setting speed re-bases the states at their progress so far, so they hold or run on from it.
+        public void StartPlayback() { speed = m_Speed; m_Playback = true; }
+        public void StopPlayback() { speed = m_Speed; m_Playback = false; }
     }
 
     public class AnimationState
@@ -136,16 +123,12 @@ namespace UnityEngine
         public AnimationClip clip { get; set; }
         public float length { get { return clip != null ? clip.length : 1f; } }
         public float speed { get; set; } = 1f;
-        public bool enabled { get { return m_Playing; } set { m_Playing = value; } }
         public WrapMode wrapMode { get; set; }
 
         public float time
         {
             get { return m_Playing ? (Time.time - m_Start) * speed : 0f; }
-            set { m_Start = Time.time - (speed != 0f ? value / speed : 0f); }
         }
-
-        public float normalizedTime { get { return time / length; } set { time = value * length; } }
     }
 
     // Legacy animation: keeps the clip asked; a clip that does not loop stops after its length.
@@ -153,7 +136,7 @@ namespace UnityEngine
     {
         readonly List<AnimationState> m_States = new List<AnimationState>();
 
-        public AnimationClip clip { get; set; }
+        public AnimationClip clip { get; }
         public WrapMode wrapMode { get; set; }
 
         public AnimationState this[string name]
@@ -186,8 +169,6 @@ namespace UnityEngine
             return s.m_Playing;
         }
 
-        public bool isPlaying { get { foreach (AnimationState s in m_States) if (Running(s)) return true; return false; } }
-
         public bool IsPlaying(string name) { AnimationState s = Find(name); return s != null && Running(s); }
 
         public bool Play() { return clip != null ? Play(clip.name) : false; }
@@ -202,19 +183,12 @@ namespace UnityEngine
             return true;
         }
 
-        public bool Play(PlayMode mode) { return Play(); }
-        public bool Play(string animation, PlayMode mode) { return Play(animation); }
-
-        public void CrossFade(string animation) { Play(animation); }
         public void CrossFade(string animation, float fadeLength) { Play(animation); }
 
         public void Stop() { foreach (AnimationState s in m_States) s.m_Playing = false; }
-        public void Stop(string name) { AnimationState s = Find(name); if (s != null) s.m_Playing = false; }
 
         public AnimationClip GetClip(string name) { AnimationState s = Find(name); return s != null ? s.clip : null; }
 
         public IEnumerator GetEnumerator() { return new List<AnimationState>(m_States).GetEnumerator(); }
     }
-
-    public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
 }
