@@ -30,7 +30,7 @@ namespace Player
             EnterScene(args[0]);
             TextReader script = args.Length > 1 ? new StreamReader(args[1]) : Console.In;
             string line;
-            while ((line = script.ReadLine()) != null && !Application.HasQuit)
+            while ((line = script.ReadLine()) != null)
             {
                 line = line.Trim();
                 if (line.Length == 0 || line.StartsWith("#"))

@@ -64,7 +64,7 @@ public static class FingerGestures
             if (previous.ContainsKey(f.Key))
                 continue;
             if (OnFingerDown != null)
-                OnFingerDown(new FingerDownEvent { Position = f.Value });
+                OnFingerDown(new FingerDownEvent());
         }
 
         UpdateSingle(previous.Count, now);
@@ -75,7 +75,7 @@ public static class FingerGestures
             if (s_Fingers.ContainsKey(f.Key))
                 continue;
             if (OnFingerUp != null)
-                OnFingerUp(new FingerUpEvent { Position = f.Value });
+                OnFingerUp(new FingerUpEvent());
         }
     }
 
@@ -98,11 +98,11 @@ public static class FingerGestures
             if (!s_Dragging && (p - s_Start).magnitude >= MoveThreshold)
             {
                 s_Dragging = true;
-                RaiseDrag(OnDrag, ContinuousGesturePhase.Started, s_Start, p, p - s_Start);
+                RaiseDrag(OnDrag, ContinuousGesturePhase.Started, p, p - s_Start);
             }
             else if (s_Dragging && p != s_Last)
             {
-                RaiseDrag(OnDrag, ContinuousGesturePhase.Updated, s_Start, p, p - s_Last);
+                RaiseDrag(OnDrag, ContinuousGesturePhase.Updated, p, p - s_Last);
             }
             s_Last = p;
             return;
@@ -110,7 +110,7 @@ public static class FingerGestures
         // released (count 0) or a second finger came (count 2+): the one-finger gesture ends
         s_Single = false;
         if (s_Dragging)
-            RaiseDrag(OnDrag, ContinuousGesturePhase.Finished, s_Start, s_Last, Vector2.zero);
+            RaiseDrag(OnDrag, ContinuousGesturePhase.Finished, s_Last, Vector2.zero);
         else if (count == 0 && now - s_StartTime <= TapMaxDuration && OnTap != null)
             OnTap(new TapGesture { Position = s_Last });
         s_Dragging = false;
@@ -123,7 +123,7 @@ public static class FingerGestures
             if (s_Two && s_Pinching && OnPinch != null)
                 OnPinch(new PinchGesture { Phase = ContinuousGesturePhase.Finished });
             if (s_Two && s_TwoDragging)
-                RaiseDrag(OnTwoFingerDrag, ContinuousGesturePhase.Finished, s_StartMid, s_LastMid, Vector2.zero);
+                RaiseDrag(OnTwoFingerDrag, ContinuousGesturePhase.Finished, s_LastMid, Vector2.zero);
             s_Two = s_Pinching = s_TwoDragging = false;
             return;
         }
@@ -155,20 +155,20 @@ public static class FingerGestures
         if (!s_TwoDragging && (mid - s_StartMid).magnitude >= MoveThreshold)
         {
             s_TwoDragging = true;
-            RaiseDrag(OnTwoFingerDrag, ContinuousGesturePhase.Started, s_StartMid, mid, mid - s_StartMid);
+            RaiseDrag(OnTwoFingerDrag, ContinuousGesturePhase.Started, mid, mid - s_StartMid);
             s_LastMid = mid;
         }
         else if (s_TwoDragging && mid != s_LastMid)
         {
-            RaiseDrag(OnTwoFingerDrag, ContinuousGesturePhase.Updated, s_StartMid, mid, mid - s_LastMid);
+            RaiseDrag(OnTwoFingerDrag, ContinuousGesturePhase.Updated, mid, mid - s_LastMid);
             s_LastMid = mid;
         }
     }
 
-    static void RaiseDrag(Action<DragGesture> handler, ContinuousGesturePhase phase, Vector2 start, Vector2 position, Vector2 delta)
+    static void RaiseDrag(Action<DragGesture> handler, ContinuousGesturePhase phase, Vector2 position, Vector2 delta)
     {
         if (handler != null)
-            handler(new DragGesture { Phase = phase, StartPosition = start, Position = position, DeltaMove = delta });
+            handler(new DragGesture { Phase = phase, Position = position, DeltaMove = delta });
     }
 
     static Vector2 First(Dictionary<int, Vector2> fingers)

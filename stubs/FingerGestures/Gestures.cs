@@ -11,11 +11,9 @@ public enum ContinuousGesturePhase
 public class DragGesture
 {
     public ContinuousGesturePhase Phase;
-    public Vector2 StartPosition;
     public Vector2 Position;
     // Move since the previous event of this drag (for Started: since the finger went down).
     public Vector2 DeltaMove;
-    public Vector2 TotalMove { get { return Position - StartPosition; } }
 }
 
 public class PinchGesture
@@ -33,10 +31,8 @@ public class TapGesture
 
 public class FingerDownEvent
 {
-    public Vector2 Position;
 }
 
 public class FingerUpEvent
 {
-    public Vector2 Position;
 }

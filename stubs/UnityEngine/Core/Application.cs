@@ -33,30 +33,8 @@ namespace UnityEngine
             }
         }
 
-        /// Settable here so a test can play a phone; a desktop player by default.
-        public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
-
-        public static bool isPlaying
-        {
-            get { return true; }
-        }
-
-        public static event Action quitting;
-
-        /// Set once Quit() was called; the player stops on it.
-        public static bool HasQuit { get; private set; }
-
-        public static void Quit()
-        {
-            Debug.Log("Application.Quit");
-            HasQuit = true;
-            quitting?.Invoke();
-        }
-
-        public static void OpenURL(string url)
-        {
-            Console.WriteLine("OpenURL: " + url);
-        }
+        /// A desktop player.
+        public static RuntimePlatform platform { get; } = RuntimePlatform.LinuxPlayer;
     }
 
     /// Log lines go to the console: "msg", "Warning: msg", "Error: msg", "Exception: ...".
@@ -67,29 +45,14 @@ namespace UnityEngine
             Console.WriteLine(message);
         }
 
-        public static void Log(object message, Object context)
-        {
-            Log(message);
-        }
-
         public static void LogWarning(object message)
         {
             Console.WriteLine("Warning: " + message);
         }
 
-        public static void LogWarning(object message, Object context)
-        {
-            LogWarning(message);
-        }
-
         public static void LogError(object message)
         {
             Console.WriteLine("Error: " + message);
-        }
-
-        public static void LogError(object message, Object context)
-        {
-            LogError(message);
         }
 
         public static void LogErrorFormat(string format, params object[] args)
@@ -100,31 +63,6 @@ namespace UnityEngine
         public static void LogException(Exception exception)
         {
             Console.WriteLine("Exception: " + exception);
-        }
-
-        public static void LogException(Exception exception, Object context)
-        {
-            LogException(exception);
-        }
-
-        public static void Assert(bool condition)
-        {
-            if (!condition)
-                LogError("Assertion failed");
-        }
-
-        public static void Assert(bool condition, object message)
-        {
-            if (!condition)
-                LogError("Assertion failed: " + message);
-        }
-
-        public static void DrawLine(Vector3 start, Vector3 end)
-        {
-        }
-
-        public static void DrawLine(Vector3 start, Vector3 end, Color color)
-        {
         }
 
         public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration)
@@ -193,11 +131,6 @@ namespace UnityEngine
             Set(key, 'i', value.ToString(System.Globalization.CultureInfo.InvariantCulture));
         }
 
-        public static void SetFloat(string key, float value)
-        {
-            Set(key, 'f', value.ToString("R", System.Globalization.CultureInfo.InvariantCulture));
-        }
-
         public static void SetString(string key, string value)
         {
             Set(key, 's', value ?? "");
@@ -207,12 +140,6 @@ namespace UnityEngine
         {
             string v = Get(key, 'i');
             return v == null ? defaultValue : int.Parse(v, System.Globalization.CultureInfo.InvariantCulture);
-        }
-
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            string v = Get(key, 'f');
-            return v == null ? defaultValue : float.Parse(v, System.Globalization.CultureInfo.InvariantCulture);
         }
 
         public static string GetString(string key, string defaultValue = "")

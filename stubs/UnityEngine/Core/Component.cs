@@ -1,5 +1,4 @@
 // Stand-in for UnityEngine's Component, Behaviour and MonoBehaviour (engine stand-in; not Unity).
-using System;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -22,25 +21,9 @@ namespace UnityEngine
             get { return m_GameObject == null ? null : m_GameObject.m_Transform; }
         }
 
-        public string tag
-        {
-            get { return m_GameObject.tag; }
-            set { m_GameObject.tag = value; }
-        }
-
-        public bool CompareTag(string tag)
-        {
-            return m_GameObject.CompareTag(tag);
-        }
-
         public T GetComponent<T>()
         {
             return m_GameObject.GetComponent<T>();
-        }
-
-        public Component GetComponent(Type type)
-        {
-            return m_GameObject.GetComponent(type);
         }
 
         public T[] GetComponents<T>()
@@ -56,11 +39,6 @@ namespace UnityEngine
         public T GetComponentInChildren<T>(bool includeInactive)
         {
             return m_GameObject.GetComponentInChildren<T>(includeInactive);
-        }
-
-        public Component GetComponentInChildren(Type type)
-        {
-            return m_GameObject.GetComponentInChildren(type);
         }
 
         public T[] GetComponentsInChildren<T>()
@@ -147,31 +125,6 @@ namespace UnityEngine
         {
             foreach (Coroutine co in m_Coroutines.ToArray())
                 co.Stop();
-        }
-
-        public void Invoke(string methodName, float time)
-        {
-            EngineLoop.s_Invokes.Add(new EngineLoop.PendingInvoke { target = this, method = methodName, due = Time.s_Time + time });
-        }
-
-        public void CancelInvoke()
-        {
-            EngineLoop.s_Invokes.RemoveAll(i => i.target == this);
-        }
-
-        public void CancelInvoke(string methodName)
-        {
-            EngineLoop.s_Invokes.RemoveAll(i => i.target == this && i.method == methodName);
-        }
-
-        public bool IsInvoking()
-        {
-            return EngineLoop.s_Invokes.Exists(i => i.target == this);
-        }
-
-        public bool IsInvoking(string methodName)
-        {
-            return EngineLoop.s_Invokes.Exists(i => i.target == this && i.method == methodName);
         }
     }
 }

@@ -5,12 +5,8 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class YieldInstruction
-    {
-    }
-
     /// A running coroutine: a stack of enumerators (nested ones on top) and what the top waits for.
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal readonly MonoBehaviour m_Owner;
         internal readonly IEnumerator m_Root;
@@ -112,7 +108,7 @@ namespace UnityEngine
         }
     }
 
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float m_Seconds;
 
@@ -123,83 +119,12 @@ namespace UnityEngine
         }
     }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction
+    public sealed class WaitForEndOfFrame
     {
-    }
-
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-
-        public object Current
-        {
-            get { return null; }
-        }
-
-        public bool MoveNext()
-        {
-            return keepWaiting;
-        }
-
-        public virtual void Reset()
-        {
-        }
-    }
-
-    public sealed class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        readonly double m_End;
-
-        public WaitForSecondsRealtime(float time)
-        {
-            waitTime = time;
-            m_End = Time.s_Unscaled + time;
-        }
-
-        public float waitTime { get; set; }
-
-        public override bool keepWaiting
-        {
-            get { return Time.s_Unscaled + 1e-4 < m_End; }
-        }
-    }
-
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> m_Predicate;
-
-        public WaitUntil(Func<bool> predicate)
-        {
-            m_Predicate = predicate;
-        }
-
-        public override bool keepWaiting
-        {
-            get { return !m_Predicate(); }
-        }
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> m_Predicate;
-
-        public WaitWhile(Func<bool> predicate)
-        {
-            m_Predicate = predicate;
-        }
-
-        public override bool keepWaiting
-        {
-            get { return m_Predicate(); }
-        }
     }
 
     /// Loads and unloads here finish at once.
-    public class AsyncOperation : YieldInstruction
+    public class AsyncOperation
     {
-        public float progress
-        {
-            get { return 1f; }
-        }
     }
 }

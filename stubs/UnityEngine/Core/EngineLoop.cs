@@ -16,7 +16,6 @@ namespace UnityEngine
         }
 
         public static float deltaTime { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; }
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; internal set; }
 
@@ -41,17 +40,9 @@ namespace UnityEngine
         internal static readonly List<GameObject> s_Roots = new List<GameObject>();
         internal static readonly List<Component> s_Behaviours = new List<Component>();
         internal static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
-        internal static readonly List<PendingInvoke> s_Invokes = new List<PendingInvoke>();
         static readonly List<KeyValuePair<Object, double>> s_DestroyQueue = new List<KeyValuePair<Object, double>>();
         internal static bool s_InFrame;
         internal static string s_PendingScene;
-
-        internal class PendingInvoke
-        {
-            public MonoBehaviour target;
-            public string method;
-            public double due;
-        }
 
         /// All live root objects of the scene, DontDestroyOnLoad ones included, in order.
         public static GameObject[] Roots
@@ -72,7 +63,6 @@ namespace UnityEngine
             try
             {
                 Time.frameCount++;
-                Time.unscaledDeltaTime = FrameTime;
                 Time.deltaTime = FrameTime * Time.timeScale;
                 Time.s_Unscaled += FrameTime;
                 Time.s_Time += Time.deltaTime;
@@ -94,7 +84,6 @@ namespace UnityEngine
                         Safe(a);
                 }
                 RunPhase(list, m => m.Update);
-                RunInvokes();
                 foreach (Coroutine co in s_Coroutines.ToArray())
                     if (co.ReadyNormal())
                         co.Step();
@@ -123,23 +112,7 @@ namespace UnityEngine
                     Call(c, pick(Messages.Of(c)));
         }
 
-        static void RunInvokes()
-        {
-            foreach (PendingInvoke inv in s_Invokes.ToArray())
-            {
-                if (inv.due > Time.s_Time + 1e-6 || !s_Invokes.Contains(inv))
-                    continue;
-                if (ReferenceEquals(inv.target, null) || inv.target.m_Destroyed)
-                {
-                    s_Invokes.Remove(inv);
-                    continue;
-                }
-                s_Invokes.Remove(inv);
-                Call(inv.target, inv.target.GetType().GetMethod(inv.method, AnyInstance, null, Type.EmptyTypes, null));
-            }
-        }
-
-        /// Destroys everything (DontDestroyOnLoad objects too), clears coroutines, invokes, pending
+        /// Destroys everything (DontDestroyOnLoad objects too), clears coroutines, pending
         /// destroys, the Resources cache and Input, and resets Time. BeforeUpdate hooks and SceneScripts stay.
         public static void Reset()
         {
@@ -148,13 +121,12 @@ namespace UnityEngine
             s_Roots.Clear();
             s_Behaviours.Clear();
             s_Coroutines.Clear();
-            s_Invokes.Clear();
             s_DestroyQueue.Clear();
             s_PendingScene = null;
             s_InFrame = false;
             Time.s_Time = Time.s_Unscaled = 0;
             Time.frameCount = 0;
-            Time.deltaTime = Time.unscaledDeltaTime = 0f;
+            Time.deltaTime = 0f;
             Time.timeScale = 1f;
             Resources.ClearCache();
             Input.ResetState();
@@ -392,10 +364,7 @@ namespace UnityEngine
                 Call(c, m.OnDisable);
             }
             if (c is MonoBehaviour mb)
-            {
                 mb.StopAllCoroutines();
-                mb.CancelInvoke();
-            }
             if (c.m_Awoken)
                 Call(c, m.OnDestroy);
             c.m_Destroyed = true;

@@ -60,11 +60,6 @@ namespace UnityEngine
             set { m_Tag = value; }
         }
 
-        public bool CompareTag(string tag)
-        {
-            return m_Tag == tag;
-        }
-
         public bool activeSelf
         {
             get { return m_ActiveSelf; }
@@ -147,11 +142,6 @@ namespace UnityEngine
             return (T)(object)GetComponentInChildren(typeof(T), includeInactive);
         }
 
-        public Component GetComponentInChildren(Type type)
-        {
-            return GetComponentInChildren(type, false);
-        }
-
         public Component GetComponentInChildren(Type type, bool includeInactive)
         {
             List<Component> found = new List<Component>();
@@ -176,13 +166,6 @@ namespace UnityEngine
             for (int i = 0; i < result.Length; i++)
                 result[i] = (T)(object)found[i];
             return result;
-        }
-
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
-        {
-            List<Component> found = new List<Component>();
-            Collect(type, includeInactive, found, false);
-            return found.ToArray();
         }
 
         internal void Collect(Type type, bool includeInactive, List<Component> found, bool firstOnly)

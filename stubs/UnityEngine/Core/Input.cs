@@ -1,5 +1,4 @@
 // Stand-in for UnityEngine's Input, Touch, TouchPhase and KeyCode (engine stand-in; not Unity): driven by the player.
-using System.Linq;
 namespace UnityEngine
 {
     public enum TouchPhase
@@ -15,8 +14,6 @@ namespace UnityEngine
     {
         public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
-        public float deltaTime { get; set; }
         public TouchPhase phase { get; set; }
     }
 
@@ -89,7 +86,6 @@ namespace UnityEngine
                         continue;
                     Touch a = t;
                     a.phase = TouchPhase.Stationary;
-                    a.deltaPosition = Vector2.zero;
                     list.Add(a);
                 }
                 s_Touches = list.ToArray();
@@ -126,21 +122,11 @@ namespace UnityEngine
             get { return multiTouchEnabled ? s_Touches.Length : System.Math.Min(s_Touches.Length, 1); }
         }
 
-        public static Touch[] touches
-        {
-            get { return multiTouchEnabled ? (Touch[])s_Touches.Clone() : s_Touches.Take(touchCount).ToArray(); }
-        }
-
         public static Touch GetTouch(int index)
         {
             if (index < 0 || index >= s_Touches.Length)
                 throw new System.ArgumentException("Index out of bounds.");
             return s_Touches[index];
-        }
-
-        public static bool GetKey(KeyCode key)
-        {
-            return s_Held.Contains(key) || (key == KeyCode.Mouse0 && GetMouseButton(0));
         }
 
         public static bool GetKeyDown(KeyCode key)

@@ -98,8 +98,6 @@ namespace UnityEngine
                 if (s != null)
                     return s;
             }
-            if (typeof(ScriptableObject).IsAssignableFrom(type))
-                return ScriptableObject.CreateInstance(type);
             ConstructorInfo ctor = type.GetConstructor(EngineLoop.AnyInstance, null, Type.EmptyTypes, null);
             if (ctor != null)
                 return (Object)ctor.Invoke(null);
@@ -259,11 +257,7 @@ namespace UnityEngine
         static Object CloneAsset(Object original)
         {
             Type type = original.GetType();
-            Object copy;
-            ConstructorInfo ctor = type.GetConstructor(EngineLoop.AnyInstance, null, Type.EmptyTypes, null);
-            copy = ctor != null && typeof(ScriptableObject).IsAssignableFrom(type)
-                ? (Object)ctor.Invoke(null)
-                : (Object)RuntimeHelpers.GetUninitializedObject(type);
+            Object copy = (Object)RuntimeHelpers.GetUninitializedObject(type);
             copy.m_InstanceId = Object.NewId();
             CopyFields(original, copy, new Dictionary<Object, Object>(), new Dictionary<object, object>(ReferenceEqualityComparer.Instance));
             return copy;

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's Resources, TextAsset and ScriptableObject (engine stand-in; not Unity).
+// Stand-in for UnityEngine's Resources and TextAsset (engine stand-in; not Unity).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -31,30 +31,9 @@ namespace UnityEngine
             get { return Encoding.UTF8.GetString(m_Bytes); }
         }
 
-        public byte[] bytes
-        {
-            get { return m_Bytes; }
-        }
-
         public override string ToString()
         {
             return text;
-        }
-    }
-
-    public class ScriptableObject : Object
-    {
-        public static T CreateInstance<T>() where T : ScriptableObject
-        {
-            return (T)CreateInstance(typeof(T));
-        }
-
-        public static ScriptableObject CreateInstance(Type type)
-        {
-            ScriptableObject so = (ScriptableObject)Activator.CreateInstance(type, true);
-            EngineLoop.Call(so, EngineLoop.Messages.Find(type, "Awake"));
-            EngineLoop.Call(so, EngineLoop.Messages.Find(type, "OnEnable"));
-            return so;
         }
     }
 

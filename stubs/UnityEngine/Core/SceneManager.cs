@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.SceneManagement's SceneManager and Scene (engine stand-in; not Unity).
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine.SceneManagement
 {
@@ -13,7 +12,6 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name { get; internal set; }
-        public int buildIndex { get; internal set; }
     }
 
     /// LoadScene clears the scene (DontDestroyOnLoad objects stay) and builds a blank one: "Main Camera"
@@ -22,9 +20,6 @@ namespace UnityEngine.SceneManagement
     public static class SceneManager
     {
         internal static Scene s_Active;
-
-        /// Scene names by build index; a name loaded by name is appended when missing.
-        public static readonly List<string> BuildScenes = new List<string>();
 
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
 
@@ -46,11 +41,6 @@ namespace UnityEngine.SceneManagement
                 DoLoad(sceneName);
         }
 
-        public static void LoadScene(int sceneBuildIndex)
-        {
-            LoadScene(BuildScenes[sceneBuildIndex]);
-        }
-
         internal static void DoLoad(string name)
         {
             // Objects that leave the hierarchy while the old scene is destroyed still belong to it.
@@ -58,9 +48,7 @@ namespace UnityEngine.SceneManagement
             while ((old = EngineLoop.s_Roots.FindAll(g => !g.m_DontDestroy && !g.m_Destroyed).ToArray()).Length > 0)
                 foreach (GameObject go in old)
                     EngineLoop.DestroyNow(go);
-            if (!BuildScenes.Contains(name))
-                BuildScenes.Add(name);
-            s_Active = new Scene { name = name, buildIndex = BuildScenes.IndexOf(name) };
+            s_Active = new Scene { name = name };
 
             GameObject cam = new GameObject("Main Camera");
             cam.tag = "MainCamera";

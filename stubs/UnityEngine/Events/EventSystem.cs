@@ -3,69 +3,46 @@ using System.Collections.Generic;
 
 namespace UnityEngine.EventSystems
 {
-    public interface IEventSystemHandler { }
-    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
-    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
-    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
-    public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
-    public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
-    public interface IInitializePotentialDragHandler : IEventSystemHandler { void OnInitializePotentialDrag(PointerEventData eventData); }
-    public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
-    public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
-    public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
+    public interface IPointerDownHandler { void OnPointerDown(PointerEventData eventData); }
+    public interface IPointerUpHandler { void OnPointerUp(PointerEventData eventData); }
+    public interface IPointerClickHandler { void OnPointerClick(PointerEventData eventData); }
+    public interface IBeginDragHandler { void OnBeginDrag(PointerEventData eventData); }
+    public interface IDragHandler { void OnDrag(PointerEventData eventData); }
+    public interface IEndDragHandler { void OnEndDrag(PointerEventData eventData); }
 
     public class UIBehaviour : MonoBehaviour
     {
         public virtual bool IsActive() { return isActiveAndEnabled; }
     }
 
-    public abstract class AbstractEventData
-    {
-        protected bool m_Used;
-        public virtual void Reset() { m_Used = false; }
-        public virtual void Use() { m_Used = true; }
-    }
-
-    public class BaseEventData : AbstractEventData
-    {
-        readonly EventSystem m_EventSystem;
-
-        public BaseEventData(EventSystem eventSystem) { m_EventSystem = eventSystem; }
-    }
-
     public struct RaycastResult
     {
         public GameObject gameObject;
-        public float distance;
-        public int index;
-        public int depth;
-        public int sortingOrder;
         public Vector3 worldPosition;
         public Vector2 screenPosition;
 
-        public void Clear() { this = new RaycastResult(); }
         public override string ToString() { return "Name: " + gameObject + "\nworldPosition: " + worldPosition + "\nscreenPosition: " + screenPosition; }
     }
 
-    public class PointerEventData : BaseEventData
+    public class PointerEventData
     {
         public enum InputButton { Left = 0, Right = 1, Middle = 2 }
 
-        public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
+        public PointerEventData(EventSystem eventSystem) { }
 
-        public int pointerId { get; set; } = -1;
+        public int pointerId { get; } = -1;
         public Vector2 position { get; set; }
         public Vector2 delta { get; set; }
         public Vector2 pressPosition { get; set; }
-        public InputButton button { get; set; }
+        public InputButton button { get; }
         public RaycastResult pointerCurrentRaycast { get; set; }
         public RaycastResult pointerPressRaycast { get; set; }
-        public GameObject pointerEnter { get; set; }
+        public GameObject pointerEnter { get; }
         public GameObject pointerPress { get; set; }
         public GameObject pointerDrag { get; set; }
         public Camera pressEventCamera { get; set; }
         public bool dragging { get; set; }
-        public bool useDragThreshold { get; set; } = true;
+        public bool useDragThreshold { get; } = true;
 
         public override string ToString()
         {
@@ -80,7 +57,6 @@ namespace UnityEngine.EventSystems
     {
         static EventSystem s_Current;
         readonly Dictionary<int, GameObject> m_Pressed = new Dictionary<int, GameObject>();
-        GameObject m_Selected;
 
         public static EventSystem current
         {
@@ -93,11 +69,7 @@ namespace UnityEngine.EventSystems
                 }
                 return s_Current;
             }
-            set { s_Current = value; }
         }
-
-        public void SetSelectedGameObject(GameObject selected) { m_Selected = selected; }
-        public void SetSelectedGameObject(GameObject selected, BaseEventData pointer) { m_Selected = selected; }
 
         public bool IsPointerOverGameObject() { return IsPointerOverGameObject(-1); }
 

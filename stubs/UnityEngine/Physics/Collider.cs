@@ -14,20 +14,6 @@ namespace UnityEngine
         internal virtual Rect LocalRect { get { return new Rect(-0.5f, -0.5f, 1f, 1f); } }
         internal virtual float LocalZ { get { return 0f; } }
 
-        public Bounds bounds
-        {
-            get
-            {
-                Rect r = LocalRect;
-                float z = LocalZ;
-                Bounds b = new Bounds(transform.TransformPoint(new Vector3(r.xMin, r.yMin, z)), Vector3.zero);
-                b.Encapsulate(transform.TransformPoint(new Vector3(r.xMax, r.yMin, z)));
-                b.Encapsulate(transform.TransformPoint(new Vector3(r.xMin, r.yMax, z)));
-                b.Encapsulate(transform.TransformPoint(new Vector3(r.xMax, r.yMax, z)));
-                return b;
-            }
-        }
-
         public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
         {
             hitInfo = new RaycastHit();
@@ -49,17 +35,9 @@ namespace UnityEngine
             if (dist > maxDistance) return false;
             hitInfo.point = wp;
             hitInfo.distance = dist;
-            hitInfo.normal = (transform.rotation * new Vector3(0f, 0f, d.z > 0f ? -1f : 1f)).normalized;
             hitInfo.textureCoord = new Vector2((lp.x - r.xMin) / r.width, (lp.y - r.yMin) / r.height);
             hitInfo.collider = this;
             return true;
-        }
-
-        public Vector3 ClosestPoint(Vector3 position)
-        {
-            Vector3 l = transform.InverseTransformPoint(position);
-            Rect r = LocalRect;
-            return transform.TransformPoint(new Vector3(Mathf.Clamp(l.x, r.xMin, r.xMax), Mathf.Clamp(l.y, r.yMin, r.yMax), LocalZ));
         }
     }
 
@@ -74,7 +52,7 @@ namespace UnityEngine
 
     public class SphereCollider : Collider
     {
-        public Vector3 center { get; set; }
+        public Vector3 center { get; }
         public float radius { get; set; } = 0.5f;
 
         internal override Rect LocalRect { get { return new Rect(center.x - radius, center.y - radius, radius * 2f, radius * 2f); } }
@@ -86,7 +64,7 @@ namespace UnityEngine
         public Vector3 center { get; set; }
         public float radius { get; set; } = 0.5f;
         public float height { get; set; } = 2f;
-        public int direction { get; set; } = 1;
+        public int direction { get; } = 1;
 
         internal override Rect LocalRect
         {
@@ -108,8 +86,6 @@ namespace UnityEngine
 
     public static class Physics
     {
-        public const int DefaultRaycastLayers = -5;
-
         static List<RaycastHit> Cast(Ray ray, float maxDistance)
         {
             List<RaycastHit> hits = new List<RaycastHit>();
@@ -122,30 +98,6 @@ namespace UnityEngine
             return hits;
         }
 
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
-        {
-            List<RaycastHit> hits = Cast(ray, maxDistance);
-            hitInfo = hits.Count > 0 ? hits[0] : new RaycastHit();
-            return hits.Count > 0;
-        }
-
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { return Raycast(ray, out hitInfo, maxDistance, DefaultRaycastLayers); }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray, out hitInfo, float.PositiveInfinity, DefaultRaycastLayers); }
-        public static bool Raycast(Ray ray, float maxDistance) { RaycastHit h; return Raycast(ray, out h, maxDistance, DefaultRaycastLayers); }
-        public static bool Raycast(Ray ray) { RaycastHit h; return Raycast(ray, out h, float.PositiveInfinity, DefaultRaycastLayers); }
-
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
-        {
-            return Raycast(new Ray(origin, direction), out hitInfo, maxDistance, DefaultRaycastLayers);
-        }
-
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance)
-        {
-            RaycastHit h;
-            return Raycast(new Ray(origin, direction), out h, maxDistance, DefaultRaycastLayers);
-        }
-
-        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance, int layerMask) { return Cast(ray, maxDistance).ToArray(); }
         public static RaycastHit[] RaycastAll(Ray ray, float maxDistance) { return Cast(ray, maxDistance).ToArray(); }
         public static RaycastHit[] RaycastAll(Ray ray) { return Cast(ray, float.PositiveInfinity).ToArray(); }
     }

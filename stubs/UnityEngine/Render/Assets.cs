@@ -7,32 +7,12 @@ namespace UnityEngine
     {
         public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
-        public Vector2 pivot { get; private set; }
-        public float pixelsPerUnit { get; private set; } = 100f;
-
-        public Bounds bounds
-        {
-            get
-            {
-                Vector2 size = rect.size / pixelsPerUnit;
-                Vector2 c = (rect.size * 0.5f - pivot) / pixelsPerUnit;
-                return new Bounds(new Vector3(c.x, c.y, 0f), new Vector3(size.x, size.y, 0f));
-            }
-        }
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
-        {
-            return Create(texture, rect, pivot, 100f);
-        }
-
-        // pivot is given relative (0..1) and kept in pixels, as Unity does.
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
         {
             Sprite s = new Sprite();
             s.texture = texture;
             s.rect = rect;
-            s.pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height);
-            s.pixelsPerUnit = pixelsPerUnit;
             s.name = texture != null ? texture.name : "";
             return s;
         }
@@ -102,10 +82,7 @@ namespace UnityEngine
         // An unset colour reads white, as a shader's tint defaults.
         public Color GetColor(string name) { Color c; return m_Colors.TryGetValue(name, out c) ? c : Color.white; }
         public void SetColor(string name, Color value) { m_Colors[name] = value; }
-        public float GetFloat(string name) { float f; return m_Floats.TryGetValue(name, out f) ? f : 0f; }
         public void SetFloat(string name, float value) { m_Floats[name] = value; }
-        public int GetInt(string name) { return (int)GetFloat(name); }
-        public void SetInt(string name, int value) { SetFloat(name, value); }
         public Texture GetTexture(string name) { Texture t; return m_Textures.TryGetValue(name, out t) ? t : null; }
         public void SetTexture(string name, Texture value) { m_Textures[name] = value; }
         public string[] GetTexturePropertyNames() { return new List<string>(m_Textures.Keys).ToArray(); }
@@ -113,12 +90,5 @@ namespace UnityEngine
 
     public class Mesh : Object
     {
-        public Vector3[] vertices { get; set; } = new Vector3[0];
-        public Vector3[] normals { get; set; } = new Vector3[0];
-        public Vector2[] uv { get; set; } = new Vector2[0];
-        public int[] triangles { get; set; } = new int[0];
-        public Bounds bounds { get; set; }
-
-        public void Clear() { vertices = new Vector3[0]; normals = new Vector3[0]; uv = new Vector2[0]; triangles = new int[0]; }
     }
 }

@@ -1,6 +1,5 @@
-// Stand-in for UnityEngine's Camera, Screen, Canvas and CanvasGroup (engine stand-in; not Unity).
+// Stand-in for UnityEngine's Camera, Screen and CanvasGroup (engine stand-in; not Unity).
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -16,16 +15,14 @@ namespace UnityEngine
     // Projects with real perspective (or orthographic) math from its transform; draws only its background.
     public class Camera : Behaviour
     {
-        float m_Aspect = -1f;
-
         public float fieldOfView { get; set; } = 60f;
         public bool orthographic { get; set; }
         public float orthographicSize { get; set; } = 5f;
         public float nearClipPlane { get; set; } = 0.3f;
         public float depth { get; set; }
-        public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
-        public Color backgroundColor { get; set; } = new Color(0.192f, 0.302f, 0.475f, 0f);
-        public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
+        public CameraClearFlags clearFlags { get; } = CameraClearFlags.Skybox;
+        public Color backgroundColor { get; } = new Color(0.192f, 0.302f, 0.475f, 0f);
+        public Rect rect { get; } = new Rect(0f, 0f, 1f, 1f);
         public RenderTexture targetTexture { get; set; }
 
         public static Camera main
@@ -53,8 +50,7 @@ namespace UnityEngine
 
         public float aspect
         {
-            get { return m_Aspect > 0f ? m_Aspect : pixelRect.height > 0f ? pixelRect.width / pixelRect.height : 1f; }
-            set { m_Aspect = value; }
+            get { return pixelRect.height > 0f ? pixelRect.width / pixelRect.height : 1f; }
         }
 
         Vector3 ToLocal(Vector3 world) { return Quaternion.Inverse(transform.rotation) * (world - transform.position); }
@@ -118,15 +114,9 @@ namespace UnityEngine
         }
     }
 
-    public class Canvas : Behaviour
-    {
-        public int sortingOrder { get; set; }
-    }
-
     public class CanvasGroup : Component
     {
-        public float alpha { get; set; } = 1f;
-        public bool interactable { get; set; } = true;
-        public bool ignoreParentGroups { get; set; }
+        public bool interactable { get; } = true;
+        public bool ignoreParentGroups { get; }
     }
 }

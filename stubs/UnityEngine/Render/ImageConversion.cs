@@ -44,8 +44,6 @@ namespace UnityEngine
             return o.ToArray();
         }
 
-        public static bool LoadImage(this Texture2D tex, byte[] data) { return LoadImage(tex, data, false); }
-
         // 8-bit greyscale, RGB, palette, grey+alpha and RGBA, not interlaced.
         public static bool LoadImage(this Texture2D tex, byte[] data, bool markNonReadable)
         {

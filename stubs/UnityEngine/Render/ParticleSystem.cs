@@ -9,8 +9,6 @@ namespace UnityEngine
     public struct ParticleCollisionEvent
     {
         public Vector3 intersection;
-        public Vector3 normal;
-        public Vector3 velocity;
         public Component colliderComponent;
     }
 
@@ -20,30 +18,10 @@ namespace UnityEngine
         bool m_Playing;
         bool m_Paused;
 
-        public struct MainModule
-        {
-            readonly ParticleSystem m_System;
-            internal MainModule(ParticleSystem system) { m_System = system; }
-            public float duration { get { return m_System.m_Duration; } set { m_System.m_Duration = value; } }
-            public bool loop { get { return m_System.m_Loop; } set { m_System.m_Loop = value; } }
-            public bool playOnAwake { get { return m_System.m_PlayOnAwake; } set { m_System.m_PlayOnAwake = value; } }
-        }
-
-        public struct EmissionModule
-        {
-            readonly ParticleSystem m_System;
-            internal EmissionModule(ParticleSystem system) { m_System = system; }
-            public bool enabled { get { return m_System.m_Emission; } set { m_System.m_Emission = value; } }
-        }
-
         internal float m_Duration = 5f;
         internal bool m_Loop = true;
         internal float m_Lifetime = 5f;
         internal float m_SimulationSpeed = 1f;
-        internal bool m_PlayOnAwake = true;
-        internal bool m_Emission = true;
-
-        public MainModule main { get { return new MainModule(this); } }
 
         public float time { get { return m_Playing ? (Time.time - m_Start) * m_SimulationSpeed : 0f; } }
 
@@ -105,7 +83,7 @@ namespace UnityEngine
                 foreach (RaycastHit hit in Physics.RaycastAll(cam.ScreenPointToRay(screen)))
                 {
                     if (p.transform.IsChildOf(hit.collider.transform)) continue;
-                    p.m_Events.Add(new ParticleCollisionEvent { intersection = hit.point, normal = hit.normal, colliderComponent = hit.collider });
+                    p.m_Events.Add(new ParticleCollisionEvent { intersection = hit.point, colliderComponent = hit.collider });
                     foreach (MonoBehaviour script in p.GetComponents<MonoBehaviour>())
                     {
                         MethodInfo m = script.GetType().GetMethod("OnParticleCollision", EngineLoop.AnyInstance, null, new[] { typeof(GameObject) }, null);
@@ -130,11 +108,7 @@ namespace UnityEngine
             foreach (ParticleSystem p in Targets(withChildren)) { p.m_Playing = false; p.m_Paused = false; }
         }
 
-        public void Pause() { Pause(true); }
-        public void Pause(bool withChildren) { foreach (ParticleSystem p in Targets(withChildren)) if (p.m_Playing) p.m_Paused = true; }
-
         public bool IsAlive() { return isPlaying || isPaused; }
-        public bool IsAlive(bool withChildren) { return IsAlive(); }
 
         public int GetSafeCollisionEventSize() { return m_Events.Count; }
         public int GetCollisionEvents(GameObject go, ParticleCollisionEvent[] collisionEvents)
@@ -144,8 +118,5 @@ namespace UnityEngine
                 if (n < collisionEvents.Length && e.colliderComponent.gameObject == go) collisionEvents[n++] = e;
             return n;
         }
-
-        public void Clear() { }
-        public void Clear(bool withChildren) { }
     }
 }

@@ -15,9 +15,9 @@ namespace UnityEngine
         internal int m_Width;
         internal int m_Height;
 
-        public virtual int width { get { return m_Width; } set { Resize(value, m_Height); } }
-        public virtual int height { get { return m_Height; } set { Resize(m_Width, value); } }
-        public TextureWrapMode wrapMode { get; set; }
+        public virtual int width { get { return m_Width; } }
+        public virtual int height { get { return m_Height; } }
+        public TextureWrapMode wrapMode { get; }
 
         internal void Resize(int w, int h)
         {
@@ -59,7 +59,6 @@ namespace UnityEngine
         static Texture2D s_White;
 
         public TextureFormat format { get; private set; }
-        public bool mipmap { get; private set; }
 
         public Texture2D() : this(4, 4) { }
 
@@ -69,12 +68,9 @@ namespace UnityEngine
         public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain)
         {
             format = textureFormat;
-            mipmap = mipChain;
             Resize(width, height);
             Fill(new Color32(255, 255, 255, 255));
         }
-
-        public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain, bool linear) : this(width, height, textureFormat, mipChain) { }
 
         public static Texture2D whiteTexture
         {
@@ -94,7 +90,6 @@ namespace UnityEngine
         public Color GetPixel(int x, int y) { return Texel(x, y); }
 
         public Color[] GetPixels() { return GetPixels(0, 0, m_Width, m_Height); }
-        public Color[] GetPixels(int miplevel) { return GetPixels(); }
 
         public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight)
         {
@@ -106,7 +101,6 @@ namespace UnityEngine
         }
 
         public Color32[] GetPixels32() { return (Color32[])m_Pixels.Clone(); }
-        public Color32[] GetPixels32(int miplevel) { return GetPixels32(); }
 
         public void SetPixel(int x, int y, Color color)
         {
@@ -115,7 +109,6 @@ namespace UnityEngine
         }
 
         public void SetPixels(Color[] colors) { SetPixels(0, 0, m_Width, m_Height, colors); }
-        public void SetPixels(Color[] colors, int miplevel) { SetPixels(colors); }
 
         public void SetPixels(int x, int y, int blockWidth, int blockHeight, Color[] colors)
         {
@@ -127,7 +120,6 @@ namespace UnityEngine
         }
 
         public void SetPixels32(Color32[] colors) { SetPixels32(0, 0, m_Width, m_Height, colors); }
-        public void SetPixels32(Color32[] colors, int miplevel) { SetPixels32(colors); }
 
         public void SetPixels32(int x, int y, int blockWidth, int blockHeight, Color32[] colors)
         {
@@ -143,15 +135,6 @@ namespace UnityEngine
         }
 
         public void Apply() { }
-        public void Apply(bool updateMipmaps) { }
-        public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }
-
-        public bool Resize(int width, int height, TextureFormat textureFormat, bool hasMipMap)
-        {
-            format = textureFormat;
-            base.Resize(width, height);
-            return true;
-        }
 
         // Copies from RenderTexture.active, or from the screen (the main camera's background) when none.
         public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps)
@@ -179,7 +162,6 @@ namespace UnityEngine
         public byte[] EncodeToPNG() { return ImageConversion.EncodeToPNG(this); }
 
         public bool LoadImage(byte[] data) { return ImageConversion.LoadImage(this, data, false); }
-        public bool LoadImage(byte[] data, bool markNonReadable) { return ImageConversion.LoadImage(this, data, markNonReadable); }
 
         internal void SetDecoded(int w, int h, Color32[] pixels)
         {
@@ -195,7 +177,6 @@ namespace UnityEngine
 
         public static RenderTexture active { get; set; }
 
-        public int depth { get; set; }
         public RenderTextureFormat format { get; set; }
         public int antiAliasing { get; set; } = 1;
 
@@ -204,7 +185,6 @@ namespace UnityEngine
 
         public RenderTexture(int width, int height, int depth, RenderTextureFormat format)
         {
-            this.depth = depth;
             this.format = format;
             Resize(width, height);
         }
@@ -212,7 +192,6 @@ namespace UnityEngine
         public bool Create() { return true; }
         public void Release() { Fill(new Color32(0, 0, 0, 0)); }
 
-        public static RenderTexture GetTemporary(int width, int height) { return GetTemporary(width, height, 0, RenderTextureFormat.Default); }
         public static RenderTexture GetTemporary(int width, int height, int depthBuffer) { return GetTemporary(width, height, depthBuffer, RenderTextureFormat.Default); }
 
         public static RenderTexture GetTemporary(int width, int height, int depthBuffer, RenderTextureFormat format)

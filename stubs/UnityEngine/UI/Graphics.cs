@@ -1,28 +1,15 @@
-// Stand-in for UnityEngine.UI's Graphic, MaskableGraphic, Image, RawImage and Text (engine stand-in; not Unity). They keep their values; nothing is drawn.
+// Stand-in for UnityEngine.UI's Graphic, Image, RawImage and Text (engine stand-in; not Unity). They keep their values; nothing is drawn.
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
     public class Graphic : UIBehaviour
     {
-        Material m_Material;
-
         public Color color { get; set; } = Color.white;
         public bool raycastTarget { get; set; } = true;
-
-        public static Material defaultGraphicMaterial { get; } = new Material(Shader.Find("UI/Default")) { name = "Default UI Material" };
-
-        public virtual Material material
-        {
-            get { return m_Material != null ? m_Material : defaultGraphicMaterial; }
-            set { m_Material = value; }
-        }
-
-        public virtual Texture mainTexture { get { return null; } }
+        public virtual Material material { get; set; }
 
         public RectTransform rectTransform { get { return transform as RectTransform; } }
-
-        public Canvas canvas { get { return GetComponentInParent<Canvas>(); } }
 
         public virtual void SetNativeSize() { }
 
@@ -35,23 +22,13 @@ namespace UnityEngine.UI
         }
     }
 
-    public class MaskableGraphic : Graphic
+    public class Image : Graphic
     {
-    }
-
-    public class Image : MaskableGraphic
-    {
-        public enum Type { Simple, Sliced, Tiled, Filled }
-
         float m_FillAmount = 1f;
 
         public Sprite sprite { get; set; }
-        public Sprite overrideSprite { get { return m_Override != null ? m_Override : sprite; } set { m_Override = value; } }
-        Sprite m_Override;
-        public Type type { get; set; }
+        public Sprite overrideSprite { get { return sprite; } }
         public float fillAmount { get { return m_FillAmount; } set { m_FillAmount = Mathf.Clamp01(value); } }
-
-        public override Texture mainTexture { get { return overrideSprite != null ? overrideSprite.texture : null; } }
 
         public override void SetNativeSize()
         {
@@ -60,12 +37,10 @@ namespace UnityEngine.UI
         }
     }
 
-    public class RawImage : MaskableGraphic
+    public class RawImage : Graphic
     {
         public Texture texture { get; set; }
-        public Rect uvRect { get; set; } = new Rect(0f, 0f, 1f, 1f);
-
-        public override Texture mainTexture { get { return texture; } }
+        public Rect uvRect { get; } = new Rect(0f, 0f, 1f, 1f);
 
         public override void SetNativeSize()
         {
@@ -73,13 +48,12 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
         string m_Text = "";
 
         public string text { get { return m_Text; } set { m_Text = value ?? ""; } }
-        public int fontSize { get; set; } = 14;
-        public float lineSpacing { get; set; } = 1f;
+        public int fontSize { get; } = 14;
 
         // A rough measure: each character half the font size wide, one line per line break.
         public float preferredWidth
@@ -91,7 +65,5 @@ namespace UnityEngine.UI
                 return longest * fontSize * 0.5f;
             }
         }
-
-        public float preferredHeight { get { return m_Text.Split('\n').Length * fontSize * lineSpacing; } }
     }
 }

@@ -56,8 +56,8 @@ namespace UnityEngine.UI
 
         public Vector2 cellSize { get; set; } = new Vector2(100f, 100f);
         public Vector2 spacing { get; set; }
-        public Corner startCorner { get; set; }
-        public Axis startAxis { get; set; }
+        public Corner startCorner { get; }
+        public Axis startAxis { get; }
         public Constraint constraint { get; set; }
         public int constraintCount { get; set; } = 2;
 

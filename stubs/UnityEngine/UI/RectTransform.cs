@@ -6,8 +6,6 @@ namespace UnityEngine
     // read from and written to localPosition.
     public class RectTransform : Transform
     {
-        public enum Axis { Horizontal = 0, Vertical = 1 }
-
         Vector2 m_AnchorMin = new Vector2(0.5f, 0.5f);
         Vector2 m_AnchorMax = new Vector2(0.5f, 0.5f);
         Vector2 m_Pivot = new Vector2(0.5f, 0.5f);
@@ -51,7 +49,7 @@ namespace UnityEngine
         // Setting anchors or pivot keeps anchoredPosition, as Unity does.
         public Vector2 anchorMin { get { return m_AnchorMin; } set { Vector2 a = anchoredPosition; m_AnchorMin = value; anchoredPosition = a; } }
         public Vector2 anchorMax { get { return m_AnchorMax; } set { Vector2 a = anchoredPosition; m_AnchorMax = value; anchoredPosition = a; } }
-        public Vector2 pivot { get { return m_Pivot; } set { Vector2 a = anchoredPosition; m_Pivot = value; anchoredPosition = a; } }
+        public Vector2 pivot { get { return m_Pivot; } }
         public Vector2 sizeDelta { get { return m_SizeDelta; } set { Vector2 a = anchoredPosition; m_SizeDelta = value; anchoredPosition = a; } }
 
         public Rect rect

@@ -4,7 +4,7 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    public class ScrollRect : UIBehaviour, IInitializePotentialDragHandler, IBeginDragHandler, IDragHandler, IEndDragHandler
+    public class ScrollRect : UIBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
     {
         public enum MovementType { Unrestricted, Elastic, Clamped }
         public class ScrollRectEvent : UnityEvent<Vector2> { }
@@ -15,12 +15,10 @@ namespace UnityEngine.UI
         ScrollRectEvent m_OnValueChanged = new ScrollRectEvent();
 
         public RectTransform content { get; set; }
-        public RectTransform viewport { get; set; }
+        public RectTransform viewport { get; }
         public bool horizontal { get; set; } = true;
         public bool vertical { get; set; } = true;
-        public MovementType movementType { get; set; } = MovementType.Elastic;
-        public Vector2 velocity { get; set; }
-        public ScrollRectEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
+        public MovementType movementType { get; } = MovementType.Elastic;
 
         RectTransform ViewRect { get { return viewport != null ? viewport : transform as RectTransform; } }
 
@@ -95,8 +93,8 @@ namespace UnityEngine.UI
             MoveContent(d);
         }
 
-        public float horizontalNormalizedPosition { get { return Normalized(0); } set { SetNormalized(value, 0); } }
-        public float verticalNormalizedPosition { get { return Normalized(1); } set { SetNormalized(value, 1); } }
+        public float horizontalNormalizedPosition { get { return Normalized(0); } }
+        public float verticalNormalizedPosition { get { return Normalized(1); } }
 
         public Vector2 normalizedPosition
         {
@@ -104,9 +102,7 @@ namespace UnityEngine.UI
             set { SetNormalized(value.x, 0); SetNormalized(value.y, 1); }
         }
 
-        public void StopMovement() { velocity = Vector2.zero; }
-
-        public virtual void OnInitializePotentialDrag(PointerEventData eventData) { velocity = Vector2.zero; }
+        public void StopMovement() { }
 
         public virtual void OnBeginDrag(PointerEventData eventData)
         {
@@ -124,11 +120,8 @@ namespace UnityEngine.UI
             Vector2 cur = content.anchoredPosition;
             if (!horizontal) target.x = cur.x;
             if (!vertical) target.y = cur.y;
-            Vector2 before = cur;
             MoveContent(target - cur);
             if (movementType == MovementType.Clamped) MoveContent(Offset());
-            float dt = Time.deltaTime;
-            velocity = dt > 0f ? (content.anchoredPosition - before) / dt : Vector2.zero;
         }
 
         // Without inertia simulation the content stops where it is, pulled back inside the view.
@@ -136,7 +129,6 @@ namespace UnityEngine.UI
         {
             if (!m_Dragging) return;
             m_Dragging = false;
-            velocity = Vector2.zero;
             if (movementType != MovementType.Unrestricted) MoveContent(Offset());
         }
     }

@@ -4,13 +4,9 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    public class Selectable : UIBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerEnterHandler, IPointerExitHandler
+    public class Selectable : UIBehaviour, IPointerDownHandler, IPointerUpHandler
     {
         [SerializeField] bool m_Interactable = true;
-
-        public Graphic targetGraphic { get; set; }
-        public Image image { get { return targetGraphic as Image; } set { targetGraphic = value; } }
-        public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
 
         // Not interactable when any CanvasGroup above says so, up to one that ignores its parents.
         public virtual bool IsInteractable()
@@ -28,9 +24,6 @@ namespace UnityEngine.UI
 
         public virtual void OnPointerDown(PointerEventData eventData) { }
         public virtual void OnPointerUp(PointerEventData eventData) { }
-        public virtual void OnPointerEnter(PointerEventData eventData) { }
-        public virtual void OnPointerExit(PointerEventData eventData) { }
-        public virtual void Select() { EventSystem.current.SetSelectedGameObject(gameObject); }
     }
 
     public class Button : Selectable, IPointerClickHandler
@@ -53,9 +46,9 @@ namespace UnityEngine.UI
         string m_Text = "";
         public OnChangeEvent onValueChanged = new OnChangeEvent();
 
-        public Text textComponent { get; set; }
-        public int characterLimit { get; set; }
-        public bool isFocused { get; private set; }
+        public Text textComponent { get; }
+        public int characterLimit { get; }
+        public bool isFocused { get; }
 
         public string text
         {

@@ -56,7 +56,6 @@ namespace UnityEngine
                 }
                 return new Vector3(Wrap(ax * Mathf.Rad2Deg), Wrap(ay * Mathf.Rad2Deg), Wrap(az * Mathf.Rad2Deg));
             }
-            set { this = Euler(value); }
         }
 
         static float Wrap(float a)
@@ -81,8 +80,6 @@ namespace UnityEngine
                 return m < 1e-6f ? identity : new Quaternion(x / m, y / m, z / m, w / m);
             }
         }
-
-        public static Quaternion Normalize(Quaternion q) { return q.normalized; }
 
         public static float Angle(Quaternion a, Quaternion b)
         {
@@ -131,24 +128,6 @@ namespace UnityEngine
             return q.normalized;
         }
 
-        public static Quaternion SlerpUnclamped(Quaternion a, Quaternion b, float t)
-        {
-            float d = Dot(a, b);
-            if (d < 0f) { b = new Quaternion(-b.x, -b.y, -b.z, -b.w); d = -d; }
-            float wa, wb;
-            if (d > 0.9995f) { wa = 1f - t; wb = t; }
-            else
-            {
-                float th = (float)Math.Acos(d), sn = (float)Math.Sin(th);
-                wa = (float)Math.Sin((1f - t) * th) / sn;
-                wb = (float)Math.Sin(t * th) / sn;
-            }
-            return new Quaternion(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb).normalized;
-        }
-
-        public static Quaternion Slerp(Quaternion a, Quaternion b, float t) { return SlerpUnclamped(a, b, Mathf.Clamp01(t)); }
-        public static Quaternion Lerp(Quaternion a, Quaternion b, float t) { return SlerpUnclamped(a, b, Mathf.Clamp01(t)); }
-
         public static Quaternion operator *(Quaternion a, Quaternion b)
         {
             return new Quaternion(
@@ -168,9 +147,6 @@ namespace UnityEngine
                 (xy + wz) * v.x + (1f - (xx + zz)) * v.y + (yz - wx) * v.z,
                 (xz - wy) * v.x + (yz + wx) * v.y + (1f - (xx + yy)) * v.z);
         }
-
-        public static bool operator ==(Quaternion a, Quaternion b) { return Dot(a, b) > 0.999999f; }
-        public static bool operator !=(Quaternion a, Quaternion b) { return !(a == b); }
 
         public bool Equals(Quaternion o) { return x == o.x && y == o.y && z == o.z && w == o.w; }
         public override bool Equals(object o) { return o is Quaternion && Equals((Quaternion)o); }

@@ -5,8 +5,6 @@ namespace UnityEngine
     {
         static System.Random s_Rng = new System.Random(0);
 
-        public static void InitState(int seed) { s_Rng = new System.Random(seed); }
-
         public static float value { get { return (float)s_Rng.NextDouble(); } }
 
         public static float Range(float min, float max) { return min + (max - min) * value; }
