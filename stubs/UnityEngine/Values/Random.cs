@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's Random (engine stand-in; not Unity). Seedable with InitState.
+// Stand-in for UnityEngine's Random (engine stand-in; not Unity).
 namespace UnityEngine
 {
     public static class Random
