@@ -98,16 +98,28 @@ namespace Player
             return new Vector2(float.Parse(xy[0]), float.Parse(xy[1]));
         }
 
-        /// <summary>The first active object of that name; "name#n" the n-th of that name in hierarchy order, if active.</summary>
+        /// <summary>The object a script line names, if it is active.</summary>
         public static GameObject Find(string name)
         {
+            GameObject named = Named(name);
+            return named != null && named.activeInHierarchy ? named : null;
+        }
+
+        /// <summary>The first active object of that name, else the first hidden one; "name#n" the n-th of that name in hierarchy order.</summary>
+        static GameObject Named(string name)
+        {
+            string baseName = BaseName(name);
+            List<GameObject> all = All(baseName);
+            if (baseName != name)
+                return all.ElementAtOrDefault(int.Parse(name.Substring(baseName.Length + 1)) - 1);
+            return all.FirstOrDefault(o => o.activeInHierarchy) ?? all.FirstOrDefault();
+        }
+
+        /// <summary>The name without its "#n".</summary>
+        static string BaseName(string name)
+        {
             int hash = name.LastIndexOf('#');
-            if (hash > 0)
-            {
-                GameObject nth = All(name.Substring(0, hash)).ElementAtOrDefault(int.Parse(name.Substring(hash + 1)) - 1);
-                return nth != null && nth.activeInHierarchy ? nth : null;
-            }
-            return All(name).FirstOrDefault(o => o.activeInHierarchy);
+            return hash > 0 ? name.Substring(0, hash) : name;
         }
 
         /// <summary>Every object of that name, active or not, in hierarchy order.</summary>
@@ -164,14 +176,13 @@ namespace Player
 
         public static void Tap(string name)
         {
-            string baseName = name.Contains('#') ? name.Substring(0, name.LastIndexOf('#')) : name;
-            GameObject target = Find(name);
-            if (target == null && All(baseName).Count > 0)
+            GameObject target = Named(name);
+            if (target != null && !target.activeInHierarchy)
             {
                 Console.WriteLine(name + " is hidden");
                 return;
             }
-            target = target ?? SceneTable.BlankButton(baseName);
+            target = target ?? (BaseName(name) == name ? SceneTable.BlankButton(name) : null);
             if (target == null)
             {
                 Console.WriteLine("no object named " + name);
