@@ -1,10 +1,8 @@
-// Stand-in for UnityEngine's Camera, Screen and CanvasGroup (engine stand-in; not Unity).
+// Stand-in for UnityEngine's Camera and Screen (engine stand-in; not Unity).
 using System;
 
 namespace UnityEngine
 {
-    public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
-
     // The screen is 1024x768.
     public static class Screen
     {
@@ -20,7 +18,6 @@ namespace UnityEngine
         public float orthographicSize { get; set; } = 5f;
         public float nearClipPlane { get; set; } = 0.3f;
         public float depth { get; set; }
-        public CameraClearFlags clearFlags { get; } = CameraClearFlags.Skybox;
         public Color backgroundColor { get; } = new Color(0.192f, 0.302f, 0.475f, 0f);
         public Rect rect { get; } = new Rect(0f, 0f, 1f, 1f);
         public RenderTexture targetTexture { get; set; }
@@ -109,14 +106,8 @@ namespace UnityEngine
         // Fills the target texture (if any) with the background colour.
         public void Render()
         {
-            if (targetTexture != null && clearFlags != CameraClearFlags.Nothing && clearFlags != CameraClearFlags.Depth)
+            if (targetTexture != null)
                 targetTexture.Fill(backgroundColor);
         }
-    }
-
-    public class CanvasGroup : Component
-    {
-        public bool interactable { get; } = true;
-        public bool ignoreParentGroups { get; }
     }
 }

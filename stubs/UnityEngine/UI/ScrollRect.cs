@@ -1,31 +1,22 @@
 // Stand-in for UnityEngine.UI's ScrollRect (engine stand-in; not Unity): dragging moves the content, kept inside the view.
-using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
     public class ScrollRect : UIBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
     {
-        public enum MovementType { Unrestricted, Elastic, Clamped }
-        public class ScrollRectEvent : UnityEvent<Vector2> { }
-
         Vector2 m_PointerStart;
         Vector2 m_ContentStart;
         bool m_Dragging;
-        ScrollRectEvent m_OnValueChanged = new ScrollRectEvent();
 
         public RectTransform content { get; set; }
-        public RectTransform viewport { get; }
         public bool horizontal { get; set; } = true;
         public bool vertical { get; set; } = true;
-        public MovementType movementType { get; } = MovementType.Elastic;
-
-        RectTransform ViewRect { get { return viewport != null ? viewport : transform as RectTransform; } }
 
         // Content bounds in the view's space; a layout group on the content counts at its preferred size.
         void Bounds(out Vector2 cMin, out Vector2 cMax, out Vector2 vMin, out Vector2 vMax)
         {
-            RectTransform view = ViewRect;
+            RectTransform view = transform as RectTransform;
             Rect vr = view != null ? view.rect : new Rect(0f, 0f, 0f, 0f);
             vMin = vr.min; vMax = vr.max;
             cMin = vMin; cMax = vMax;
@@ -71,16 +62,6 @@ namespace UnityEngine.UI
         {
             if (content == null || delta == Vector2.zero) return;
             content.anchoredPosition += delta;
-            m_OnValueChanged.Invoke(normalizedPosition);
-        }
-
-        float Normalized(int axis)
-        {
-            Vector2 cMin, cMax, vMin, vMax;
-            Bounds(out cMin, out cMax, out vMin, out vMax);
-            float hidden = (cMax[axis] - cMin[axis]) - (vMax[axis] - vMin[axis]);
-            if (hidden <= 0f) return cMin[axis] > vMin[axis] ? 1f : 0f;
-            return (vMin[axis] - cMin[axis]) / hidden;
         }
 
         void SetNormalized(float value, int axis)
@@ -93,12 +74,8 @@ namespace UnityEngine.UI
             MoveContent(d);
         }
 
-        public float horizontalNormalizedPosition { get { return Normalized(0); } }
-        public float verticalNormalizedPosition { get { return Normalized(1); } }
-
         public Vector2 normalizedPosition
         {
-            get { return new Vector2(horizontalNormalizedPosition, verticalNormalizedPosition); }
             set { SetNormalized(value.x, 0); SetNormalized(value.y, 1); }
         }
 
@@ -121,7 +98,6 @@ namespace UnityEngine.UI
             if (!horizontal) target.x = cur.x;
             if (!vertical) target.y = cur.y;
             MoveContent(target - cur);
-            if (movementType == MovementType.Clamped) MoveContent(Offset());
         }
 
         // Without inertia simulation the content stops where it is, pulled back inside the view.
@@ -129,7 +105,7 @@ namespace UnityEngine.UI
         {
             if (!m_Dragging) return;
             m_Dragging = false;
-            if (movementType != MovementType.Unrestricted) MoveContent(Offset());
+            MoveContent(Offset());
         }
     }
 }
