@@ -479,7 +479,7 @@ namespace Player
             view.progressBarUI.AddComponent<ProgressBarControl>();
         }
 
-        /// <summary>The video player: its flags panel sits in a "Flags" group (the contest removes the group); the flag has a renderer.</summary>
+        /// <summary>The video player: its flags panel sits in a "Flags" group (the contest hides the group); the flag has a renderer.</summary>
         static void RecordVideo(GameObject p)
         {
             GameRecordManage manage = p.AddComponent<GameRecordManage>();

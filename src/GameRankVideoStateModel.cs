@@ -41,6 +41,10 @@ public class GameRankVideoData:IStateData
     public IStateData Clone()
     {
         var _result = new GameRankVideoData();
+        _result.stringKeyValueDic = new Dictionary<string, string>(stringKeyValueDic);
+        _result.intKeyValueDic = new Dictionary<string, int>(intKeyValueDic);
+        _result.floatKeyValueDic = new Dictionary<string, float>(floatKeyValueDic);
+        _result.boolKeyValueDic = new Dictionary<string, bool>(boolKeyValueDic);
         return _result;
     }
 }

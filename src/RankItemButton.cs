@@ -55,11 +55,13 @@ public class RankItemButton : CocoUINormalButton
 	/// <summary>
 	/// Playing a video clears its new marker and writes the change back. Other players' videos go
 	/// to their RankVideoList slot, the player's own to MyNewestVideo, so the marker stays off
-	/// after a reload.
+	/// after a reload. A row whose video data read as null has nothing to play or mark.
 	/// </summary>
 	protected override void OnClick ()
 	{
 		base.OnClick ();
+		if (m_SelfVideoData == null)
+			return;
 		recordManage.ShowVideo (m_SelfVideoData, m_ItemData.showName, true);
 		m_SelfVideoData.m_NewVideo = false;
 		videoNew.SetActive (m_SelfVideoData.m_NewVideo);

@@ -165,8 +165,11 @@ public class RankPopupControl : GameView,IBackButtonListener
         {
             case RankButtonCategory.Gymnast:
                 // Gym resets the scroll to the top before animating; Country keeps whatever offset
-                // its content already has.
+                // its content already has. Each tab cancels the other tab's scroll if it is still
+                // under way, so that tab's rank animation does not start on these rows; it runs
+                // when that tab is clicked again.
                 m_GymContent.SetLocal_Y(0);
+                LeanTween.cancel(m_CountryContent.gameObject);
                 m_ScrollRect = m_GymContent.parent.parent.GetComponent<ScrollRect>();
                 content = m_GymContent;
                 m_GridLayout = content.GetComponent<GridLayoutGroup>();
@@ -175,6 +178,7 @@ public class RankPopupControl : GameView,IBackButtonListener
                 InitAction();
                 break;
             case RankButtonCategory.Country:
+                LeanTween.cancel(m_GymContent.gameObject);
                 m_ScrollRect = m_CountryContent.parent.parent.GetComponent<ScrollRect>();
                 m_GymParent.SetActive(false);
                 content = m_CountryContent;
@@ -239,10 +243,10 @@ public class RankPopupControl : GameView,IBackButtonListener
         var showData = newData.GetRange(0, 100);
         for (int i = 0; i < items.Length; i++)
         {
-            // The row at the new rank's slot shows the last rank instead of its position, because
-            // it is labelled before the move; every other row shows position plus one.
+            // Every row, the one at the new rank's slot included, shows its position plus one
+            // until ShowRankAnim moves and relabels the rows.
             if ((VideoData.Instance.CharacterCurIndex-1) == i) {
-                items[i].Index = recordStateModel.CharacterLastIndex;
+                items[i].Index = VideoData.Instance.CharacterCurIndex;
                 items [i].SetData (showData [i]);
             } else {
                 items[i].Index = i + 1;

@@ -174,7 +174,7 @@ namespace Game
             PlayDance();
             if (m_IsInContest)
             {
-                UnityEngine.Object.Destroy(m_FlagsPanel.transform.parent.gameObject);
+                m_FlagsPanel.transform.parent.gameObject.SetActive(false);
             }
             else
             {

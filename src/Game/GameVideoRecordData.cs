@@ -30,10 +30,12 @@ namespace Game
 
 		public IStateData Clone()
 		{
-			// Only SaveStr is copied; the video lists, played contest types and newestVideo start
-			// empty in the clone.
 			return new GameVideoRecordData()
 			{
+				myRecordVideoList = new List<string>(this.myRecordVideoList),
+				myPlayedContestTypeList = new List<ContestType>(this.myPlayedContestTypeList),
+				RankVideoList = new List<string>(this.RankVideoList),
+				newestVideo = this.newestVideo,
 				SaveStr = this.SaveStr
 			};
 		}

@@ -273,9 +273,9 @@ namespace Game
 
         public static string RankSuffix(int pIndex)
         {
-            // 11 to 20 always take "th", e.g. 12 gives "th". Above 20 the last digit decides, e.g.
-            // 21 gives "st" and 113 gives "rd".
-            if (pIndex > 10 && pIndex <= 20)
+            // 11 to 20 of each hundred always take "th", e.g. 12 and 113 give "th". Otherwise the
+            // last digit decides, e.g. 21 gives "st" and 103 gives "rd".
+            if (pIndex % 100 > 10 && pIndex % 100 <= 20)
             {
                 return "th";
             }

@@ -108,6 +108,15 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TappingTheRankRowOfAPlayerWithNoSavedVideoPlaysNothing()
+        {
+            Video(ContestType.Floor);
+            CocoLoad.Instantiate<RankItemButton>("RankItem").SetData(new RecordVideoData { showName = "Me", isMy = true });
+            Player.Program.Tap("RankItem");
+            Assert.False(Manager.m_IsVideoing);
+        }
+
+        [Fact]
         public void BackWhileThePlaybackIsPausedEndsItAndUnfreezesTheGame()
         {
             GameVideoData video = Video(ContestType.Floor);
