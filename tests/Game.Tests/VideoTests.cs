@@ -108,6 +108,21 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ASecondPlaybackInTheContestKeepsTheFlagsGroup()
+        {
+            TestBoot.Boot("Contest");
+            EngineLoop.RunSeconds(2f);
+            GameVideoData video = Get<GameGlobalData>().RandomVideoData();
+            for (int i = 0; i < 2; i++)
+            {
+                Manager.ShowVideo(video, "Ava");
+                Assert.True(Manager.m_IsVideoing);
+                Watch(120f);
+            }
+            Assert.Contains(Manager.GetComponentsInChildren<Transform>(true), t => t.name == "FlagsPanel");
+        }
+
+        [Fact]
         public void TappingTheRankRowOfAPlayerWithNoSavedVideoPlaysNothing()
         {
             Video(ContestType.Floor);
