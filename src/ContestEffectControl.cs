@@ -150,8 +150,9 @@ public class ContestEffectControl : GameView
     {
         GameObject layer = GetLayer(category);
         // GetLayer returns null for an unknown category. If no layer is selected yet, the two
-        // nulls compare equal and nothing happens.
-        if (layer == m_SelectedLayer)
+        // nulls compare equal and nothing happens. A selected layer still sliding out for another
+        // switch is switched back to, which calls off that switch.
+        if (layer == m_SelectedLayer && (layer == null || !LeanTween.isTweening(layer)))
         {
             return;
         }

@@ -86,9 +86,9 @@ public class ContestPlayDanceUIControl : GameView
         // This subscription is paired with the unsubscription in HideProgress. Calling
         // ShowProgress twice without hiding in between would record every pick twice.
         effectControl.OnSelectEffect += OnSelectEffect;
-        // This counting coroutine is never stopped here, so each extra ShowProgress call starts
-        // another one and resets time to zero.
-        StartCoroutine(recordSelectEffect());
+        // The counting coroutine runs until HideProgress stops it, so each ShowProgress starts
+        // one counter from zero.
+        recordCoroutine = StartCoroutine(recordSelectEffect());
     }
 
     public void HideProgress()
@@ -97,6 +97,7 @@ public class ContestPlayDanceUIControl : GameView
         //隐藏选择特效
         LeanTween.moveLocalX(selectEffectPanel, 300, 0.5f).setEase(LeanTweenType.easeInCubic);
         effectControl.OnSelectEffect -= OnSelectEffect;
+        StopCoroutine(recordCoroutine);
     }
 
     private void InitProgress()
@@ -184,4 +185,5 @@ public class ContestPlayDanceUIControl : GameView
     }
 
     private int time;
+    private Coroutine recordCoroutine;
 }

@@ -9,14 +9,16 @@ public class FootSoundControl : ContestEffect
     [SerializeField]
     private float GroundPosY;
     private float[] recordLastFlowerPosY;
-    private bool canPlaySound;
-    private int curSoundLevel;
+    private bool[] canPlaySound;
+    private int[] curSoundLevel;
     private string[] soundName = new string[] { "contest_17_small_jump", "contest_16_medium_jump", "contest_15_big_jump" };
     private float[] jumpHighLevel = new float[] { 0.05f, 0.5f, 1.5f };
 
     protected override void Start()
     {
         recordLastFlowerPosY = new float[flowerObject.Length];
+        canPlaySound = new bool[flowerObject.Length];
+        curSoundLevel = new int[flowerObject.Length];
     }
 
     protected override void LateUpdate()
@@ -26,21 +28,21 @@ public class FootSoundControl : ContestEffect
         foreach (var item in flowerObject)
         {
             float flowerPosY = item.position.y;
-            // Once any object has risen above 0.05, the next object at or below GroundPosY plays a
-            // sound. The level then resets.
-            if (canPlaySound && flowerPosY <= GroundPosY)
+            // Once an object has risen above 0.05, it plays a sound when it is back at or below
+            // GroundPosY. Its level then resets.
+            if (canPlaySound[index] && flowerPosY <= GroundPosY)
             {
-                string path = string.Format("sound_effect/{0}", soundName[curSoundLevel]);
+                string path = string.Format("sound_effect/{0}", soundName[curSoundLevel[index]]);
                 CocoAudio.PlaySound(path);
-                canPlaySound = false;
-                curSoundLevel = 0;
+                canPlaySound[index] = false;
+                curSoundLevel[index] = 0;
             }
             recordLastFlowerPosY[index] = flowerPosY;
             //更新声音等级
-            int level = SoundLevel(flowerPosY, ref canPlaySound) - 1;
-            if (curSoundLevel < level)
+            int level = SoundLevel(flowerPosY, ref canPlaySound[index]) - 1;
+            if (curSoundLevel[index] < level)
             {
-                curSoundLevel = level;
+                curSoundLevel[index] = level;
             }
             index++;
         }

@@ -19,6 +19,7 @@ public class GymTurnAfterGame : GameView
 	[Inject] 	public TabTale.SoundManager soundManager{ get; set; }
 	[HideInInspector]	public Animator charaterAnimator;
 	private 	bool isGaming = false;
+	private 	Coroutine endGameCoroutine;
 
 	//UI相关信息
 	[SerializeField]
@@ -110,7 +111,9 @@ public class GymTurnAfterGame : GameView
 	private IEnumerator OverGame()
 	{
 		StopCoroutine(StartGame());
-		StopCoroutine(EndGame());
+		if(endGameCoroutine != null){
+			StopCoroutine(endGameCoroutine);
+		}
 
 		gymData.isCanCreateGymBtn = false;
 		isGaming = false;
@@ -146,7 +149,7 @@ public class GymTurnAfterGame : GameView
 			// failed round.
 			if(asi.IsName("gym_turn_after_success")){
 				charaterAnimator.SetBool("TurnAfterFailed", true);
-                StartCoroutine(EndGame());
+                endGameCoroutine = StartCoroutine(EndGame());
 			}
 		}
 	}

@@ -54,9 +54,9 @@ namespace Game
             if (timerData != null && !timerData.IsTargetReached)
             {
                 TimeSpan timeSpan = timerData.TargetTime - DateTime.Now;
-                // Under an hour shows minutes and seconds, e.g. "4m 07sec"; otherwise hours and
-                // minutes, e.g. "2h 05min".
-                m_TxtTime.text = (timeSpan.Hours <= 0) ? $"{timeSpan.Minutes}m {timeSpan.Seconds:D2}sec" : $"{timeSpan.Hours}h {timeSpan.Minutes:D2}min";
+                // Under an hour shows minutes and seconds, e.g. "4m 07sec"; otherwise whole hours
+                // (days included) and minutes, e.g. "2h 05min" or "26h 05min".
+                m_TxtTime.text = (timeSpan.TotalHours < 1) ? $"{timeSpan.Minutes}m {timeSpan.Seconds:D2}sec" : $"{(int)timeSpan.TotalHours}h {timeSpan.Minutes:D2}min";
                 if (!m_IsRotating)
                 {
                     OnRotateFrame();

@@ -113,15 +113,15 @@ namespace Game
             InitProgress();
             LeanTween.moveLocalX(m_SelectEffectPanel, 0, 0.5f).setEase(LeanTweenType.easeOutCubic);
             m_EffectControl.OnSelectEffect += OnSelectEffect;
-            // The counter coroutine loops forever and is never stopped in this class, so each call
-            // starts another that also resets and advances the shared m_Time.
-            StartCoroutine(recordSelectEffect());
+            // The counter coroutine loops until HideProgress stops it.
+            m_RecordCoroutine = StartCoroutine(recordSelectEffect());
         }
         public void HideProgress()
         {
             LeanTween.moveLocalY(DanceProgress, 84f, 0.5f).setEase(LeanTweenType.easeInCubic);
             LeanTween.moveLocalX(m_SelectEffectPanel, 300, 0.5f).setEase(LeanTweenType.easeInCubic);
             m_EffectControl.OnSelectEffect -= OnSelectEffect;
+            StopCoroutine(m_RecordCoroutine);
         }
         /// <summary>
         /// Assumes the progress prefab has at least as many children as SelectSkills; a longer
@@ -197,6 +197,7 @@ namespace Game
             yield break;
         }
         private int m_Time = 0;
+        private Coroutine m_RecordCoroutine;
         /// <summary>
         /// Counts frames rather than seconds, so the recorded effect times depend on the frame
         /// rate.

@@ -144,7 +144,7 @@ namespace Game
 					{
 						// Stays at center when the next skill is also Stay or this is the last
 						// skill, so no link clip is inserted.
-						if((i < pData.Count - 1 && pData[i + 1].m_moveType == SkillMoveType.Stay) || i == pData.Count - 1)
+						if((i < pData.Count - 1 && pData[i + 1] != null && pData[i + 1].m_moveType == SkillMoveType.Stay) || i == pData.Count - 1)
 						{
 							targetPoint = m_PoseControl.GetTargetPoint(SkillMoveType.Center, ref targetIndex);
 							UpdateCameraPos(targetPoint, targetIndex);
@@ -185,7 +185,7 @@ namespace Game
 					{
 						// A Center skill followed by Center or Stay, or the last skill, keeps the
 						// role at center.
-						if((i < pData.Count - 1 && (pData[i + 1].m_moveType == SkillMoveType.Center || pData[i + 1].m_moveType == SkillMoveType.Stay)) || i == pData.Count - 1)
+						if((i < pData.Count - 1 && pData[i + 1] != null && (pData[i + 1].m_moveType == SkillMoveType.Center || pData[i + 1].m_moveType == SkillMoveType.Stay)) || i == pData.Count - 1)
 						{
 							UpdateCameraPos(targetPoint, targetIndex);
 							m_PoseControl.isCenter = true;

@@ -106,16 +106,13 @@ namespace Game
 					continue;
 				List<UnevenBarsCCAnimationData> animdata = new List<UnevenBarsCCAnimationData>();
 				var anim = m_ContestData.GetUnevenBarsAnimationData(pData[i].UnevenBarAnimType);
-				// Transitions come only between consecutive skills, and the dismount is appended
-				// only when the last skill also has a predecessor, so a single-skill routine gets
-				// no end animation.
+				// Transitions come only between consecutive skills; the dismount follows the last
+				// skill, after the loop.
 				if(last != UnevenBarAnimType.None)
 				{
 					animdata.AddRange(m_ContestData.GetUnevenbarsTransitionAnim(last, pData[i].UnevenBarAnimType));
 					animdata.Add(anim);
 					last = pData[i].UnevenBarAnimType;
-					if(i == pData.Count - 1)
-						animdata.AddRange(m_ContestData.GetUnevenbarsTransitionEndAnim(last, landingVal));
 				}
 				else
 				{
@@ -125,6 +122,8 @@ namespace Game
 
 				allAnim.AddRange(animdata);
 			}
+			if(last != UnevenBarAnimType.None)
+				allAnim.AddRange(m_ContestData.GetUnevenbarsTransitionEndAnim(last, landingVal));
 
 			if(m_PlayDanceUIControl != null)
 			{

@@ -11,8 +11,8 @@ namespace Game
     {
         public float m_GroundPosY;
         private float[] m_RecordLastFlowerPosY;
-        private bool m_CanPlaySound = false;
-        private int m_CurSoundLevel = 0;
+        private bool[] m_CanPlaySound;
+        private int[] m_CurSoundLevel;
         private readonly string[] m_SoundName = new string[]
         {
             "contest_17_small_jump",
@@ -34,6 +34,8 @@ namespace Game
         protected override void Start()
         {
             m_RecordLastFlowerPosY = new float[flowerObject.Length];
+            m_CanPlaySound = new bool[flowerObject.Length];
+            m_CurSoundLevel = new int[flowerObject.Length];
         }
         protected override void LateUpdate()
         {
@@ -42,26 +44,26 @@ namespace Game
             foreach (Transform t in flowerObject)
             {
                 float curPosY = t.position.y;
-                // Sound is armed only after rising above the first threshold, so an object sitting
-                // on the ground stays silent.
-                if (m_CanPlaySound && curPosY <= this.m_GroundPosY)
+                // Each object's sound is armed only after it rises above the first threshold, so
+                // an object sitting on the ground stays silent.
+                if (m_CanPlaySound[index] && curPosY <= this.m_GroundPosY)
                 {
-                    string soundName = string.Format("sound_effect/{0}", m_SoundName[m_CurSoundLevel]);
+                    string soundName = string.Format("sound_effect/{0}", m_SoundName[m_CurSoundLevel[index]]);
 
                     ContestData.PlaySoundOnTarget(base.gameObject, soundName);
-                    m_CanPlaySound = false;
+                    m_CanPlaySound[index] = false;
 
                     // The level drops back to small after each landing, ready for the next jump.
-                    m_CurSoundLevel = 0;
+                    m_CurSoundLevel[index] = 0;
 
                 }
                 m_RecordLastFlowerPosY[index] = curPosY;
                 // SoundLevel returns 0 to 3, so subtracting one gives -1 to 2; -1 never beats the
                 // current level, and 2 is the last index of m_SoundName.
-                int curSoundLevel = SoundLevel(curPosY, ref m_CanPlaySound) - 1;
-                if (m_CurSoundLevel < curSoundLevel)
+                int curSoundLevel = SoundLevel(curPosY, ref m_CanPlaySound[index]) - 1;
+                if (m_CurSoundLevel[index] < curSoundLevel)
                 {
-                    m_CurSoundLevel = curSoundLevel;
+                    m_CurSoundLevel[index] = curSoundLevel;
                 }
                 index++;
             }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -93,6 +94,25 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void UnlockedStageItemsMarkNoLockedUseAndTheStageTimeIsClosedOnLeaving()
+        {
+            Enter(3, shows: 1);
+            StringWriter log = new StringWriter();
+            TextWriter console = System.Console.Out;
+            System.Console.SetOut(log);
+            try
+            {
+                Run("tap dance_Floor", "wait 1", "tap _Floor_003", "wait 1.5", "tap _Floor_001", "wait 1.5", "tap GotoSelectMove");
+            }
+            finally
+            {
+                System.Console.SetOut(console);
+            }
+            Assert.Equal(new[] { false, false }, Global<GameGlobalData>().floorRvUse);
+            Assert.Contains("[flurry] Competition_Stage_Design_duration_unlocked duration=", log.ToString());
+        }
+
+        [Fact]
         public void TooFewStarsShowTheNoStarPopupWhoseCloseGoesToTheMap()
         {
             Enter(2);
@@ -147,6 +167,22 @@ namespace Game.Tests
             Assert.Equal(ContestStep.PlayDance, Data.curDanceStep);
             Run("tap Play", "wait 20");
             Assert.Equal(ContestStep.SaveVideo, Data.curDanceStep);
+        }
+
+        [Fact]
+        public void ASecondShowTimesItsEffectPicksLikeTheFirst()
+        {
+            Enter(3);
+            Data.AddSelectSkill(GameSkillsData.Catalogue()[0]);
+            ContestStepControlSignal step = GameObject.Find("/Contest").GetComponent<ContestSceneModul>().injectionBinder.GetInstance<ContestStepControlSignal>();
+            for (int round = 0; round < 2; round++)
+            {
+                step.Dispatch(ContestStep.PlayDance);
+                Run("wait 11", "tap dance_BodyEffect", "wait 0.5", "tap effect_BodyEffect_1", "wait 10");
+                Assert.Equal(ContestStep.SaveVideo, Data.curDanceStep);
+            }
+            Assert.Equal(2, Data.CurPlayerEffectData.Count);
+            Assert.Equal(Data.CurPlayerEffectData[0].m_Time, Data.CurPlayerEffectData[1].m_Time);
         }
 
         [Fact]

@@ -107,6 +107,25 @@ namespace Game.Tests
             Assert.Equal(1f, Time.timeScale);
         }
 
+        /// <summary>Moves are catalogue indices, -1 an empty slot: a stay move at the centre or a centre move before an empty slot, a single move, an empty last slot.</summary>
+        [Theory]
+        [InlineData(ContestType.Floor, "dance_edge_05", new[] { 12, 8, -1, 4 })]
+        [InlineData(ContestType.Floor, "dance_edge_05", new[] { 0, 12, -1, 4 })]
+        [InlineData(ContestType.UnevenBars, "unevenbar_end_fall01", new[] { 3 })]
+        [InlineData(ContestType.UnevenBars, "unevenbar_end_fall01", new[] { 3, 5, -1 })]
+        public void RoutinesWithEmptySlotsOrOneMovePlayToTheirLastClip(ContestType type, string lastClip, int[] moves)
+        {
+            GameVideoData video = Video(type);
+            List<GameSkillsData> catalogue = GameSkillsData.Catalogue();
+            catalogue.ForEach(s => s.UnevenBarAnimType = UnevenBarAnimType.Lower01 + s.m_Index % 6);
+            video.m_CurSceneData.m_CurPlayerSkillData = moves.Select(m => m < 0 ? null : catalogue[m]).ToList();
+            video.videoParamsDict["animation_landing"] = true;
+            Manager.ShowVideo(video, "Ava");
+            List<string> clips = Watch(120f);
+            Assert.False(Manager.m_IsVideoing);
+            Assert.Equal(lastClip, clips.Last());
+        }
+
         [Fact]
         public void BackWhileThePlaybackIsPausedEndsItAndUnfreezesTheGame()
         {
