@@ -52,6 +52,8 @@ public class GameFinishedStarView: GameView
 	private int curStarNum;
 
 	private Coroutine effectCoro;
+
+	private bool landSoundPlayed;
 	
 	protected override void OnRegister()
 	{
@@ -513,23 +515,25 @@ public class GameFinishedStarView: GameView
 	}
 	
 	/// <summary>
-	/// Plays the landing sound on every tween update while the star is within 5 units of its rest
-	/// height.
+	/// Plays the landing sound once, on the first tween update with the star within 5 units of its
+	/// rest height.
 	/// </summary>
 	void onStarFallUpdate(float pValue)
 	{
-		if (flyStarUI.transform.localPosition.y > 5f) {
+		if (flyStarUI.transform.localPosition.y > 5f || landSoundPlayed) {
 			return;
 		}
 		
+		landSoundPlayed = true;
 		CocoAudio.PlaySound(CocoAudioID.Button_Click_01);
 	}
 	void onIconFallUpdate(float pValue)
 	{
-		if (flyIconUI.transform.localPosition.y > 5f) {
+		if (flyIconUI.transform.localPosition.y > 5f || landSoundPlayed) {
 			return;
 		}
 		
+		landSoundPlayed = true;
 		CocoAudio.PlaySound(CocoAudioID.Button_Click_01);
 	}
 }

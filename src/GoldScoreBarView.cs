@@ -81,11 +81,11 @@ public class GoldScoreBarView : GameView
 		ParticleSystem m_GoldParticle = TargetGold.GetComponentInChildren<ParticleSystem>();
 		if( m_GoldParticle!=null)
 		{
-			// Toggles rather than restarts, so coins arriving close together alternately stop and
-			// start the effect.
+			// Restarts the effect, so a coin arriving while the last one's effect plays replays it.
 			if(m_GoldParticle.isPlaying)
 			{
 				m_GoldParticle.Stop();
+				m_GoldParticle.Play();
 			}
 			else
 			{

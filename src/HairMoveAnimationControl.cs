@@ -82,6 +82,7 @@ public class HairMoveAnimationControl : TabTale.GameView
 			yield break;
 		}
 
+		m_CurrAnimData = pAnimData;
 		m_animation.Stop();
 		// wrapMode is set before CrossFade so the new clip plays with its own wrap mode.
 		m_animation.wrapMode = pAnimData.mWrapMode;

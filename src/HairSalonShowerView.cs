@@ -80,6 +80,8 @@ public class HairSalonShowerView : HairSalonBaseItem
 		m_BaseImg.enabled = true;
 		moveTarget.gameObject.SetActive(false);
 		ZenmeNia.CocoAudio.StopOnTarget(this.gameObject);
+		m_SplashPar.Stop();
+		isPlayPar = false;
 		if (!m_Finished)
 		{
 			m_GuideControl.PlayGuide(HairsalonCategory.Shower, true);

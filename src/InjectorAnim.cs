@@ -11,7 +11,7 @@ public class InjectorAnim : MonoBehaviour,IDragItemAnim {
     [SerializeField]
     private RectTransform injecterliquid;
     [SerializeField]
-    private float pusherTargetPos;
+    private float pusherTargetPos = 14;
     [SerializeField]
     private GameObject mainObject;
 
@@ -41,7 +41,7 @@ public class InjectorAnim : MonoBehaviour,IDragItemAnim {
 
         // The pusher moves and the liquid shrinks to zero height over the same 2 s, so they stay
         // in step; width is kept.
-        LeanTween.moveLocalY(injectorPusher.gameObject, 14, 2);
+        LeanTween.moveLocalY(injectorPusher.gameObject, pusherTargetPos, 2);
         var curSize = injecterliquid.GetSize();
         LeanTween.value(gameObject, height => injecterliquid.SetSize(new Vector2(curSize.x, height)),curSize.y,0,2);
 

@@ -19,6 +19,7 @@ public class MakeupGestureMove : MonoBehaviour {
     private void Start()
     {
         m_Image = GetComponent<Image>();
+        oriPos = transform.position;
     }
     void Update()
     {
@@ -35,8 +36,8 @@ public class MakeupGestureMove : MonoBehaviour {
         {
             yield return new WaitForSeconds(5f);
         }
-        // The start position is taken once per run and restored after each pass, and again by
-        // stop.
+        // The start position is taken once per run (the place at Start until then) and restored
+        // after each pass, and again by stop.
         oriPos = transform.position;
         while (true)
         {
@@ -61,12 +62,13 @@ public class MakeupGestureMove : MonoBehaviour {
     }
 
     /// <summary>
-    /// Only one guide coroutine runs at a time; a new start stops the previous one.
+    /// Only one guide coroutine runs at a time; a new start stops the previous one as stop does,
+    /// so the hand is back at its start before the next pass takes it.
     /// </summary>
     public void StartGesture(bool _yield = false)
     {
         if (hand != null)
-            StopCoroutine(hand);
+            stop();
         hand = StartCoroutine(PlayAnimation(_yield));
     }
 

@@ -130,6 +130,8 @@ public class NailGuideControl : MonoBehaviour
         // pose so the screen position matches.
         Vector3 position = m_ColliderControl.GetColliderList(NailCategory.Bracelets)[0].transform.position;
 		m_AccessoryGuide.SetTipPosition(CCTool.GetSceneToUIWorldPos(position), GuideArrowType.Up);
+        // The guide sits a fixed offset from the collider, set once here so repeated shows keep it.
+        m_AccessoryGuide.transform.AddLocal(new Vector3(6, 22, 0));
 	}
 
     void ShowAccessoryGuide()
@@ -139,8 +141,6 @@ public class NailGuideControl : MonoBehaviour
             return;
         }
         m_AccessoryGuide.ShowTip(0);
-        // Shifts the guide by a fixed offset on every call, so repeated shows add up.
-        m_AccessoryGuide.transform.AddLocal(new Vector3(6, 22, 0));
     }
 
     void HideAccessoryGuide()

@@ -334,13 +334,14 @@ public class NailUIControl : GameView
     public void MoveCamera(NailCategory category, Action onFinish)
     {
         // Hand categories keep the state button. In Finger state the zoom is kept and nothing
-        // moves; a shown Guide falls back to Hand.
+        // moves; a shown Guide falls back to Hand, and its finger taps stop.
         if(category == NailCategory.Shape || category == NailCategory.Polish  || category == NailCategory.Sticker  ||  category == NailCategory.Rhinestone|| category == NailCategory.Pattern)
         {
             m_StateButton.gameObject.SetActive(true);
             if (m_State == NailButtonState.Guide)
             {
                 m_State = NailButtonState.Hand;
+                m_TapEnable = false;
             }
             if(m_State == NailButtonState.Finger)
             {
@@ -349,9 +350,10 @@ public class NailUIControl : GameView
         }
         else
         {
-            // Ring and Bracelets have no finger mode, so the state is forced to Hand and the
-            // button hidden.
+            // Ring and Bracelets have no finger mode, so the state is forced to Hand, finger taps
+            // stop and the button is hidden.
             m_State = NailButtonState.Hand;
+            m_TapEnable = false;
             m_StateButton.SetState(NailButtonState.Finger);
             m_StateButton.gameObject.SetActive(false);
         }

@@ -123,6 +123,8 @@ public class ProgressBarControl : GameView
     /// <param name="precent">Precent.</param>
     public void setProgressPrecent(int precent)
     {
+        // Stops an earlier fill, so only the newest one dispatches and stores its percent.
+        this.StopAllCoroutines();
         this.StartCoroutine(progressBarAnim(precent));
     }
     public void UpdateProgeress()
@@ -194,6 +196,7 @@ public class ProgressBarControl : GameView
 
     public void setProgressPrecent(int pCurNum, int pMaxNum)
     {
+        this.StopAllCoroutines();
         this.StartCoroutine(progressBarAnimByNum(pCurNum, pMaxNum));
     }
 

@@ -15,6 +15,7 @@ public class SpaCleanserButton : SpaDragButton
     [SerializeField] private SpaCategory m_category;
 
     [SerializeField] GameObject iconImage;
+    private Vector3 m_IconImageEulerAngles;
 
 	private Collider m_TargetCollider;
 	private CocoMakeupPaintKit m_MakeupKit;
@@ -34,6 +35,8 @@ public class SpaCleanserButton : SpaDragButton
         m_Patten = new CocoMakeupPattern( canvasMask, CocoMakeupPattern.FillMode.CanvasArea);
 
         m_MaskControl = GetComponentInParent<SpaMaskControl>();
+        if (iconImage != null)
+            m_IconImageEulerAngles = iconImage.transform.localEulerAngles;
     }
 
     protected override void OnDestroy()
@@ -102,7 +105,7 @@ public class SpaCleanserButton : SpaDragButton
 
         if (iconImage != null)
         {
-            iconImage.transform.localEulerAngles = new Vector3(0, 180, 70);
+            iconImage.transform.localEulerAngles = m_IconImageEulerAngles;
         }
 
         if (m_category == SpaCategory.Mask)

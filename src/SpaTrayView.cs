@@ -22,15 +22,18 @@ public class SpaTrayView : MonoBehaviour
 	/// </summary>
 	public void Show(System.Action endAction = null) {
         transform.localPosition = m_StartPos;
+        StopAllCoroutines();
         StartCoroutine(MoveTo(m_TartetPos, endAction));
     }
 
     public void Hide(System.Action endAction = null) {
+        StopAllCoroutines();
         StartCoroutine(MoveTo(m_EndPos, endAction));
     }
 
     private IEnumerator MoveTo(Vector3 pos, System.Action endAction) {
-        // Cancels any tween on this object so a Hide during Show takes over cleanly.
+        // Cancels any tween on this object, as Show and Hide stop the earlier move and its end
+        // callback, so a Hide during Show takes over cleanly.
         LeanTween.cancel(gameObject);
         // 768 units of travel take 0.5 s; 384 units take 0.25 s.
         float moveTime = 0.5f * Vector3.Distance(transform.localPosition, pos) / 768;

@@ -20,7 +20,7 @@ namespace Game
         [SerializeField]
         MakeupEffectControl m_EffectControl = null;
         MakeupAnimationData CurAniData = null;
-        SkinnedMeshRenderer HideGO = null;
+        List<SkinnedMeshRenderer> HideGO = new List<SkinnedMeshRenderer>();
         [SerializeField]
         Collider m_UICollider = null;
         bool isUGUITouched = false;
@@ -60,14 +60,14 @@ namespace Game
             m_CurRole.Animation.SetAnimatorController ( "Makeup_animator" );
             m_CurRole.Animation.SetAnimationData( CurAniData );
             m_CurRole.Animation.SetCrossEnable ( false );
-            // Every skinned mesh whose name contains "glasses" is hidden, but only the last one
-            // found is kept in HideGO and re-enabled in PlayEnd.
+            // Every skinned mesh whose name contains "glasses" is hidden and kept in HideGO, to be
+            // re-enabled in PlayEnd.
             var Skins = m_CurRole.transform.GetComponentsInChildren<SkinnedMeshRenderer>();
             for(int i = 0; i < Skins.Length; i++)
             {
                 if( Skins[i].name.Contains("glasses") )
                 {
-                    HideGO = Skins[i];
+                    HideGO.Add(Skins[i]);
                     Skins[i].gameObject.SetActive ( false );
                 }
             }
@@ -136,9 +136,10 @@ namespace Game
             base.PlayEnd();
             Input.multiTouchEnabled = true;
             m_MainController.popManager.CloseAllModals();
-            if (HideGO != null)
+            foreach (SkinnedMeshRenderer glasses in HideGO)
             {
-                HideGO.gameObject.SetActive(true);
+                if (glasses != null)
+                    glasses.gameObject.SetActive(true);
             }
             m_MakeupControl.Clear();
             if( m_MakeupControl.IsRoleMakeuped() )

@@ -69,6 +69,31 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ShapeTagsKeepTheNailsTextureAGuideLeftForTheRingTabTakesNoTapAndTheBraceletGuideStaysPut()
+        {
+            Open();
+            Assert.All(Enumerable.Range(1, 5), f => Assert.Equal(1, Nails.ColliderControl.GetColliderTag(NailCategory.Shape, f).texture_index));
+
+            Program.Tap("m_StateButton");
+            Tab("nailsalon_ring");
+            Program.Tap("nailsalon_shape_004");
+            EngineLoop.RunSeconds(4f);
+            Assert.Equal(NailHandState.Close, Nails.m_HandState);
+
+            TabTale.Plugins.Ads.RewardedAds.WatchNext = true;
+            Tab("nailsalon_bracelets");
+            Transform guide = Object.FindObjectOfType<NailGuideControl>().m_AccessoryGuide.transform;
+            Vector3 shown = guide.position;
+            for (int i = 0; i < 2; i++)
+            {
+                Program.Drag("nailsalon_Bracelets_001", "nailsalon_bracelets_001", new Vector2(0.5f, 0.5f));
+                EngineLoop.RunSeconds(2f);
+            }
+            Assert.NotNull(Nails.GetItem(NailCategory.Bracelets, 1));
+            Assert.Equal(shown, guide.position);
+        }
+
+        [Fact]
         public void EachFreeTabListsItsItemsAndTheRvTabsStayLocked()
         {
             Open();

@@ -100,6 +100,26 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ATrayHiddenWhileShowingEndsOnlyAsHiddenAndThePerfumeStopsWhenLetGo()
+        {
+            BootAndListen();
+            Run("tap Tab_Nosestrip", "wait 1.5", "drag Nosestrip to Face 0.5,0.45", "wait 1");
+            SpaTrayView tray = Object.FindObjectOfType<SpaTrayView>();
+            var ends = new List<string>();
+            tray.Show(() => ends.Add("shown"));
+            EngineLoop.Frame();
+            tray.Hide(() => ends.Add("hidden"));
+            EngineLoop.RunSeconds(1f);
+            Assert.Equal(new[] { "hidden" }, ends);
+
+            ParticleSystem perfume = Player.Program.Find("m_Perfume").GetComponent<ParticleSystem>();
+            Run("tap Tab_Perfume", "wait 1.5", "drag Perfume to Face 0.5,0.6 1");
+            Assert.False(perfume.isPlaying);
+            Run("wait 1", "drag Perfume to Face 0.5,0.6 3");
+            Assert.False(perfume.isPlaying);
+        }
+
+        [Fact]
         public void StepsFollowTheTabOrderAndPerfumeIsLast()
         {
             SpaCategory[] order = SpaData.GetCategory();
