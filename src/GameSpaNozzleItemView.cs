@@ -119,9 +119,8 @@ public class GameSpaNozzleItemView : GameView
         initWaterMat = true;
 
         //加载水的材质球
-        string path_1 = "Spa/spa_water_002";
-        paintWaterMat = Resources.Load(path_1, typeof(Material)) as Material;
-        waterMat = Object.Instantiate(paintWaterMat) as Material;
+        paintWaterMat = Resources.Load("Spa/spa_water_002", typeof(Material)) as Material;
+        waterMat = Object.Instantiate(paintWaterMat);
 
         //刷新水的材质球
         Renderer renderer = SpaData.CharacterControl.HeadCollider.gameObject.GetComponent<Renderer>();
