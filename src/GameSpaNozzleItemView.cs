@@ -236,14 +236,14 @@ public class GameSpaNozzleItemView : GameView
         lastPoint = pPropPoint;
 
         Ray tPropRay = Camera.main.ScreenPointToRay(pPropPoint);
-        Collider tMouthCollider = SpaData.CharacterControl.HeadCollider;
+        Collider tHeadCollider = SpaData.CharacterControl.HeadCollider;
 
-        RaycastHit tMouthHit;
-        if (tMouthCollider.Raycast(tPropRay, out tMouthHit, 5))
+        RaycastHit tHeadHit;
+        if (tHeadCollider.Raycast(tPropRay, out tHeadHit, 5))
         {
-            PaintKit.Paint(tMouthHit.textureCoord);
+            PaintKit.Paint(tHeadHit.textureCoord);
             AddWaterColorAlpha();
-            CheckHitOverPos(tMouthHit.textureCoord);
+            CheckHitOverPos(tHeadHit.textureCoord);
         }
         else
         {
