@@ -466,8 +466,7 @@ public class ContestSceneManager : GameGenericSceneBase
 			{
 				CocoFlurry.LogEvent("FirstTimeFlow_9_Select_Dance_Moves");
 			}
-			Vector3 role = new Vector3(0,0,0);
-			m_CurRole.transform.localEulerAngles = role;
+			m_CurRole.transform.localEulerAngles = new Vector3(0,0,0);
 			m_CurRole.Animation.Play(contestData.ContestStandBy);
 			mainCamera.transform.localPosition = new Vector3(0,1.35f,3.35f);
 			mainCamera.transform.localEulerAngles = new Vector3(10,180,0);
