@@ -844,9 +844,9 @@ public class ContestSceneManager : GameGenericSceneBase
 		// For example, if RankNum() is 2, the player gets 2 and the rivals get 1 and 3. RankNum()
 		// must return 1 to 3, or the index falls out of range.
 		List<int> allRnak = new List<int>{1,2,3};
-		int randonSeed = GlobalData.RankNum()-1;
-		int myRnak = allRnak[randonSeed];
-		allRnak.RemoveAt(randonSeed);
+		int myRankIndex = GlobalData.RankNum()-1;
+		int myRnak = allRnak[myRankIndex];
+		allRnak.RemoveAt(myRankIndex);
 		m_CurRole.transform.localPosition = contestData.podiumPos[myRnak-1];
 		// PrideRoles is filled by CreateTempRole, which Finish starts two frames earlier at the
 		// end of the show. It also relies on gameFollowName and countryName having at least two
