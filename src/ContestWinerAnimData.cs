@@ -45,7 +45,6 @@ using Game;
 
         private int getRandomIndex()
         {
-            int index = UnityEngine.Random.Range(0, m_PoseData.Count);
-            return index;
+            return UnityEngine.Random.Range(0, m_PoseData.Count);
         }
     }

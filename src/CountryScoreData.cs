@@ -93,8 +93,7 @@ public class CountryScoreData
 				var countryName = tempGameCountryName[i];
 				var score = RankData.Instance.GameCountryScores[i];
 				
-				CountryData tempCountryData = new CountryData(countryName, simplName, score, false);
-				TempCountryDataList.Add(tempCountryData);
+				TempCountryDataList.Add(new CountryData(countryName, simplName, score, false));
 			}
 			
 			countryScoreState.CountryDataList = TempCountryDataList;

@@ -62,8 +62,7 @@ public class GameMorphController : GameView
         {
             for (int i = 0; i < 6; i++)
             {
-                var tempMaxValue = pIndex == i ? 100 : 0;
-                tempRenderer.SetBlendShapeWeight(pStartIndex + i, tempMaxValue);
+                tempRenderer.SetBlendShapeWeight(pStartIndex + i, pIndex == i ? 100 : 0);
             }
         }
     }
