@@ -105,7 +105,7 @@ public class GoldScoreBarView : GameView
         if (!gameGlobalData.FirstTimeFlowFinished)
         {
             ZenmeNia.CocoFlurry.LogEvent("FirstTimeFlow_6_DU_Progress", "Progress", (value.ToString() + "%"));
-            if (value >= 100)
+            if (value >= MAX_VALUE)
             {
                 ZenmeNia.CocoFlurry.LogEvent("FirstTimeFlow_7_DU_Completed");
             }
@@ -144,7 +144,7 @@ public class GoldScoreBarView : GameView
             // The step may pass crt_pro, so the fill can end slightly above the target and the
             // text can read past the score.
             imgPro.fillAmount += add_off;
-            this.TextScore.text = (int)(imgPro.fillAmount * 100) + "/" + MAX_VALUE;
+            this.TextScore.text = (int)(imgPro.fillAmount * MAX_VALUE) + "/" + MAX_VALUE;
             // This check runs only on frames the bar grows, so the popup shows once fill reaches
             // 1.
             if (imgPro.fillAmount >= 1.0f)
