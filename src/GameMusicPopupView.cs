@@ -126,10 +126,10 @@ public class GameMusicPopupView : CocoGenericPopupBase
         // missing, the loop below runs on whatever SongList already holds.
         if (!GameMusicData.Instance.HasSongList)
         {
-            var eulaAsset = Resources.Load<TextAsset>(m_DefaultSongDataAssetPath);
-            if (eulaAsset != null)
+            var songListAsset = Resources.Load<TextAsset>(m_DefaultSongDataAssetPath);
+            if (songListAsset != null)
             {
-                GameMusicData.Instance.InitSongList(eulaAsset.text);
+                GameMusicData.Instance.InitSongList(songListAsset.text);
             }
         }
 
