@@ -341,10 +341,10 @@ public class ContestDesignStageControl : GameView
         
         if (obj != null)
         {
-            var c = obj.GetComponentInChildren<ShowModelFadeView>();
-            if(c!= null)
+            var oldFade = obj.GetComponentInChildren<ShowModelFadeView>();
+            if(oldFade!= null)
             {
-                c.Close();
+                oldFade.Close();
             }
             
             if(obj == m_Scene_music)
@@ -355,10 +355,10 @@ public class ContestDesignStageControl : GameView
 
         obj = CocoLoad.Instantiate(path, m_SceneRoot, CocoLoad.TransStayOption.Non);
         obj.name = path;
-        var v = obj.GetComponentInChildren<ShowModelFadeView>();
-        if(v != null)
+        var newFade = obj.GetComponentInChildren<ShowModelFadeView>();
+        if(newFade != null)
         {
-            v.Open();
+            newFade.Open();
         }
     }
 
