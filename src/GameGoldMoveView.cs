@@ -66,8 +66,8 @@ public class GameGoldMoveView : GameView, IPointerClickHandler, IDragHandler, IE
     public void OnDrag(PointerEventData eventData)
     {
         // Dragging over coins collects every one the ray hits, skipping those already flying.
-        List<GameGoldMoveView> tempArr = GoldGetComponents<GameGoldMoveView>(uiCamera, eventData.position);
-        foreach (GameGoldMoveView item in tempArr)
+        List<GameGoldMoveView> hitCoins = GoldGetComponents<GameGoldMoveView>(uiCamera, eventData.position);
+        foreach (GameGoldMoveView item in hitCoins)
         {
             if (item.isPlaingAni)
                 continue;
@@ -169,19 +169,19 @@ public class GameGoldMoveView : GameView, IPointerClickHandler, IDragHandler, IE
             gameObjectTar.transform.parent = transform.parent;
             gameObjectTar.transform.position = GameObject.Find("statesIcon").transform.position;
 
-            Vector3[] temp = new Vector3[4];
-            temp[0] = transform.localPosition;
-            temp[3] = gameObjectTar.transform.localPosition;
+            Vector3[] path = new Vector3[4];
+            path[0] = transform.localPosition;
+            path[3] = gameObjectTar.transform.localPosition;
             // Both middle control points sit at the midpoint, so the path runs straight to the
             // icon.
-            temp[1] = new Vector3((transform.localPosition.x + gameObjectTar.transform.localPosition.x) / 2, (transform.localPosition.y + gameObjectTar.transform.localPosition.y) / 2, 0);
-            temp[2] = temp[1];
+            path[1] = new Vector3((transform.localPosition.x + gameObjectTar.transform.localPosition.x) / 2, (transform.localPosition.y + gameObjectTar.transform.localPosition.y) / 2, 0);
+            path[2] = path[1];
 
             Hashtable ht = new Hashtable();
-            ht.Add("path", temp);
+            ht.Add("path", path);
 
             CocoAudio.PlaySound(CocoAudioID.Button_Click_06, false);
-            LeanTween.moveLocal(gameObject, temp, 0.8f).setOnComplete(GoldDestorySelf);
+            LeanTween.moveLocal(gameObject, path, 0.8f).setOnComplete(GoldDestorySelf);
             LeanTween.scale(gameObject, new Vector3(0.48f, 0.48f, 0), 0.8f);
         }
 	}
