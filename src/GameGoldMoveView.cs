@@ -202,8 +202,7 @@ public class GameGoldMoveView : GameView, IPointerClickHandler, IDragHandler, IE
     public static List<T> GoldGetComponents<T>(Camera camera, Vector3 ScreenPos) where T : MonoBehaviour
     {
         Ray MouseRay = camera.ScreenPointToRay(ScreenPos);
-        RaycastHit[] tempResult = Physics.RaycastAll(MouseRay, 1000);
-        List<RaycastHit> RaycastHitResult = new List<RaycastHit>(tempResult);
+        List<RaycastHit> RaycastHitResult = new List<RaycastHit>(Physics.RaycastAll(MouseRay, 1000));
         List<T> TempGoResult = new List<T>();
         foreach (RaycastHit RaycastItem in RaycastHitResult)
         {
