@@ -106,17 +106,17 @@ public class ContestPlayDanceUIControl : GameView
         // children.
         for (int i = 0; i < contestData.SelectSkills.Count; i++)
         {
-            Transform Iconpool = DanceProgress.transform.GetChild(i);
-            Iconpool.FindChild("grey").gameObject.SetActive(false);
-            Iconpool.GetComponent<Image>().fillAmount = 0;
+            Transform icon = DanceProgress.transform.GetChild(i);
+            icon.FindChild("grey").gameObject.SetActive(false);
+            icon.GetComponent<Image>().fillAmount = 0;
         }
     }
 
     /// <summary>进度控制</summary>
     public void SetProgress(int index, float percentage)
     {
-        Transform Iconpool = DanceProgress.transform.GetChild(index);
-        Iconpool.GetComponent<Image>().fillAmount = percentage;
+        Transform icon = DanceProgress.transform.GetChild(index);
+        icon.GetComponent<Image>().fillAmount = percentage;
     }
 
     public IEnumerator ShowCountDown()
