@@ -180,7 +180,7 @@ public class ProgressBarControl : GameView
     {
         // Integer truncation, e.g. 2 of 3 stars gives 66; maxStar of zero gives a cast of infinity
         // or NaN.
-        return (int)((float)recordStateModel.currentStar / (float)recordStateModel.maxStar * 100);
+        return (int)((float)recordStateModel.currentStar / recordStateModel.maxStar * 100);
     }
 
     /// <summary>
@@ -189,7 +189,7 @@ public class ProgressBarControl : GameView
     public void updateStatus(int pCurNum, int pMaxNum)
     {
         progressNum.text = string.Format("{0}/{1}", pCurNum, pMaxNum);
-        var targetPercent = (float)pCurNum / (float)pMaxNum;
+        var targetPercent = (float)pCurNum / pMaxNum;
         ProgressMainImage.fillAmount = targetPercent;
         progressPrecent = (int)(targetPercent * 100);
     }
@@ -203,7 +203,7 @@ public class ProgressBarControl : GameView
     IEnumerator progressBarAnimByNum(int pCurNum, int pMaxNum)
     {
         // Same truncation as GetProressPrecent, e.g. 1 of 3 is 33.
-        int precent = (int)((float)pCurNum / (float)pMaxNum * 100);
+        int precent = (int)((float)pCurNum / pMaxNum * 100);
         float curAmount = (float)this.progressPrecent / 100;
         float targetAmount = (float)precent / 100;
 

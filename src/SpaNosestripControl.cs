@@ -65,7 +65,7 @@ public class SpaNosestripControl : MonoBehaviour
     {
         if (inUsing)
         {
-            GameObject newTrayGO = Instantiate(m_TrayPrefab.gameObject) as GameObject;
+            GameObject newTrayGO = Instantiate(m_TrayPrefab.gameObject);
              newTrayGO.transform.SetParent(m_PlantControl.transform.parent, false);
             m_Tray = newTrayGO.GetComponent<SpaTrayView>();
             m_Tray.Show();
