@@ -31,8 +31,7 @@ public class HairSalonColorAutoButton : CocoScrollDragButton
     CocoLockableItemData lockData;
     public static HairSalonColorAutoButton Create(Transform parent)
     {
-        HairSalonColorAutoButton button = CocoLoad.Instantiate<HairSalonColorAutoButton>("hair_button_colorauto", parent, CocoLoad.TransStayOption.Non);
-        return button;
+        return CocoLoad.Instantiate<HairSalonColorAutoButton>("hair_button_colorauto", parent, CocoLoad.TransStayOption.Non);
     }
 
     public void InitInfo(int texture_index, int sort_index)

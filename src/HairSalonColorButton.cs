@@ -42,8 +42,7 @@ public class HairSalonColorButton : CocoScrollDragButton
 
     public static HairSalonColorButton Create(Transform parent)
     {
-        var obj = CocoLoad.Instantiate<HairSalonColorButton>("hair_button_color", parent);
-        return obj;
+        return CocoLoad.Instantiate<HairSalonColorButton>("hair_button_color", parent);
     }
 
     public void InitInfo(HairPaintColorControl paint, int texture_index, int sort_index)

@@ -59,7 +59,6 @@ public class HairSalonDyeWaterHideControl : MonoBehaviour
 	{
 		var list = dic[index];
 		var first = list[0];
-		var color = Color.white;
 		var endColor = Color.white;
 		endColor.a = 0;
 		for (int i = 0; i < list.Count; i++)

@@ -26,8 +26,7 @@ public class HairSalonItemButton : CocoScrollDragButton
 
     public static HairSalonItemButton Create(Transform parent)
     {
-        var obj = CocoLoad.Instantiate<HairSalonItemButton>(HairsalonCategory.HairDress.GetPrefabsName(), parent);
-        return obj;
+        return CocoLoad.Instantiate<HairSalonItemButton>(HairsalonCategory.HairDress.GetPrefabsName(), parent);
     }
 
     protected override void OnClick()

@@ -47,8 +47,7 @@ public class ShapingItemButton : CocoScrollDragButton
 
 	public static ShapingItemButton Create(string prefabsPath, Transform parent)
     {
-        var shapingItemButton = CocoLoad.Instantiate<ShapingItemButton>(prefabsPath, parent, CocoLoad.TransStayOption.Non);
-        return shapingItemButton;
+        return CocoLoad.Instantiate<ShapingItemButton>(prefabsPath, parent, CocoLoad.TransStayOption.Non);
     }
 
 	public void InitInfo(ShapingItemData data)

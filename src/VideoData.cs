@@ -161,8 +161,7 @@ public class VideoData
     public AllVideos GetVideosData()
     {
         string data = recordStateModel.GetString(VideoDataKey);
-        AllVideos videos = JsonMapper.ToObject<AllVideos>(data);
-        return videos;
+        return JsonMapper.ToObject<AllVideos>(data);
     }
     #endregion
 
