@@ -6,7 +6,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine.UI;
 
-using Game;
 using TabTale;
 
 /// <summary>
