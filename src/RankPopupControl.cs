@@ -183,7 +183,7 @@ public class RankPopupControl : GameView,IBackButtonListener
                 content = m_CountryContent;
                 m_GridLayout = content.GetComponent<GridLayoutGroup>();
                 m_CountryParent.SetActive(true);
-                Action();
+                InitCountryAction();
                 break;
         }
         button.SetSelect(true);
@@ -415,7 +415,7 @@ public class RankPopupControl : GameView,IBackButtonListener
     }
 
     /// <summary>
-    /// Country version of ShowRankAnim using curIndex and lastIndex set in Action. A rise also
+    /// Country version of ShowRankAnim using curIndex and lastIndex set in InitCountryAction. A rise also
     /// shows the contest score gain and a particle on the player's row.
     /// </summary>
     IEnumerator ShowCountryAnim()
@@ -503,7 +503,7 @@ public class RankPopupControl : GameView,IBackButtonListener
     /// Country version of InitAction. It always scrolls to the last rank first, rise or fall, and
     /// animates only if the rank changed.
     /// </summary>
-    private void Action()
+    private void InitCountryAction()
     {
         curIndex = CountryScoreData.Instance.curCountryIndex;
         lastIndex = recordStateModel.CountryLastIndex;
