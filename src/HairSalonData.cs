@@ -129,8 +129,8 @@ public class HairSalonData
 	{
 		// Renderer.material returns a copy for this renderer, so the colour change stays on this
 		// hair.
-		Material sharedMaterial = pObj.GetComponentInChildren<SkinnedMeshRenderer>().material;
-		var pro = sharedMaterial as ProceduralMaterial;
+		Material material = pObj.GetComponentInChildren<SkinnedMeshRenderer>().material;
+		var pro = material as ProceduralMaterial;
 		pro.SetProceduralColor("Output_Color", pColor);
 		// The procedural textures must be rebuilt before the new colour shows.
 		pro.RebuildTextures();

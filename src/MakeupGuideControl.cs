@@ -157,7 +157,7 @@ public class MakeupGuideControl : TabTale.GameView
             StopCoroutine(hand);
         m_GuideManager.Drag.Stop();
     }
-    void OnSceneUP(FingerUpEvent downEvent)
+    void OnSceneUP(FingerUpEvent upEvent)
     {
         hand = StartCoroutine(StartKeepTime());
     }

@@ -344,13 +344,13 @@ public class SpaCategoryControl : GameView
     /// <summary>
     /// Gives at most one star award (Dispatch(5, 13)) per category for as long as this list lives.
     /// </summary>
-    public void StarScore(SpaCategory TempAssetCategoryType)
+    public void StarScore(SpaCategory category)
     {
-        if (listSpaOverCategory.Contains(TempAssetCategoryType))
+        if (listSpaOverCategory.Contains(category))
         {
             return;
         }
-        listSpaOverCategory.Add(TempAssetCategoryType);
+        listSpaOverCategory.Add(category);
         generateStarSingal.Dispatch(5, 13);
     }
 }
