@@ -40,11 +40,11 @@ public class HairSalonAnimationData : ISceneAnimationData
 	/// </summary>
 	private int getRandomIndex()
 	{
-		int temp = Random.Range(0, m_PoseData.Count);
-		if (temp != oldIndex)
+		int newIndex = Random.Range(0, m_PoseData.Count);
+		if (newIndex != oldIndex)
 		{
-			oldIndex = temp;
-			return temp;
+			oldIndex = newIndex;
+			return newIndex;
 		}
 		else
 			return getRandomIndex();

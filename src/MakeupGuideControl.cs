@@ -271,10 +271,10 @@ public class MakeupGuideControl : TabTale.GameView
         Transform ansPos = null;
         foreach (var item in itemDataList)
         {
-            float tmp = Mathf.Abs(AbsPos.position.y - item.transform.position.y);
-            if (tmp < dis)
+            float distance = Mathf.Abs(AbsPos.position.y - item.transform.position.y);
+            if (distance < dis)
             {
-                dis = tmp;
+                dis = distance;
                 ansPos = item.transform;
             }
         }

@@ -89,11 +89,11 @@ public class MakeupNewControl : CocoMakeupControl
         }
         // The history key is category plus index, for example "Lipstick_4". Stars are given once
         // per key for the lifetime of this instance.
-        string key1 = m_CurrItemData.Category.ToString() + "_" + m_CurrItemData.m_Index;
+        string key = m_CurrItemData.Category.ToString() + "_" + m_CurrItemData.m_Index;
 
-        if (!MakeupHistory.Contains(key1))
+        if (!MakeupHistory.Contains(key))
         {
-            MakeupHistory.Add(key1);
+            MakeupHistory.Add(key);
 
             int starNum = 3;
             int txtNum = 35;
@@ -120,7 +120,7 @@ public class MakeupNewControl : CocoMakeupControl
         }
         // The achievement is reported on every paint end in the Makeup scene, including repeats.
         if (gameGlobalData.CurSceneID == Game.CocoSceneID.Makeup)
-            GameCenterData.Instance.SetMakeUpAchievements(key1);
+            GameCenterData.Instance.SetMakeUpAchievements(key);
     }
 
     protected override void PlayFaceEffect()

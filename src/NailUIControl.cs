@@ -285,20 +285,20 @@ public class NailUIControl : GameView
     /// record is non-zero. Example: sort 4 gives (4-1)%3 == 0, so it gets 25 on a return visit.
     /// </summary>
     void	AddScore(NailItemButton button) {
-        int num = 3;
+        int starNum = 3;
         int Score = 35;
         if ((button.Data.sort_index-1) % 3 == 0) {
             if (recordStateModel.GetInt(CocoSceneID.NailSalon.ToString()) == 0) {
                 Score = 35;
-                num = 3;
+                starNum = 3;
             }
             else {
                 
                 Score = 25;
-                num = 3;
+                starNum = 3;
             }
         }
-        generateStarSingal.Dispatch(num, Score);
+        generateStarSingal.Dispatch(starNum, Score);
     }
 
     /// <summary>

@@ -112,9 +112,9 @@ public class ProgressBarControl : GameView
         //计算放缩的比例
         float scale = this.distance / newDistance;
 
-        Vector3 v1 = new Vector3(this.offerset.x, this.offerset.y * scale, this.offerset.z);
+        Vector3 scaledOffset = new Vector3(this.offerset.x, this.offerset.y * scale, this.offerset.z);
 
-        this.transform.position = tempVec3UIScene + v1;
+        this.transform.position = tempVec3UIScene + scaledOffset;
     }
 
     /// <summary>
