@@ -157,7 +157,7 @@ public class MakeupGuideControl : TabTale.GameView
             StopCoroutine(hand);
         m_GuideManager.Drag.Stop();
     }
-    void OnSceneUP(FingerUpEvent downEvent)
+    void OnSceneUP(FingerUpEvent upEvent)
     {
         hand = StartCoroutine(StartKeepTime());
     }
@@ -271,10 +271,10 @@ public class MakeupGuideControl : TabTale.GameView
         Transform ansPos = null;
         foreach (var item in itemDataList)
         {
-            float tmp = Mathf.Abs(AbsPos.position.y - item.transform.position.y);
-            if (tmp < dis)
+            float distance = Mathf.Abs(AbsPos.position.y - item.transform.position.y);
+            if (distance < dis)
             {
-                dis = tmp;
+                dis = distance;
                 ansPos = item.transform;
             }
         }
