@@ -47,8 +47,8 @@ namespace Game
 			m_StageParent.transform.localEulerAngles = m_StagePlayAngle;
 			// The camera gets the same position and angle as the stage, so both are placed on one
 			// frame of reference.
-			GameCameraAniControl.mainCamera.transform.localPosition = new Vector3(6.47f, -0.15f, 8.19f);
-			GameCameraAniControl.mainCamera.transform.localEulerAngles = new Vector3(0, 135, 0);
+			GameCameraAniControl.mainCamera.transform.localPosition = m_StagePlayPos;
+			GameCameraAniControl.mainCamera.transform.localEulerAngles = m_StagePlayAngle;
 			m_CameraAnimRoot.transform.localPosition = Vector3.zero;
 			m_CameraAnimRoot.transform.localEulerAngles = Vector3.zero;
 		}
