@@ -32,7 +32,7 @@ namespace Game
             m_IsRotating = true;
             Vector3 value = m_TimeFrame.localEulerAngles;
             value.z -= 90f;
-            LeanTween.rotateLocal(m_TimeFrame.gameObject, value, 0.5f).setEase(LeanTweenType.easeOutBack).setOnComplete((Action)OnRotateFrame).setDelay(0.3f);
+            LeanTween.rotateLocal(m_TimeFrame.gameObject, value, 0.5f).setEase(LeanTweenType.easeOutBack).setOnComplete(OnRotateFrame).setDelay(0.3f);
         }
         protected override void OnEnable()
         {

@@ -40,7 +40,7 @@ namespace Game
             this.mainPanel.SetActive(false);
             this.handTarget.SetActive(false);
             // The drag view reports press and release here so the hand guide can pause and resume.
-            this.medalDrag.OnPressCallBack = new Action<bool>(Onpress);
+            this.medalDrag.OnPressCallBack = Onpress;
         }
         public void ShowMedal(int rankNum, Action Ondrag)
         {

@@ -65,7 +65,7 @@ namespace Game
                 yield return new WaitForSeconds(1.4f);
             }
             CocoAudio.PlayOnTarget(base.gameObject, "sound_effect/button_click_10", true);
-            float time = (float)(score / 100f);
+            float time = score / 100f;
             LeanTween.scale(bounsScoreText.gameObject, Vector3.one * 1.2f, 0.07f).setLoopPingPong();
             LeanTween.value(bounsScoreText.gameObject, delegate (float value)
             {
@@ -81,7 +81,7 @@ namespace Game
         }
         public IEnumerator SetBounsFinalProgress(int score)
         {
-            float time = (float)(score / 100f);
+            float time = score / 100f;
             LeanTween.scale(scoreText.gameObject, Vector3.one * 1.2f, 0.07f).setLoopPingPong();
             LeanTween.value(scoreText.gameObject, delegate (float value)
             {
