@@ -32,8 +32,7 @@ namespace Game
 
         public static ContestItemButton Create(ContestCategory category, int index, Transform parent)
         {
-            string path = "button/ContestItemButton";
-            ContestItemButton item = CocoLoad.InstantiateOrCreate<ContestItemButton>(path, parent);
+            ContestItemButton item = CocoLoad.InstantiateOrCreate<ContestItemButton>("button/ContestItemButton", parent);
             item.InitInfo(category, index);
 
             return item;

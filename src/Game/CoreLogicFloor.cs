@@ -66,10 +66,8 @@ namespace Game
 			//表演前粒子特效
 			var floorEffectHand = floorInEffect.transform.Find("floor_effect_hand").GetComponent<ParticleSystem>();
 			var floorEffectFoot = floorInEffect.transform.Find("floor_effect_foot").GetComponent<ParticleSystem>();
-			var hand = floorEffectHand;
-			var foot = floorEffectFoot;
-			StartCoroutine(CocoWait.WaitForTime(0.3f, () => { hand.Play(); }));
-			StartCoroutine(CocoWait.WaitForTime(3.4f, () => { foot.Play(); }));
+			StartCoroutine(CocoWait.WaitForTime(0.3f, () => { floorEffectHand.Play(); }));
+			StartCoroutine(CocoWait.WaitForTime(3.4f, () => { floorEffectFoot.Play(); }));
 			// The stage is moved aside only for the first dance-in camera clip and is put back at
 			// its play position right after.
 			m_StageParent.transform.localPosition = new Vector3(5.06f, 0.22f, 8.86f);

@@ -172,8 +172,7 @@ namespace Game
 
             yield return new WaitForSeconds(0.1f);
 
-            Color _color = new Color(1, 1, 1, 0);
-            LeanTween.color(m_Camera_White, _color, 0.1f);
+            LeanTween.color(m_Camera_White, new Color(1, 1, 1, 0), 0.1f);
 
             yield return new WaitForSeconds(0.1f);
 

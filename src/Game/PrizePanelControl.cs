@@ -123,8 +123,7 @@ namespace Game
                 for (int i = 0; i < 3; i++)
                 {
                     handTarget.transform.position = medalPanel.transform.GetChild(0).position;
-                    Vector3 targetpos = centerPoint.transform.position;
-                    LeanTween.move(handTarget, targetpos, 0.8f);
+                    LeanTween.move(handTarget, centerPoint.transform.position, 0.8f);
                     yield return new WaitForSeconds(1.3f);
                 }
                 this.handTarget.SetActive(false);

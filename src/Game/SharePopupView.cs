@@ -233,8 +233,7 @@ namespace Game
             else
             {
                 m_RankSuffix.gameObject.SetActive(true);
-                string s = "ico_n_" + RankSuffix(i);
-                m_RankSuffix.SetSprite(s, false);
+                m_RankSuffix.SetSprite("ico_n_" + RankSuffix(i), false);
                 m_Rank.gameObject.SetActive(false);
                 m_RankText.gameObject.SetActive(true);
                 m_RankText.text = i.ToString();
