@@ -165,13 +165,13 @@ namespace Game
             }
             if (m_CurCategory == "top")
             {
-                var ddd = roleControl.CurRole.Dress.GetDressItemsByCategory("top");
-                if (ddd != null && ddd.Count > 0)
+                var topItems = roleControl.CurRole.Dress.GetDressItemsByCategory("top");
+                if (topItems != null && topItems.Count > 0)
                 {
                     // Puts the recorded country icon on materials 1 and 2 of the first renderer of
                     // the first top item. This needs at least three materials on that renderer.
-                    Material mat = ddd[0].ItemRenderers[0].materials[1];
-                    Material mat1 = ddd[0].ItemRenderers[0].materials[2];
+                    Material mat = topItems[0].ItemRenderers[0].materials[1];
+                    Material mat1 = topItems[0].ItemRenderers[0].materials[2];
                     if (mat != null)
                     {
                         Texture tex = Resources.Load<Texture>(CountryJsonData.Instance.GetRecordCountryIcon());
@@ -198,7 +198,7 @@ namespace Game
                 return;
             userItemList.Add(dressupItemData.id);
 
-            int i = 3;
+            int starCount = 3;
           
             int currentMaxScore = 35;
 
@@ -208,18 +208,18 @@ namespace Game
             {
                 if (recordStateModel.GetInt(CocoSceneID.Dressup.ToString()) == 0)
                 {
-                    i = 3;
+                    starCount = 3;
                     
                     currentMaxScore = 35;
                 }
                 else
                 {
-                    i = 3;
+                    starCount = 3;
 
                     currentMaxScore = 25;
                 }
             }
-            generateStarSingal.Dispatch(i, currentMaxScore);
+            generateStarSingal.Dispatch(starCount, currentMaxScore);
 
         }
         private void OnSceneFinished()
