@@ -253,9 +253,9 @@ namespace Game
 
 			// Degrees map to 0..1 by dividing by 359, e.g. hue 180 gives about 0.501. Full
 			// saturation and value mean _Hue carries hue alone.
-			Color s1 = Color.HSVToRGB(pData.hue/359f, 1, 1);
-			s1.a = 1;
-			mat.SetColor("_Hue", s1);
+			Color hueColor = Color.HSVToRGB(pData.hue/359f, 1, 1);
+			hueColor.a = 1;
+			mat.SetColor("_Hue", hueColor);
 			mat.SetFloat("_SaturMin", pData.saturationFix.x);
 			mat.SetFloat("_SaturRatio", pData.saturationFix.y);
 			mat.SetFloat("_SaturAdd", pData.saturationFix.z);
@@ -279,9 +279,9 @@ namespace Game
 			{
 				return;
 			}
-			Color s1 = Color.HSVToRGB(data.hue / 359f, 1, 1);
-			s1.a = 1;
-			mat.SetColor("_Hue", s1);
+			Color hueColor = Color.HSVToRGB(data.hue / 359f, 1, 1);
+			hueColor.a = 1;
+			mat.SetColor("_Hue", hueColor);
 			mat.SetFloat("_SaturMin", data.saturationFix.x);
 			mat.SetFloat("_SaturRatio", data.saturationFix.y);
 			mat.SetFloat("_SaturAdd", data.saturationFix.z);
