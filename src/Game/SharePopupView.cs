@@ -211,20 +211,20 @@ namespace Game
             m_RankSuffix.gameObject.SetActive(false);
             // Ranks 1 to 3 use medal sprites. Any other rank shows the number plus an ordinal
             // suffix sprite, e.g. 22 gives "ico_n_nd".
-            int i = VideoData.Instance.CharacterCurIndex;
-            if (i == 1)
+            int rank = VideoData.Instance.CharacterCurIndex;
+            if (rank == 1)
             {
                 m_Rank.gameObject.SetActive(true);
                 m_Rank.SetSprite("ico_top1", true);
                 m_RankText.gameObject.SetActive(false);
             }
-            else if (i == 2)
+            else if (rank == 2)
             {
                 m_Rank.gameObject.SetActive(true);
                 m_Rank.SetSprite("ico_top2", true);
                 m_RankText.gameObject.SetActive(false);
             }
-            else if (i == 3)
+            else if (rank == 3)
             {
                 m_Rank.gameObject.SetActive(true);
                 m_Rank.SetSprite("ico_top3", true);
@@ -233,10 +233,10 @@ namespace Game
             else
             {
                 m_RankSuffix.gameObject.SetActive(true);
-                m_RankSuffix.SetSprite("ico_n_" + RankSuffix(i), false);
+                m_RankSuffix.SetSprite("ico_n_" + RankSuffix(rank), false);
                 m_Rank.gameObject.SetActive(false);
                 m_RankText.gameObject.SetActive(true);
-                m_RankText.text = i.ToString();
+                m_RankText.text = rank.ToString();
             }
         }
 
