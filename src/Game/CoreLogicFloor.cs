@@ -72,12 +72,12 @@ namespace Game
 			// its play position right after.
 			m_StageParent.transform.localPosition = new Vector3(5.06f, 0.22f, 8.86f);
 			m_CurRole.Animation.PlayList(m_ContestData.ContestDanceIn);
-			var randomDance = "CameraAnim/camera@dance_in_01";
-			anim = GameCameraAniControl.CreateCameraAnim(randomDance, m_CameraAnimRoot, CocoLoad.TransStayOption.Non);
+			var danceInCameraPath = "CameraAnim/camera@dance_in_01";
+			anim = GameCameraAniControl.CreateCameraAnim(danceInCameraPath, m_CameraAnimRoot, CocoLoad.TransStayOption.Non);
 			yield return new WaitForSeconds(anim.Length);
 			m_StageParent.transform.localPosition = m_StagePlayPos;
-			randomDance = "CameraAnim/camera@dance_in_02";
-			anim = GameCameraAniControl.CreateCameraAnim(randomDance, m_CameraAnimRoot, CocoLoad.TransStayOption.Non);
+			danceInCameraPath = "CameraAnim/camera@dance_in_02";
+			anim = GameCameraAniControl.CreateCameraAnim(danceInCameraPath, m_CameraAnimRoot, CocoLoad.TransStayOption.Non);
 
 			yield return new WaitForSeconds(anim.Length);
 			// Random.Range with ints excludes the upper bound, so the value is 1 to 3; it is used
