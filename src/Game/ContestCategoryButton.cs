@@ -79,8 +79,8 @@ namespace Game
         {
             // During the PlayDance step on uneven bars or balance beam, the SceneLight tab gets
             // foot icons. Nothing here puts the first icons back.
-            bool isArm = pStep == ContestStep.PlayDance;
-            if (isArm)
+            bool isPlayDance = pStep == ContestStep.PlayDance;
+            if (isPlayDance)
             {
                 if (ContestData.CurContestType == ContestType.UnevenBars || ContestData.CurContestType == ContestType.BalanceBeam)
                 {
