@@ -443,13 +443,13 @@ namespace Game
 
             CCAction.Stop(cameraTransform.gameObject);
 
-            Vector3 distanceToMove = zoomIn ? m_CameraNearPos : m_CameraFarPos;
+            Vector3 targetPos = zoomIn ? m_CameraNearPos : m_CameraFarPos;
 
             // Moves at 0.25 units per second. A full far-to-near trip, about 2.544 units, takes
             // about 10.2s. Under 0.01 units it does not move.
-            float distance = Vector3.Distance(distanceToMove, cameraTransform.localPosition);
+            float distance = Vector3.Distance(targetPos, cameraTransform.localPosition);
             if (distance > 0.01F)
-                LeanTween.moveLocal(cameraTransform.gameObject, distanceToMove, distance / 0.25F).setEase(LeanTweenType.easeOutQuad);
+                LeanTween.moveLocal(cameraTransform.gameObject, targetPos, distance / 0.25F).setEase(LeanTweenType.easeOutQuad);
         }
 
         [Inject]
