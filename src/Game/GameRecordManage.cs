@@ -374,8 +374,8 @@ namespace Game
                     if (item.Contains("audio_00"))
                     {
                         var musicGo = CocoLoad.Instantiate(item, m_StageRoot);
-                        var clip = musicGo.GetComponentInChildren<AudioSource>();
-                        if (clip != null)
+                        var audioSource = musicGo.GetComponentInChildren<AudioSource>();
+                        if (audioSource != null)
                         {
                             m_MusicObject = musicGo;
                         }
@@ -426,10 +426,10 @@ namespace Game
                     }
 
                     #endregion
-                    var musicGo = tempGameObject.GetComponentInChildren<AudioSource>();
+                    var audioSource = tempGameObject.GetComponentInChildren<AudioSource>();
                     // If several stage objects hold an AudioSource, the last one loaded becomes
                     // the music object.
-                    if (musicGo != null)
+                    if (audioSource != null)
                     {
                         m_MusicObject = tempGameObject;
                     }
