@@ -53,7 +53,7 @@ public class MakeupGestureManager : GameView {
     {
         makeupGestureMove.stop();
     }
-    void OnSceneUP(FingerUpEvent downEvent)
+    void OnSceneUP(FingerUpEvent upEvent)
     {
         StartCoroutine(StartKeepTime()); 
     }
