@@ -47,8 +47,8 @@ namespace Game
 			m_StageParent.transform.localEulerAngles = m_StagePlayAngle;
 			// The camera gets the same position and angle as the stage, so both are placed on one
 			// frame of reference.
-			GameCameraAniControl.mainCamera.transform.localPosition = new Vector3(6.47f, -0.15f, 8.19f);
-			GameCameraAniControl.mainCamera.transform.localEulerAngles = new Vector3(0, 135, 0);
+			GameCameraAniControl.mainCamera.transform.localPosition = m_StagePlayPos;
+			GameCameraAniControl.mainCamera.transform.localEulerAngles = m_StagePlayAngle;
 			m_CameraAnimRoot.transform.localPosition = Vector3.zero;
 			m_CameraAnimRoot.transform.localEulerAngles = Vector3.zero;
 		}
@@ -66,20 +66,18 @@ namespace Game
 			//表演前粒子特效
 			var floorEffectHand = floorInEffect.transform.Find("floor_effect_hand").GetComponent<ParticleSystem>();
 			var floorEffectFoot = floorInEffect.transform.Find("floor_effect_foot").GetComponent<ParticleSystem>();
-			var hand = floorEffectHand;
-			var foot = floorEffectFoot;
-			StartCoroutine(CocoWait.WaitForTime(0.3f, () => { hand.Play(); }));
-			StartCoroutine(CocoWait.WaitForTime(3.4f, () => { foot.Play(); }));
+			StartCoroutine(CocoWait.WaitForTime(0.3f, () => { floorEffectHand.Play(); }));
+			StartCoroutine(CocoWait.WaitForTime(3.4f, () => { floorEffectFoot.Play(); }));
 			// The stage is moved aside only for the first dance-in camera clip and is put back at
 			// its play position right after.
 			m_StageParent.transform.localPosition = new Vector3(5.06f, 0.22f, 8.86f);
 			m_CurRole.Animation.PlayList(m_ContestData.ContestDanceIn);
-			var randomDance = "CameraAnim/camera@dance_in_01";
-			anim = GameCameraAniControl.CreateCameraAnim(randomDance, m_CameraAnimRoot, CocoLoad.TransStayOption.Non);
+			var danceInCameraPath = "CameraAnim/camera@dance_in_01";
+			anim = GameCameraAniControl.CreateCameraAnim(danceInCameraPath, m_CameraAnimRoot, CocoLoad.TransStayOption.Non);
 			yield return new WaitForSeconds(anim.Length);
 			m_StageParent.transform.localPosition = m_StagePlayPos;
-			randomDance = "CameraAnim/camera@dance_in_02";
-			anim = GameCameraAniControl.CreateCameraAnim(randomDance, m_CameraAnimRoot, CocoLoad.TransStayOption.Non);
+			danceInCameraPath = "CameraAnim/camera@dance_in_02";
+			anim = GameCameraAniControl.CreateCameraAnim(danceInCameraPath, m_CameraAnimRoot, CocoLoad.TransStayOption.Non);
 
 			yield return new WaitForSeconds(anim.Length);
 			// Random.Range with ints excludes the upper bound, so the value is 1 to 3; it is used
