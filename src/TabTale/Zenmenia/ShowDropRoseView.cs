@@ -65,7 +65,7 @@ namespace TabTale.Zenmenia
         /// </summary>
         private void CreateRose()
         {
-            var rose = GameObject.Instantiate(rosePrefab) as GameObject;
+            var rose = GameObject.Instantiate(rosePrefab);
             rose.transform.SetParent(transform);
             rose.transform.localPosition = Vector3.right * UnityEngine.Random.Range(-1f, 1f);
             rose.transform.LookAt(Vector3.up * UnityEngine.Random.Range(1f, 1.8f));
