@@ -199,7 +199,7 @@ namespace Player
             Wire(manager, "m_HeadDetailLayer", clear);
             Wire(manager, "m_HeadUV2", clear);
             Transform items = ((Component)Serialized(list, "m_ItemScroll")).transform;
-            Transform canvas = SpaPart(ui, "Canvas", new Vector3(0f, 0f, 100f), 0.1504f);
+            Transform canvas = NewPart(ui, "Canvas", new Vector3(0f, 0f, 100f), 0.1504f);
             items.SetParent(canvas, false);
             items.localPosition = new Vector3(400f, 768f, 0f);
             Transform uiCollider = ((Component)Serialized(manager, "m_UICollider")).transform;
@@ -279,21 +279,21 @@ namespace Player
         static void Spa(Transform ui)
         {
             Transform root = ui.parent;
-            Transform canvas = SpaPart(ui, "Canvas", new Vector3(0f, 0f, 100f), 0.1504f);
-            SpaPlantControl plant = SpaPart(canvas, "Plant", new Vector3(300f, -500f, 0f), 1f, false).gameObject.AddComponent<SpaPlantControl>();
+            Transform canvas = NewPart(ui, "Canvas", new Vector3(0f, 0f, 100f), 0.1504f);
+            SpaPlantControl plant = NewPart(canvas, "Plant", new Vector3(300f, -500f, 0f), 1f, false).gameObject.AddComponent<SpaPlantControl>();
             Wire(plant, "m_ShowOffset", new Vector3(0f, 200f, 0f));
-            GameSpaNozzleItemView nozzle = SpaPart(SpaPart(root, "NozzleRoot", new Vector3(0.311f, -7.363f, -10.776f), 8f), "Nozzle", Vector3.zero, 0.025f).gameObject.AddComponent<GameSpaNozzleItemView>();
+            GameSpaNozzleItemView nozzle = NewPart(NewPart(root, "NozzleRoot", new Vector3(0.311f, -7.363f, -10.776f), 8f), "Nozzle", Vector3.zero, 0.025f).gameObject.AddComponent<GameSpaNozzleItemView>();
             nozzle.transform.localPosition = nozzle.showPos;
             Wire(plant, "nozzle", nozzle);
             plant.gameObject.SetActive(true);
-            Camera effects = SpaPart(root, "EffectCamera", new Vector3(0f, 1f, -10f), 1f).gameObject.AddComponent<Camera>();
+            Camera effects = NewPart(root, "EffectCamera", new Vector3(0f, 1f, -10f), 1f).gameObject.AddComponent<Camera>();
             effects.gameObject.AddComponent<SpaParticleControl>();
-            SpaCategoryControl tabs = SpaPart(root, "CategoryControl", Vector3.zero, 1f).gameObject.AddComponent<SpaCategoryControl>();
+            SpaCategoryControl tabs = NewPart(root, "CategoryControl", Vector3.zero, 1f).gameObject.AddComponent<SpaCategoryControl>();
             Wire(tabs, "m_PlantControl", plant);
             Wire(tabs, "m_NozzleView", nozzle);
             Wire(tabs, "m_SelectedButton", null);
             Wire(tabs, "UICamera", ui.GetComponent<Camera>());
-            Collider strip = SpaPart(canvas, "CategoryStrip", new Vector3(-482f, 0f, 0f), 1f).gameObject.AddComponent<BoxCollider>();
+            Collider strip = NewPart(canvas, "CategoryStrip", new Vector3(-482f, 0f, 0f), 1f).gameObject.AddComponent<BoxCollider>();
             ((BoxCollider)strip).size = new Vector3(60f, 768f, 1f);
             Wire(tabs, "m_UICollider", strip);
             SpaSceneManager manager = root.gameObject.AddComponent<SpaSceneManager>();
@@ -329,20 +329,20 @@ namespace Player
         static void HairSalon(Transform ui)
         {
             Transform root = ui.parent;
-            Transform canvas = SpaPart(ui, "Canvas", new Vector3(0f, 0f, 100f), 0.1504f);
-            HairsalonWaterControl water = SpaPart(root, "Water", Vector3.zero, 1f).gameObject.AddComponent<HairsalonWaterControl>();
+            Transform canvas = NewPart(ui, "Canvas", new Vector3(0f, 0f, 100f), 0.1504f);
+            HairsalonWaterControl water = NewPart(root, "Water", Vector3.zero, 1f).gameObject.AddComponent<HairsalonWaterControl>();
             ((Component)Serialized(water, "m_HairArea")).name = "HairArea";
-            HairPaintColorControl paint = SpaPart(root, "PaintColor", Vector3.zero, 1f).gameObject.AddComponent<HairPaintColorControl>();
+            HairPaintColorControl paint = NewPart(root, "PaintColor", Vector3.zero, 1f).gameObject.AddComponent<HairPaintColorControl>();
             foreach (string tool in new[] { "Shampoo", "Shower" })
             {
-                Transform t = SpaPart(canvas, tool, new Vector3(400f, tool == "Shampoo" ? 100f : -100f, 0f), 1f);
+                Transform t = NewPart(canvas, tool, new Vector3(400f, tool == "Shampoo" ? 100f : -100f, 0f), 1f);
                 Component view = tool == "Shampoo" ? t.gameObject.AddComponent<HairSalonShampooView>() : (Component)t.gameObject.AddComponent<HairSalonShowerView>();
                 Wire(view, "m_WaterControl", water);
             }
-            HairSalonRotateControl rotate = SpaPart(canvas, "RotateArea", new Vector3(0f, -300f, 0f), 1f).gameObject.AddComponent<HairSalonRotateControl>();
-            HairSalonUIControl panel = SpaPart(canvas, "StylePanel", new Vector3(-700f, 0f, 0f), 1f).gameObject.AddComponent<HairSalonUIControl>();
+            HairSalonRotateControl rotate = NewPart(canvas, "RotateArea", new Vector3(0f, -300f, 0f), 1f).gameObject.AddComponent<HairSalonRotateControl>();
+            HairSalonUIControl panel = NewPart(canvas, "StylePanel", new Vector3(-700f, 0f, 0f), 1f).gameObject.AddComponent<HairSalonUIControl>();
             foreach (HairsalonCategory category in new[] { HairsalonCategory.HairDress, HairsalonCategory.HairColor, HairsalonCategory.HairColorAuto })
-                SpaPart(panel.transform, "Tab_" + category, Vector3.zero, 1f).gameObject.AddComponent<HairSalonCategoryButton>().category = category;
+                NewPart(panel.transform, "Tab_" + category, Vector3.zero, 1f).gameObject.AddComponent<HairSalonCategoryButton>().category = category;
             HairSalonRoleControl role = root.GetComponent<HairSalonRoleControl>();
             foreach (Component c in new Component[] { panel, rotate })
             {
@@ -367,40 +367,40 @@ namespace Player
         static void Contest(Transform ui)
         {
             Transform root = ui.parent;
-            ContestDesignStageControl design = SpaPart(root, "DesignStage", Vector3.zero, 1f).gameObject.AddComponent<ContestDesignStageControl>();
-            ((GameObject)Serialized(design, "nextStepButton")).transform.SetParent(SpaPart(design.transform, "NextStepPanel", Vector3.zero, 1f), false);
-            Transform movesCamera = SpaPart(root, "MovesCamera", Vector3.zero, 1f);
+            ContestDesignStageControl design = NewPart(root, "DesignStage", Vector3.zero, 1f).gameObject.AddComponent<ContestDesignStageControl>();
+            ((GameObject)Serialized(design, "nextStepButton")).transform.SetParent(NewPart(design.transform, "NextStepPanel", Vector3.zero, 1f), false);
+            Transform movesCamera = NewPart(root, "MovesCamera", Vector3.zero, 1f);
             movesCamera.gameObject.AddComponent<Camera>();
-            GameDanceSelectDanceUIControl moves = SpaPart(movesCamera, "SelectMoves", new Vector3(0f, 0f, 100f), 0.1504f).gameObject.AddComponent<GameDanceSelectDanceUIControl>();
+            GameDanceSelectDanceUIControl moves = NewPart(movesCamera, "SelectMoves", new Vector3(0f, 0f, 100f), 0.1504f).gameObject.AddComponent<GameDanceSelectDanceUIControl>();
             Wire(moves, "m_SelectSkillItems", Enumerable.Range(1, 5).Select(i =>
             {
-                GameDanceSelectSkillItemButton slot = SpaPart(moves.transform, "Slot" + i, new Vector3(i * 120f - 360f, -300f, 0f), 1f).gameObject.AddComponent<GameDanceSelectSkillItemButton>();
+                GameDanceSelectSkillItemButton slot = NewPart(moves.transform, "Slot" + i, new Vector3(i * 120f - 360f, -300f, 0f), 1f).gameObject.AddComponent<GameDanceSelectSkillItemButton>();
                 Wire(slot, "m_IsLock", i == 5);
                 Wire(slot, "m_SkillListItemBtn", null);
                 return slot;
             }).ToArray());
-            Wire(moves, "m_PlayButtons", new[] { "ToDance", "ShowCurSkill" }.Select(n => SpaPart(moves.transform, n, Vector3.zero, 1f).gameObject.AddComponent<GameDanceShowSkillButton>()).ToArray());
-            ContestPlayDanceUIControl play = SpaPart(root, "PlayDanceUI", Vector3.zero, 1f).gameObject.AddComponent<ContestPlayDanceUIControl>();
+            Wire(moves, "m_PlayButtons", new[] { "ToDance", "ShowCurSkill" }.Select(n => NewPart(moves.transform, n, Vector3.zero, 1f).gameObject.AddComponent<GameDanceShowSkillButton>()).ToArray());
+            ContestPlayDanceUIControl play = NewPart(root, "PlayDanceUI", Vector3.zero, 1f).gameObject.AddComponent<ContestPlayDanceUIControl>();
             Transform progress = ((GameObject)Serialized(play, "DanceProgress")).transform;
             for (int i = 0; i < 5; i++)
-                SpaPart(progress, "Icon" + i, Vector3.zero, 1f).gameObject.AddComponent<Image>();
-            ContestEffectControl effects = SpaPart(root, "EffectControl", Vector3.zero, 1f).gameObject.AddComponent<ContestEffectControl>();
+                NewPart(progress, "Icon" + i, Vector3.zero, 1f).gameObject.AddComponent<Image>();
+            ContestEffectControl effects = NewPart(root, "EffectControl", Vector3.zero, 1f).gameObject.AddComponent<ContestEffectControl>();
             Wire(play, "effectControl", effects);
             foreach (ContestCategory category in new[] { ContestCategory.BodyEffect, ContestCategory.SceneEffect, ContestCategory.SceneLight, ContestCategory.Interactive })
             {
-                Game.ContestCategoryButton tab = SpaPart(((GameObject)Serialized(effects, "m_CategoryRoot")).transform, category.GetName(), Vector3.zero, 1f).gameObject.AddComponent<Game.ContestCategoryButton>();
+                Game.ContestCategoryButton tab = NewPart(((GameObject)Serialized(effects, "m_CategoryRoot")).transform, category.GetName(), Vector3.zero, 1f).gameObject.AddComponent<Game.ContestCategoryButton>();
                 Wire(tab, "m_Category", category);
                 Transform layer = ((GameObject)Serialized(effects, "m_" + category)).transform;
                 for (int i = 1; i <= category.GetCount(); i++)
                 {
-                    ContestEffectButton item = SpaPart(layer, "effect_" + category + "_" + i, Vector3.zero, 1f).gameObject.AddComponent<ContestEffectButton>();
+                    ContestEffectButton item = NewPart(layer, "effect_" + category + "_" + i, Vector3.zero, 1f).gameObject.AddComponent<ContestEffectButton>();
                     item.m_Category = category;
                     item.m_Index = i;
                 }
             }
             ui.GetComponent<Camera>().orthographic = true;
             ui.GetComponent<Camera>().orthographicSize = 384f;
-            PrizePanelControl prize = SpaPart(ui, "PrizePanel", new Vector3(0f, 0f, 100f), 1f).gameObject.AddComponent<PrizePanelControl>();
+            PrizePanelControl prize = NewPart(ui, "PrizePanel", new Vector3(0f, 0f, 100f), 1f).gameObject.AddComponent<PrizePanelControl>();
             ((GameObject)Serialized(prize, "medalPanel")).transform.Find("Plate");
             Component medal = (Component)Serialized(prize, "medalDrag");
             medal.name = "Medal";
@@ -411,11 +411,11 @@ namespace Player
             Wire(manager, "startStep", ContestStep.DesignStage);
             ((Component)Serialized(manager, "talkControl")).name = "Talk";
             Component pose = (Component)Serialized(manager, "poseControl");
-            Wire(pose, "PointTransform", Enumerable.Range(0, 4).Select(i => SpaPart(pose.transform, "Point" + i, Quaternion.Euler(0f, -90f * i, 0f) * new Vector3(0f, 0f, 2f), 1f)).ToList());
-            Wire(manager, "gameFollowName", Enumerable.Range(0, 2).Select(i => SpaPart(root, "Name" + i, Vector3.zero, 1f).gameObject.AddComponent<GameFollowName>()).ToArray());
+            Wire(pose, "PointTransform", Enumerable.Range(0, 4).Select(i => NewPart(pose.transform, "Point" + i, Quaternion.Euler(0f, -90f * i, 0f) * new Vector3(0f, 0f, 2f), 1f)).ToList());
+            Wire(manager, "gameFollowName", Enumerable.Range(0, 2).Select(i => NewPart(root, "Name" + i, Vector3.zero, 1f).gameObject.AddComponent<GameFollowName>()).ToArray());
         }
 
-        static Transform SpaPart(Transform parent, string name, Vector3 position, float scale, bool active = true)
+        static Transform NewPart(Transform parent, string name, Vector3 position, float scale, bool active = true)
         {
             GameObject go = new GameObject(name) { IsPlaceholder = true };
             go.SetActive(active);
