@@ -293,8 +293,8 @@ namespace Player
             Wire(tabs, "m_NozzleView", nozzle);
             Wire(tabs, "m_SelectedButton", null);
             Wire(tabs, "UICamera", ui.GetComponent<Camera>());
-            Collider strip = NewPart(canvas, "CategoryStrip", new Vector3(-482f, 0f, 0f), 1f).gameObject.AddComponent<BoxCollider>();
-            ((BoxCollider)strip).size = new Vector3(60f, 768f, 1f);
+            BoxCollider strip = NewPart(canvas, "CategoryStrip", new Vector3(-482f, 0f, 0f), 1f).gameObject.AddComponent<BoxCollider>();
+            strip.size = new Vector3(60f, 768f, 1f);
             Wire(tabs, "m_UICollider", strip);
             SpaSceneManager manager = root.gameObject.AddComponent<SpaSceneManager>();
             Component face = (Component)Serialized(manager, "characterController");
